@@ -268,11 +268,40 @@ namespace BriveRel
 		//添加一个CommentMark
 		public void AddCommentMark (DateTime dt)
 		{
+			CommentMark crm = new CommentMark ();
+			int newID = 1;
+			for (int i=0; i<comments.Count; i++)
+			{
+				if (((CommentMark)comments[i]).comment.CommentID >= newID)
+				{
+					newID = ((CommentMark)comments[i]).comment.CommentID + 1;
+				}
+			}
+			crm.comment.CommentID = newID;
+			crm.comment.Degree = 1;
+			crm.comment.beginDay = new DateTime (dt.Year, dt.Month, dt.Day);
+			crm.comment.endDay = crm.comment.beginDay;
+			crm.comment.Comment = String.Empty;
+			comments.Add (crm);
+
+			// The new mark becomes the selected one, so CommentRecOnPanel returns it.
+			mCurrentIndex = comments.Count-1;
+			mstate = CommentSelectorState.SelectAItem;
+			this.Invalidate ();
+			this.Update();
 		}
 
 		//删除一个CommentMark
 		public void DeleteCommentMark ()
 		{
+			if ((mstate == CommentSelectorState.NotSelect) || (mCurrentIndex >= comments.Count))
+			{
+				return;
+			}
+			comments.RemoveAt (mCurrentIndex);
+			this.SelectorStatus = CommentSelectorState.NotSelect;
+			this.Invalidate ();
+			this.Update();
 		}
 
 		#region overload

@@ -181,12 +181,12 @@ namespace BriveRel
 			CreateAxis();
 		}
 		/// <summary>
-		/// Recomputes the strips, the plot area and both axes from the client size. XAxisData and
-		/// YAxisData must both be set before the first layout or paint, since their fields are read
-		/// here without a check.
+		/// Recomputes the strips, the plot area and both axes from the client size, once XAxisData
+		/// and YAxisData both have an interval; the charts push X before Y on their first layout.
 		/// </summary>
 		public void CreateAxis()
 		{
+			if (xad.Interval==0 || yad.Interval==0) return;
 			Rectangle C=this.ClientRectangle;
 			
 			// The axis mode sets the strip sizes: the Y strip is 30 pixels wide when shown and the

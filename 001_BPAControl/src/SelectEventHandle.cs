@@ -1,0 +1,4 @@
+namespace BPAControl
+{
+	public delegate void SelectEventHandle(object sender, int select);
+}
