@@ -1187,7 +1187,6 @@ namespace BriveRel
 			Print_NewPage();
 
 			PrintMeasures( g );
-			PrintDownloadLog( g );
 			PrintComment( g );
 		}
 
