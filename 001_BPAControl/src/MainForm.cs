@@ -10,7 +10,7 @@ namespace BPAControl
 	/// <summary>
 	/// The main window: the header tabs over the patient, graph and table pages.
 	/// </summary>
-	public class MainForm : Form
+	public partial class MainForm : Form
 	{
 		public NorthPanel northPanel;
 		public PatientPage patientPage;
@@ -28,11 +28,15 @@ namespace BPAControl
 			graphButtonPanel = new GraphButtonPanel();
 			graphButtonPanel.Dock = DockStyle.Top;
 			graphButtonPanel.GraphMode = 1;
-			graphPage = NewPage(graphButtonPanel);
+			graphButtonPanel.LeftPanelChange += new SelectEventHandle(LeftPanelChange);
+			graphButtonPanel.GraphModeChange += new SelectEventHandle(graphButtonPanel_GraphModeChange);
+			graphPage = NewPage(graphButtonPanel, BuildGraphArea());
 
 			tableButtonPanel = new TableButtonPanel();
 			tableButtonPanel.Dock = DockStyle.Top;
-			tablePage = NewPage(tableButtonPanel);
+			tableButtonPanel.LeftPanelChange += new SelectEventHandle(LeftPanelChange);
+			tablePage = NewPage(tableButtonPanel, BuildTableArea());
+			BuildLeftPanel();
 
 			patientPage = new PatientPage();
 			patientPage.Dock = DockStyle.Fill;
@@ -46,11 +50,14 @@ namespace BPAControl
 			Controls.Add(northPanel);
 		}
 
-		private Panel NewPage(Control buttonPanel)
+		/// <summary>A page: its button strip on top over its content; the left panel joins when shown.</summary>
+		private Panel NewPage(Control buttonPanel, Control content)
 		{
 			Panel page = new Panel();
 			page.Dock = DockStyle.Fill;
 			page.Visible = false;
+			content.Dock = DockStyle.Fill;
+			page.Controls.Add(content);
 			page.Controls.Add(buttonPanel);
 			Controls.Add(page);
 			return page;
@@ -63,6 +70,7 @@ namespace BPAControl
 		private void patientPage_CurrentPatientChanged(object sender, string ID)
 		{
 			EnablePatientPages(ID != "");
+			if (ID != "") LoadPatient(ID);
 			if (ID == "" && AppManager.patientManager.patientState != PatientManagerState.On_Add_New_Info)
 			{
 				patientPage.SetPatientStatus(PatientManagerState.On_Add_New_Info);
@@ -99,6 +107,8 @@ namespace BPAControl
 			patientPage.Visible = northPanel.TabPageNo == TabPage.PatientTab;
 			graphPage.Visible = northPanel.TabPageNo == TabPage.GraphTab;
 			tablePage.Visible = northPanel.TabPageNo == TabPage.TableTab;
+			if (graphPage.Visible) LeftPanelChange(graphButtonPanel, graphButtonPanel.LeftPanel);
+			if (tablePage.Visible) LeftPanelChange(tableButtonPanel, tableButtonPanel.LeftPanel);
 		}
 	}
 }
