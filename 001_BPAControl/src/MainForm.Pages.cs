@@ -131,7 +131,7 @@ namespace BPAControl
 		#region Loading the current patient
 		/// <summary>
 		/// Loads the patient's readings, transfer log and comments into both pages, over the days
-		/// from the first reading to the last (today when there is none).
+		/// from the first reading to the last reading or transfer (today when there is none).
 		/// </summary>
 		private void LoadPatient(string ID)
 		{
@@ -143,6 +143,8 @@ namespace BPAControl
 				begin = ((MeasureRecMark)mReadings[0]).mrec.recDt.Date;
 				end = ((MeasureRecMark)mReadings[mReadings.Count - 1]).mrec.recDt.Date;
 			}
+			// A transfer after the last reading still shows as that day's mark.
+			foreach (DataTransferRec t in log) if (t.tranDate.Date > end) end = t.tranDate.Date;
 			foreach (MLLineChart chart in new MLLineChart[] { bpChart, pulseChart })
 			{
 				chart.MeasureRecs = new ArrayList(mReadings);

@@ -30,11 +30,13 @@ namespace BPAControl
 			graphButtonPanel.GraphMode = 1;
 			graphButtonPanel.LeftPanelChange += new SelectEventHandle(LeftPanelChange);
 			graphButtonPanel.GraphModeChange += new SelectEventHandle(graphButtonPanel_GraphModeChange);
+			graphButtonPanel.GraphModeChange += new SelectEventHandle(DataTransferModeChange);
 			graphPage = NewPage(graphButtonPanel, BuildGraphArea());
 
 			tableButtonPanel = new TableButtonPanel();
 			tableButtonPanel.Dock = DockStyle.Top;
 			tableButtonPanel.LeftPanelChange += new SelectEventHandle(LeftPanelChange);
+			tableButtonPanel.GraphModeChange += new SelectEventHandle(DataTransferModeChange);
 			tablePage = NewPage(tableButtonPanel, BuildTableArea());
 			BuildLeftPanel();
 
