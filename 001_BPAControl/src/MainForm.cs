@@ -50,6 +50,7 @@ namespace BPAControl
 			northPanel.Dock = DockStyle.Top;
 			northPanel.TabPageChange += new EventHandler(northPanel_TabPageChange);
 			Controls.Add(northPanel);
+			BuildPrinting();
 		}
 
 		/// <summary>A page: its button strip on top over its content; the left panel joins when shown.</summary>
