@@ -9,53 +9,25 @@ namespace BriveRel
 	/// Round image button: FeedBackImg while the mouse is down on it, myClick when it is released
 	/// over it. An Inactive button shows InactiveImg and takes no click.
 	/// </summary>
-	public class MLRoundButton : Control, IButtonControl
+	public class MLRoundButton : MLImageButton
 	{
-		private Image mActiveImg;
-		private Image mInactiveImg;
 		private Image mFeedBackImg;
-		private ButtonState mBtnState = ButtonState.Normal;
-		private DialogResult mDialogResult = DialogResult.None;
 		private bool mPressed;
 
 		public event EventHandler myClick;
 
-		public MLRoundButton()
-		{
-			SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer |
-				ControlStyles.SupportsTransparentBackColor, true);
-		}
-
-		public Image ActiveImg { get { return mActiveImg; } set { mActiveImg = value; Invalidate(); } }
-		public Image InactiveImg { get { return mInactiveImg; } set { mInactiveImg = value; Invalidate(); } }
 		public Image FeedBackImg { get { return mFeedBackImg; } set { mFeedBackImg = value; Invalidate(); } }
 
-		public ButtonState BtnState
+		public override void PerformClick()
 		{
-			get { return mBtnState; }
-			set { mBtnState = value; Invalidate(); }
-		}
-
-		public DialogResult DialogResult
-		{
-			get { return mDialogResult; }
-			set { mDialogResult = value; }
-		}
-
-		public void NotifyDefault(bool value)
-		{
-		}
-
-		public void PerformClick()
-		{
-			if (mBtnState == ButtonState.Inactive) return;
+			if (BtnState == ButtonState.Inactive) return;
 			if (myClick != null) myClick(this, EventArgs.Empty);
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
-			if (mBtnState == ButtonState.Inactive) return;
+			if (BtnState == ButtonState.Inactive) return;
 			mPressed = true;
 			Invalidate();
 		}
@@ -77,8 +49,8 @@ namespace BriveRel
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			Image img = mActiveImg;
-			if (mBtnState == ButtonState.Inactive) img = mInactiveImg;
+			Image img = ActiveImg;
+			if (BtnState == ButtonState.Inactive) img = InactiveImg;
 			else if (mPressed) img = mFeedBackImg;
 			if (img == null) return;
 			using (GraphicsPath path = new GraphicsPath())
