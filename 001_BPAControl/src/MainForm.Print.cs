@@ -21,7 +21,7 @@ namespace BPAControl
 		{
 			printDocument = new PrintDocument();
 			printDocument.BeginPrint += new PrintEventHandler(BeginPrint);
-			printDocument.PrintPage += new PrintPageEventHandler(PrintPage);
+			printDocument.PrintPage += new PrintPageEventHandler(printDocument_PrintPage);
 			MenuStrip menu = new MenuStrip();
 			menu.BackColor = globalDefinition.SkinBlue;
 			menu.Items.Add(globalDefinition.mnu_Print, null, new EventHandler(printItem_Click));
@@ -34,6 +34,7 @@ namespace BPAControl
 			using (PrintPreviewDialog preview = new PrintPreviewDialog())
 			{
 				preview.Document = printDocument;
+				preview.Bounds = Bounds;
 				preview.ShowDialog(this);
 			}
 		}
@@ -42,6 +43,29 @@ namespace BPAControl
 		{
 			tableContent.Print_NewSession();
 			mPrintingComments = false;
+		}
+
+		/// <summary>
+		/// Mono places text on a printer's page as if its units were points while it draws shapes in
+		/// hundredths of an inch, so a page for the printer is drawn on a bitmap and printed whole.
+		/// </summary>
+		private void printDocument_PrintPage(object sender, PrintPageEventArgs e)
+		{
+			if (printDocument.PrintController.IsPreview)
+			{
+				PrintPage(sender, e);
+				return;
+			}
+			using (Bitmap page = new Bitmap(e.PageBounds.Width * 2, e.PageBounds.Height * 2))
+			using (Graphics g = Graphics.FromImage(page))
+			{
+				g.Clear(Color.White);
+				g.ScaleTransform(2, 2);
+				PrintPageEventArgs onPage = new PrintPageEventArgs(g, e.MarginBounds, e.PageBounds, e.PageSettings);
+				PrintPage(sender, onPage);
+				e.Graphics.DrawImage(page, e.PageBounds);
+				e.HasMorePages = onPage.HasMorePages;
+			}
 		}
 
 		public void PrintPage(object sender, PrintPageEventArgs e)
