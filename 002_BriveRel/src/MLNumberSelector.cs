@@ -53,7 +53,7 @@ namespace BriveRel
 		}
 
 		/// <summary>The number drawn at (x, y), or 0 where there is none.</summary>
-		public int NumberAt(int x, int y)
+		private int NumberAt(int x, int y)
 		{
 			Size cell = CellSize;
 			if (x < 0 || y < 0 || cell.Width == 0 || cell.Height == 0 || x >= cell.Width * Columns) return 0;

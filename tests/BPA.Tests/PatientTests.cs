@@ -82,8 +82,12 @@ namespace BPA.Tests
 				Assert.True(p.Form.tablePage.Visible);
 				((MLPushButton)p.Form.northPanel.Controls[4]).PerformClick();
 				Assert.True(p.Form.patientPage.Visible);
-				p.Select(0);
+				Ui.Mouse(p.PatientList, "OnMouseDown", 5, p.PatientList.Height - 5);
+				Assert.Equal(-1, p.PatientList.SelectedIndex);
 				Assert.False(p.Form.northPanel.GraphBtnEnable);
+				Assert.Equal("", p.Field(1).text);
+				p.Select(0);
+				Assert.False(p.Form.northPanel.TableBtnEnable);
 			}
 		}
 
