@@ -94,19 +94,22 @@ namespace BPA.Tests
 		[Fact]
 		public void NewPatientIsSavedOnYesAndSurvivesARestart()
 		{
-			using (Program_ p = new Program_(Program_.TwoPatients))
+			// the store the program ships: the new-entry row and the demo patient
+			string shipped = System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bpadata.xml"));
+			using (Program_ p = new Program_(shipped))
 			{
+				Assert.Equal(2, p.PatientList.Items.Count);
 				p.Select(0);
 				Assert.False(p.Field(0).ReadOnly);
 				p.Field(0).text = "P777";
 				p.Field(1).text = "Carol King";
 				p.Field(4).text = "170";
-				Ui.Answer(DialogResult.Yes, () => p.Select(1));
-				Assert.Equal(4, p.PatientList.Items.Count);
-				Assert.Equal("Alice Smith", p.Field(1).text);
+				Assert.True(Ui.Answer(DialogResult.Yes, () => p.Select(1)));
+				Assert.Equal(3, p.PatientList.Items.Count);
+				Assert.Equal("A12345678990", p.Field(0).text);
 				p.Restart();
-				Assert.Equal(4, p.PatientList.Items.Count);
-				p.Select(3);
+				Assert.Equal(3, p.PatientList.Items.Count);
+				p.Select(2);
 				Assert.Equal("P777", p.Field(0).text);
 				Assert.Equal("170", p.Field(4).text);
 				Assert.True(p.Field(0).ReadOnly);
@@ -149,6 +152,8 @@ namespace BPA.Tests
 				p.Field(5).text = "64";
 				Ui.Answer(DialogResult.Yes, () => ((MLPushButton)p.Form.northPanel.Controls[5]).PerformClick());
 				Assert.True(p.Form.graphPage.Visible);
+				((MLPushButton)p.Form.northPanel.Controls[4]).PerformClick();
+				Assert.False(Ui.Answer(DialogResult.No, () => p.Select(2)));
 				p.Restart();
 				p.Select(1);
 				Assert.Equal("64", p.Field(5).text);

@@ -64,10 +64,11 @@ namespace BPA.Tests
 
 		/// <summary>
 		/// Runs action while a timer answers the first modal dialog that opens with the button
-		/// whose DialogResult is answer, as a user would click it.
+		/// whose DialogResult is answer, as a user would click it; true when a dialog was answered.
 		/// </summary>
-		public static void Answer(DialogResult answer, Action action)
+		public static bool Answer(DialogResult answer, Action action)
 		{
+			bool answered = false;
 			Timer t = new Timer();
 			t.Interval = 50;
 			t.Tick += delegate
@@ -77,13 +78,14 @@ namespace BPA.Tests
 					if (!f.Modal) continue;
 					foreach (Control b in f.Controls[1].Controls)
 					{
-						if (((Button)b).DialogResult == answer) { t.Stop(); ((Button)b).PerformClick(); return; }
+						if (((Button)b).DialogResult == answer) { t.Stop(); answered = true; ((Button)b).PerformClick(); return; }
 					}
 				}
 			};
 			t.Start();
 			action();
 			t.Stop();
+			return answered;
 		}
 	}
 }

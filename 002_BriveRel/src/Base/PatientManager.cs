@@ -81,10 +81,13 @@ namespace BriveRel.Base
 			OnEditPatient = EmptyPatient();
 		}
 
+		/// <summary>Rewrites the stored patient, and the current one when it is that patient.</summary>
 		public void UpdatePatientProfile(PatientProfile p)
 		{
 			DataRow r = FindRow(p.ID);
-			if (r != null) ToRow(p, r);
+			if (r == null) return;
+			ToRow(p, r);
+			if (CurrnetPatient != null && CurrnetPatient.ID == p.ID) CurrnetPatient = ToProfile(r);
 		}
 
 		public void setCurrentPatientByID(string ID)
