@@ -29,13 +29,13 @@ namespace BPAControl
 			MainMenuStrip = menu;
 		}
 
+		/// <summary>Asks for the printer, then prints the current tab on it; Cancel prints nothing.</summary>
 		private void printItem_Click(object sender, EventArgs e)
 		{
-			using (PrintPreviewDialog preview = new PrintPreviewDialog())
+			using (PrintDialog dialog = new PrintDialog())
 			{
-				preview.Document = printDocument;
-				preview.Bounds = Bounds;
-				preview.ShowDialog(this);
+				dialog.Document = printDocument;
+				if (dialog.ShowDialog(this) == DialogResult.OK) printDocument.Print();
 			}
 		}
 
@@ -47,15 +47,10 @@ namespace BPAControl
 
 		/// <summary>
 		/// Mono places text on a printer's page as if its units were points while it draws shapes in
-		/// hundredths of an inch, so a page for the printer is drawn on a bitmap and printed whole.
+		/// hundredths of an inch, so each page is drawn on a bitmap and printed whole.
 		/// </summary>
 		private void printDocument_PrintPage(object sender, PrintPageEventArgs e)
 		{
-			if (printDocument.PrintController.IsPreview)
-			{
-				PrintPage(sender, e);
-				return;
-			}
 			using (Bitmap page = new Bitmap(e.PageBounds.Width * 2, e.PageBounds.Height * 2))
 			using (Graphics g = Graphics.FromImage(page))
 			{
