@@ -109,6 +109,7 @@ namespace BPAControl
 			DataTransferlbl.Width = labelWidth+5;
 			DataTransferlbl.Location = new Point(DataTransferbtn.Location.X+halfImgWidth-(DataTransferlbl.Width/2),40);
 			gfx.Dispose();
+			base.OnResize(e);
 		}
 		
 		/// <summary> 

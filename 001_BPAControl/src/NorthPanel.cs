@@ -223,14 +223,12 @@ namespace BPAControl
 				graphBtn.BtnState = ButtonState.Normal;
                 tableBtn.BtnState = ButtonState.Normal;
 
-                if (TabPageChange != null)
-                {
-                    TabPageChange(this, new EventArgs());
+                patientlbl.Font = globalDefinition.Arial9B;
+                grapglbl.Font = globalDefinition.Arial9N;
+                tablelbl.Font = globalDefinition.Arial9N;
 
-                    patientlbl.Font = globalDefinition.Arial9B;
-                    grapglbl.Font = globalDefinition.Arial9N;
-                    tablelbl.Font = globalDefinition.Arial9N;
-                }
+                if (TabPageChange != null)
+                    TabPageChange(this, new EventArgs());
 			}
 			else
 				patientBtn.BtnState = ButtonState.Pushed;
@@ -245,14 +243,12 @@ namespace BPAControl
 				patientBtn.BtnState = ButtonState.Normal;
                 tableBtn.BtnState = ButtonState.Normal;
 
-                if (TabPageChange != null)
-                {
-                    TabPageChange(this, new EventArgs());
+                patientlbl.Font = globalDefinition.Arial9N;
+                grapglbl.Font = globalDefinition.Arial9B;
+                tablelbl.Font = globalDefinition.Arial9N;
 
-                    patientlbl.Font = globalDefinition.Arial9N;
-                    grapglbl.Font = globalDefinition.Arial9B;
-                    tablelbl.Font = globalDefinition.Arial9N;
-                }
+                if (TabPageChange != null)
+                    TabPageChange(this, new EventArgs());
 			}
 			else
 				graphBtn.BtnState = ButtonState.Pushed;
@@ -267,14 +263,12 @@ namespace BPAControl
 				patientBtn.BtnState = ButtonState.Normal;
 				graphBtn.BtnState = ButtonState.Normal;
 
-                if (TabPageChange != null)
-                {
-                    TabPageChange(this, new EventArgs());
+                patientlbl.Font = globalDefinition.Arial9N;
+                grapglbl.Font = globalDefinition.Arial9N;
+                tablelbl.Font = globalDefinition.Arial9B;
 
-                    patientlbl.Font = globalDefinition.Arial9N;
-                    grapglbl.Font = globalDefinition.Arial9N;
-                    tablelbl.Font = globalDefinition.Arial9B;
-                }
+                if (TabPageChange != null)
+                    TabPageChange(this, new EventArgs());
 			}
 			else
 				tableBtn.BtnState = ButtonState.Pushed;

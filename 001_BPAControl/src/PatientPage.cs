@@ -286,7 +286,10 @@ namespace BPAControl
                 }
                 else
                 {
-                    // Incomplete edits are never saved and the current patient stays loaded.
+                    // Incomplete edits are never saved and the current patient stays loaded, with its ID
+                    // and its row in the list.
+                    patientSelectorPanel1.SuspendPatientChange = true;
+                    AppManager.systemManager.CurrentID = pCurrent.ID;
                     MLOkDialog.MessageBox(globalDefinition.Dia_LackNecessaryFieldTitle, globalDefinition.Dia_LackNecessaryField, this);
                 }
             }
@@ -342,6 +345,7 @@ namespace BPAControl
                     // the entries are completed, and the list selection goes back to the first
                     // row.
                     patientSelectorPanel1.SuspendPatientChange = true;
+                    AppManager.systemManager.CurrentID = "";
                     MLOkDialog.MessageBox(globalDefinition.Dia_LackNecessaryFieldTitle, globalDefinition.Dia_LackNecessaryField, this);
                     SelectPatientIndex = 0;
                 }
@@ -349,7 +353,7 @@ namespace BPAControl
 
             // This one ID always opens with every field locked; every other ID, including the
             // empty one, leaves the profile editable.
-            if (ID == "A12345678990")
+            if (AppManager.systemManager.CurrentID == "A12345678990")
             {
                 this.patientPanel1.LockAll = true;
             }
@@ -476,8 +480,8 @@ namespace BPAControl
             if (NoPatientSelected != null)
             {
                 NoPatientSelected(this, new EventArgs());
-                AppManager.systemManager.CurrentID = "";
             }
+            AppManager.systemManager.CurrentID = "";
         }
         #endregion
         #region Print Method

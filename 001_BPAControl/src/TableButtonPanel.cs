@@ -272,6 +272,8 @@ namespace BPAControl
             this.DataTransferlbl.Width = textLength + 5;
             //centre the lable on the button
             this.DataTransferlbl.Location = new Point(DataTransferbtn.Location.X + x - this.DataTransferlbl.Width / 2, 40);
+            g.Dispose();
+            base.OnResize(e);
 		}
 
         private void Commentsbtn_Click(object sender, System.EventArgs e) 

@@ -88,6 +88,13 @@ namespace BPA.Tests
 				Assert.Equal("", p.Field(1).text);
 				p.Select(0);
 				Assert.False(p.Form.northPanel.TableBtnEnable);
+				foreach (Control strip in new Control[] { p.Form.graphButtonPanel, p.Form.tableButtonPanel })
+				{
+					bool resized = false;
+					strip.Resize += delegate { resized = true; };
+					strip.Width += 10;
+					Assert.True(resized, strip.GetType().Name);
+				}
 			}
 		}
 
@@ -125,12 +132,14 @@ namespace BPA.Tests
 				p.Field(0).text = "P778";
 				Ui.Answer(DialogResult.OK, () => p.Select(1));
 				Assert.Equal(0, p.PatientList.SelectedIndex);
+				Assert.Equal("", AppManager.systemManager.CurrentID);
 				Assert.Equal(3, p.PatientList.Items.Count);
 				Assert.Equal("P778", p.Field(0).text);
 				p.Field(1).text = "Dan Brown";
 				Ui.Answer(DialogResult.Yes, () => p.Select(1));
 				Assert.Equal(4, p.PatientList.Items.Count);
 				Assert.Equal(1, p.PatientList.SelectedIndex);
+				Assert.False(p.Field(1).ReadOnly);
 			}
 		}
 
@@ -161,7 +170,7 @@ namespace BPA.Tests
 		}
 
 		[Fact]
-		public void LeavingThePatientTabWithAnIncompleteEditStaysOnIt()
+		public void LeavingThePatientTabOrThePatientWithAnIncompleteEditStaysOnIt()
 		{
 			using (Program_ p = new Program_(Program_.TwoPatients))
 			{
@@ -170,6 +179,11 @@ namespace BPA.Tests
 				Ui.Answer(DialogResult.OK, () => ((MLPushButton)p.Form.northPanel.Controls[5]).PerformClick());
 				Assert.True(p.Form.patientPage.Visible);
 				Assert.Equal(BriveRel.General.TabPage.PatientTab, p.Form.northPanel.TabPageNo);
+				Ui.Answer(DialogResult.OK, () => p.Select(2));
+				Assert.Equal("P001", AppManager.systemManager.CurrentID);
+				Assert.Equal(1, p.PatientList.SelectedIndex);
+				Assert.False(p.Field(1).ReadOnly);
+				Assert.Equal("", p.Field(1).text);
 			}
 		}
 
