@@ -46,6 +46,7 @@ namespace BPAControl
 			commentSelector.MouseDoubleClick += new MouseEventHandler(commentSelector_MouseDoubleClick);
 			bpChart = new MLLineChart();
 			bpChart.charttype = ChartType.Filled;
+			bpChart.DrawStandLine = true;
 			bpChart.GraphTitle = globalDefinition.gph_ttlBloodPressure;
 			pulseChart = new MLLineChart();
 			pulseChart.charttype = ChartType.OneLine;

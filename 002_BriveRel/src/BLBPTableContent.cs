@@ -509,9 +509,7 @@ namespace BriveRel
 					InsertNullDataDateIntoTable
 						( g, BeginDay.AddDays( -1 ), dt );
 					dr.dt = dt;
-					// Unlike the later-day branch, this Y subtracts Yoffset, so the first range is
-					// stored in scrolled coordinates.
-					dr.rc.Y = mCursorY - Yoffset;
+					dr.rc.Y = mCursorY;
 					dr.rc.X = this.Width * 7 / 8;
 					dr.rc.Width = 8;
 					DrawMeasureRec( g, true, mr.mrec );
@@ -585,6 +583,7 @@ namespace BriveRel
 				this.Width,
 				mCursorY - Yoffset
 				);
+			aPen.Dispose();
 		}
 
 		private void DrawMeasureRec( Graphics g, bool NewDay, General.MeasureRec mr )
@@ -751,6 +750,8 @@ namespace BriveRel
 					);
 			}
 			mCursorY += mScreenFieldHeight;
+			pen.Dispose();
+			brush.Dispose();
 		}
 
 		private void DrawMeasureRecWithoutPAD( Graphics g, bool NewDay, General.MeasureRec mr )
@@ -855,6 +856,7 @@ namespace BriveRel
 					);
 			}
 			mCursorY += mScreenFieldHeight;
+			brush.Dispose();
 		}		
 
 		private void DrawCommentRec( ref General.CommentMark cm, 
@@ -909,7 +911,7 @@ namespace BriveRel
 			cm.leftRC.Width = 8;
 			cm.leftRC.Height = GetEndDatePos( EndDT ) - GetBeginDatePos( BeginDT );
 			cm.leftRC.Inflate( 0, -mCommentBlockMargin );
-			g.DrawRectangle( new Pen( aColor, penWidth ), cm.leftRC );
+			using ( Pen pen = new Pen( aColor, penWidth ) ) g.DrawRectangle( pen, cm.leftRC );
 		}
 
 		private void DrawCommentRecWithoutPAD( ref General.CommentMark cm, 
@@ -941,7 +943,7 @@ namespace BriveRel
 			cm.leftRC.Width = 8;
 			cm.leftRC.Height = GetEndDatePos( EndDT ) - GetBeginDatePos( BeginDT );
 			cm.leftRC.Inflate( 0, -mCommentBlockMargin );
-			g.DrawRectangle( new Pen( aColor, penWidth ), cm.leftRC );
+			using ( Pen pen = new Pen( aColor, penWidth ) ) g.DrawRectangle( pen, cm.leftRC );
 		}
 		
 		private void DrawNullData( Graphics g, DateTime dt )
@@ -963,6 +965,7 @@ namespace BriveRel
 				mCursorY - Yoffset
 				);
 			mCursorY += mScreenFieldHeight;
+			brush.Dispose();
 		}
 		
 		/// <summary>
@@ -1204,7 +1207,8 @@ namespace BriveRel
 			{
 				// Each comment takes 90 units of height. Only comments that fall in the current
 				// page window are drawn, but the cursor advances for every comment.
-				if ( InPrintWindow( PrintArea.Y + mCursorY ) )
+				// The block is 50 tall, so its bottom is tested: InPrintWindow adds one row height.
+				if ( InPrintWindow( PrintArea.Y + mCursorY + 50 - mPrintFieldHeight ) )
 				{
 					cm = (General.CommentMark)mComments[ i ];
 					Point p = GetNextCommentLoc( i );
@@ -1303,6 +1307,8 @@ namespace BriveRel
 			
 			PrintInsertNullDataDateIntoTable( g, dt, EndDay.AddDays( 1 ) );
 			SendMaxYoffset.Invoke( this, mCursorY - this.Height );
+			// That range is the printed one; the next paint reports the screen's range again.
+			this.Invalidate();
 		}
 
 		private void PrintComment( Graphics g )

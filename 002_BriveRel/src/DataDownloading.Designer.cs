@@ -185,8 +185,8 @@ namespace BriveRel
       Rectangle barOutSide = new Rectangle(new Point(16, 60), new Size(250,12));
       Rectangle barINSide = new Rectangle(new Point(16, 60), new Size(250*mPercent/100,12));
           
-			g.DrawRectangle(new Pen(Color.Blue, 2f) ,barOutSide);
-			g.FillRectangle(new SolidBrush(Color.Blue),barINSide);
+			using (Pen barPen = new Pen(Color.Blue, 2f)) g.DrawRectangle(barPen ,barOutSide);
+			using (SolidBrush barBrush = new SolidBrush(Color.Blue)) g.FillRectangle(barBrush,barINSide);
 		}
 
 		protected override void OnLayout(System.Windows.Forms.LayoutEventArgs le)

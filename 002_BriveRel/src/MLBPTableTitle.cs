@@ -91,7 +91,7 @@ namespace BriveRel
 		private void DrawTitleWithPAD(Graphics g)
 		{
 			// Fonts come from shared definitions and are not disposed here; the brush is created
-			// per paint and not disposed.
+			// per paint and disposed at its end.
 			Font f = General.globalDefinition.Arial9B;
 			Font f1 = General.globalDefinition.Arial9N;
 			Brush b = new SolidBrush( Color.Black );
@@ -162,6 +162,7 @@ namespace BriveRel
 			}
 
 			g.DrawString( strComm, f, b, ( this.Width*8/9 ), y1 ); 
+			b.Dispose();
 		}
 
 		
@@ -218,6 +219,7 @@ namespace BriveRel
 			}
 
 			g.DrawString( strComm, f, b, ( this.Width*7/8 ), y1 );
+			b.Dispose();
 		}
 
 		#region Properties
@@ -349,31 +351,30 @@ namespace BriveRel
 
 			General.globalDefinition.DrawRoundConner( g, Color.White, 1, new Rectangle( PrintArea.X, PrintArea.Y, (int)(this.Width*PrintXScale), (int)(this.Height*PrintYScale) ), true );
 			
-			// The vertical offset is scaled with the X scale, not the Y scale, so labels stay
-			// centred only when both scales match.
-			g.DrawString( strDate, f, b, PrintArea.X, PrintArea.Y+(int)(y*PrintXScale) );
-			g.DrawString( strTime, f, b, PrintArea.X+(int)(this.Width*PrintXScale*1f/8), PrintArea.Y+(int)(y*PrintXScale) );
+			g.DrawString( strDate, f, b, PrintArea.X, PrintArea.Y+(int)(y*PrintYScale) );
+			g.DrawString( strTime, f, b, PrintArea.X+(int)(this.Width*PrintXScale*1f/8), PrintArea.Y+(int)(y*PrintYScale) );
 			if( mShowMAM )
 			{
-				g.DrawString( strMam, f, b, PrintArea.X+(int)(this.Width*PrintXScale*2f/8), PrintArea.Y+(int)(y*PrintXScale) );
+				g.DrawString( strMam, f, b, PrintArea.X+(int)(this.Width*PrintXScale*2f/8), PrintArea.Y+(int)(y*PrintYScale) );
 			}
 
-			g.DrawString( strSys, f, b, PrintArea.X+(int)(this.Width*PrintXScale*3f/8), PrintArea.Y+(int)(y*PrintXScale) );
-			g.DrawString( strDia, f, b, PrintArea.X+(int)(this.Width*PrintXScale*4f/8), PrintArea.Y+(int)(y*PrintXScale) );
-			g.DrawString( strPulse, f, b, PrintArea.X+(int)(this.Width*PrintXScale*5f/8), PrintArea.Y+(int)(y*PrintXScale) );
+			g.DrawString( strSys, f, b, PrintArea.X+(int)(this.Width*PrintXScale*3f/8), PrintArea.Y+(int)(y*PrintYScale) );
+			g.DrawString( strDia, f, b, PrintArea.X+(int)(this.Width*PrintXScale*4f/8), PrintArea.Y+(int)(y*PrintYScale) );
+			g.DrawString( strPulse, f, b, PrintArea.X+(int)(this.Width*PrintXScale*5f/8), PrintArea.Y+(int)(y*PrintYScale) );
 			
 			if( mShowPP )
 			{
-				g.DrawString( strPP, f, b, PrintArea.X+(int)(this.Width*PrintXScale*6f/8), PrintArea.Y+(int)(y*PrintXScale) );
+				g.DrawString( strPP, f, b, PrintArea.X+(int)(this.Width*PrintXScale*6f/8), PrintArea.Y+(int)(y*PrintYScale) );
 			}
 			else
 			{
-				g.DrawString( strMap, f, b, PrintArea.X+(int)(this.Width*PrintXScale*6f/8), PrintArea.Y+(int)(y*PrintXScale) );
+				g.DrawString( strMap, f, b, PrintArea.X+(int)(this.Width*PrintXScale*6f/8), PrintArea.Y+(int)(y*PrintYScale) );
 			}
 
 			// Multiplying before the integer cast keeps the fraction exact in float arithmetic;
 			// the order of the factors differs from the other columns but the value is the same.
-			g.DrawString( strComm, f, b, PrintArea.X+(int)(this.Width*(7f)/8*PrintXScale), PrintArea.Y+(int)(y*PrintXScale) ); 
+			g.DrawString( strComm, f, b, PrintArea.X+(int)(this.Width*(7f)/8*PrintXScale), PrintArea.Y+(int)(y*PrintYScale) ); 
+			b.Dispose();
 		}
 
 		// Print Table Head with PAD
@@ -402,32 +403,33 @@ namespace BriveRel
 
 			General.globalDefinition.DrawRoundConner( g, Color.White, 1, new Rectangle( PrintArea.X, PrintArea.Y, (int)(this.Width*PrintXScale), (int)(this.Height*PrintYScale) ), true );
 			
-			g.DrawString( strDate, f, b, PrintArea.X, PrintArea.Y+(int)(y*PrintXScale) );
-			g.DrawString( strTime, f, b, PrintArea.X+(int)(this.Width*PrintXScale*1f/9), PrintArea.Y+(int)(y*PrintXScale) );
+			g.DrawString( strDate, f, b, PrintArea.X, PrintArea.Y+(int)(y*PrintYScale) );
+			g.DrawString( strTime, f, b, PrintArea.X+(int)(this.Width*PrintXScale*1f/9), PrintArea.Y+(int)(y*PrintYScale) );
 			if( mShowMAM )
 			{
-				g.DrawString( strMam, f, b, PrintArea.X+(int)(this.Width*PrintXScale*2f/9), PrintArea.Y+(int)(y*PrintXScale) );
+				g.DrawString( strMam, f, b, PrintArea.X+(int)(this.Width*PrintXScale*2f/9), PrintArea.Y+(int)(y*PrintYScale) );
 			}
 			if( mShowPAD )
 			{
 				// In print PAD is placed at a whole third ninth, unlike the centred 3.2/9 used on
 				// screen, so screen and paper layouts differ slightly.
-				g.DrawString( strPad, f, b, PrintArea.X+(int)(this.Width*PrintXScale*3f/9), PrintArea.Y+(int)(y*PrintXScale) );
+				g.DrawString( strPad, f, b, PrintArea.X+(int)(this.Width*PrintXScale*3f/9), PrintArea.Y+(int)(y*PrintYScale) );
 			}
-			g.DrawString( strSys, f, b, PrintArea.X+(int)(this.Width*PrintXScale*4f/9), PrintArea.Y+(int)(y*PrintXScale) );
-			g.DrawString( strDia, f, b, PrintArea.X+(int)(this.Width*PrintXScale*5f/9), PrintArea.Y+(int)(y*PrintXScale) );
-			g.DrawString( strPulse, f, b, PrintArea.X+(int)(this.Width*PrintXScale*6f/9), PrintArea.Y+(int)(y*PrintXScale) );
+			g.DrawString( strSys, f, b, PrintArea.X+(int)(this.Width*PrintXScale*4f/9), PrintArea.Y+(int)(y*PrintYScale) );
+			g.DrawString( strDia, f, b, PrintArea.X+(int)(this.Width*PrintXScale*5f/9), PrintArea.Y+(int)(y*PrintYScale) );
+			g.DrawString( strPulse, f, b, PrintArea.X+(int)(this.Width*PrintXScale*6f/9), PrintArea.Y+(int)(y*PrintYScale) );
 			
 			if( mShowPP )
 			{
-				g.DrawString( strPP, f, b, PrintArea.X+(int)(this.Width*PrintXScale*7f/9), PrintArea.Y+(int)(y*PrintXScale) );
+				g.DrawString( strPP, f, b, PrintArea.X+(int)(this.Width*PrintXScale*7f/9), PrintArea.Y+(int)(y*PrintYScale) );
 			}
 			else
 			{
-				g.DrawString( strMap, f, b, PrintArea.X+(int)(this.Width*PrintXScale*7f/9), PrintArea.Y+(int)(y*PrintXScale) );
+				g.DrawString( strMap, f, b, PrintArea.X+(int)(this.Width*PrintXScale*7f/9), PrintArea.Y+(int)(y*PrintYScale) );
 			}
 
-			g.DrawString( strComm, f, b, PrintArea.X+(int)(this.Width*(8f)/9*PrintXScale), PrintArea.Y+(int)(y*PrintXScale) ); 
+			g.DrawString( strComm, f, b, PrintArea.X+(int)(this.Width*(8f)/9*PrintXScale), PrintArea.Y+(int)(y*PrintYScale) ); 
+			b.Dispose();
 		}
 
 		#endregion

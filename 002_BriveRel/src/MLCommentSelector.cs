@@ -405,6 +405,8 @@ namespace BriveRel
 						// CommentDurationChanged is raised, so handlers that read Comments see the
 						// new end date.
 						cRec.comment.endDay = GetDatefromX(e.X);
+						// As drawn, the mark keeps at least its begin day.
+						if (cRec.comment.endDay < cRec.comment.beginDay) cRec.comment.endDay = cRec.comment.beginDay;
 						comments[mCurrentIndex] = cRec;
 
 						if (CommentDurationChanged!=null)
@@ -439,6 +441,8 @@ namespace BriveRel
 							// The begin date follows the same rule: write back first, then raise
 							// CommentDurationChanged and SelectComment.
 							cRec.comment.beginDay = GetDatefromX(e.X);
+							// As drawn, the mark keeps at least its end day.
+							if (cRec.comment.beginDay > cRec.comment.endDay) cRec.comment.beginDay = cRec.comment.endDay;
 							comments[mCurrentIndex] = cRec;
 
 							if (CommentDurationChanged!=null)
@@ -847,7 +851,7 @@ namespace BriveRel
 					}
 
 			// Printing also rewrites the hit rectangles, now in print coordinates, until the next
-			// paint replaces them.
+			// paint, which PrintGraph asks for, replaces them.
 			crm.leftRC = new Rectangle (rec.X, rec.Y, 5, rec.Height);
 			crm.rightRC = new Rectangle (rec.X + rec.Width - 5, rec.Y, 5, rec.Height);
 			comments[index] = crm;
@@ -867,7 +871,7 @@ namespace BriveRel
 					PrintCommentMark (g, crm, i);
 				}
 			}
-
+			this.Invalidate ();
 		}
 
 		public bool CommentHandler()

@@ -71,7 +71,8 @@ namespace BriveRel
 				string s = globalDefinition.gph_noDataPrompt;
 				// The text is centred in the area to the right of the Y axis: adding YAxisWidth
 				// before halving moves the centre right by half the axis width.
-				g.DrawString(s,globalDefinition.Arial9N,new SolidBrush(Color.Red),(float)(Width + YAxisWidth - g.MeasureString(s,globalDefinition.Arial9N).Width) / 2,(float)((Height-globalDefinition.Arial9N.Height) / 2));
+				using (SolidBrush promptBrush = new SolidBrush(Color.Red))
+					g.DrawString(s,globalDefinition.Arial9N,promptBrush,(float)(Width + YAxisWidth - g.MeasureString(s,globalDefinition.Arial9N).Width) / 2,(float)((Height-globalDefinition.Arial9N.Height) / 2));
 			}
 			
 		}
@@ -92,6 +93,7 @@ namespace BriveRel
 			g.DrawLine(p,YAxisWidth,pt1.Y,Width,pt1.Y);
 			// Stops 13 pixels above the bottom edge, leaving that strip for the X axis.
 			g.DrawLine(p,pt2.X,0,pt2.X,Height - 13);
+			p.Dispose();
 		}
 		public void DrawPoint(Graphics g)
 		{
@@ -120,7 +122,9 @@ namespace BriveRel
 			g.DrawString(globalDefinition.CorrectUpLeft, font, brush, (float) border + 30, (float) border);
 			g.DrawString(globalDefinition.CorrectDownLeft, font, brush, (float) border + 30, (float) (Height - 30 - border));
 			g.DrawString(globalDefinition.CorrectDownRight, font, brush, (float) (Width - border - g.MeasureString(globalDefinition.CorrectDownRight,font).Width),(float) (Height - 30 - border));
-			g.DrawString(globalDefinition.CorrectUpRight, font,brush, (float) (Width - border - g.MeasureString(globalDefinition.CorrectUpRight,font).Width), (float) border);		}
+			g.DrawString(globalDefinition.CorrectUpRight, font,brush, (float) (Width - border - g.MeasureString(globalDefinition.CorrectUpRight,font).Width), (float) border);
+			brush.Dispose();
+		}
 
 		public void PrintGraph(Graphics g)
 		{
@@ -138,7 +142,8 @@ namespace BriveRel
 			else
 			{
 				string s = globalDefinition.gph_noDataPrompt;
-				g.DrawString(s,globalDefinition.Arial9N,new SolidBrush(Color.Red),(float)(this.PrintArea.Width + YAxisWidth - g.MeasureString(s,globalDefinition.Arial9N).Width) / 2,(float)((this.PrintArea.Height-globalDefinition.Arial9N.Height) / 2));
+				using (SolidBrush promptBrush = new SolidBrush(Color.Red))
+					g.DrawString(s,globalDefinition.Arial9N,promptBrush,this.PrintArea.X + (float)(this.PrintArea.Width + YAxisWidth - g.MeasureString(s,globalDefinition.Arial9N).Width) / 2,this.PrintArea.Y + (float)((this.PrintArea.Height-globalDefinition.Arial9N.Height) / 2));
 			}
 		}
 		
@@ -158,6 +163,7 @@ namespace BriveRel
 			pt2 = globalDefinition.FromPointFToPoint(this.OnToGraphics(new PointF((float)mSysStandard,0)));
 			g.DrawLine(p,PrintArea.X + (int) (YAxisWidth * PrintXScale),PrintArea.Y + (int)(pt1.Y * PrintYScale),PrintArea.X + (int)(Width * PrintXScale),PrintArea.Y + (int)(pt1.Y * PrintYScale));
 			g.DrawLine(p,PrintArea.X + (int)(pt2.X * PrintXScale),PrintArea.Y,PrintArea.X + (int)(pt2.X * PrintXScale),PrintArea.Y + (int)((Height - 13) * PrintYScale));
+			p.Dispose();
 		}
 		public void PrintPoint(Graphics g)
 		{
@@ -187,15 +193,16 @@ namespace BriveRel
 			// print surface and subtracted after scaling.
 			g.DrawString(globalDefinition.CorrectDownRight, font, brush, this.PrintArea.X + (float) (Width - border) * PrintXScale - (float)g.MeasureString(globalDefinition.CorrectDownRight,font).Width,this.PrintArea.Y + (float) (Height - 30 - border) * PrintYScale);
 			g.DrawString(globalDefinition.CorrectUpRight, font,brush, this.PrintArea.X + (this.Width - border) * PrintXScale - g.MeasureString(globalDefinition.CorrectUpRight,font).Width,this.PrintArea.Y + border * PrintYScale);		
+			brush.Dispose();
 		}
 
 		public new void SetXAxis(AxisData xad)
 		{
-			base.XAxisData = xad;
+			this.XAxisData = xad;
 		}
 		public new void SetYAxis(AxisData yad)
 		{
-			base.YAxisData = yad;
+			this.YAxisData = yad;
 		}
 		#endregion
 

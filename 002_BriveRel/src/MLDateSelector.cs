@@ -280,6 +280,8 @@ namespace BriveRel
 		{
 			if (this.mMonth == 1)
 			{
+				// Year 1 has no year before it, so its January stays.
+				if (this.mYear == DateTime.MinValue.Year) return;
 				this.mYear --;
 				this.mMonth = 12;
 			}

@@ -69,9 +69,10 @@ namespace BriveRel
 
 				// (Width + YAxisWidth - textWidth) / 2 centres the text in the span to the right
 				// of the Y axis.
+				using (SolidBrush promptBrush = new SolidBrush(Color.Red))
 				g.DrawString(tmptxt,
 					globalDefinition.Arial9N,
-					new SolidBrush(Color.Red),
+					promptBrush,
 					(this.Width + YAxisWidth - g.MeasureString(tmptxt, globalDefinition.Arial9N).Width) / 2  ,
 						(int)(this.Height - globalDefinition.Arial9N.Height) / 2);
 			}
@@ -115,16 +116,18 @@ namespace BriveRel
 				GetWorkingArea.Left+2,
 				GetWorkingArea.Top+2);
 			// The vertical axis starts 30 pixels down, which leaves room for the title.
-			g.DrawLine(new Pen(Color.Black, 2),
+			Pen axisPen = new Pen(Color.Black, 2);
+			g.DrawLine(axisPen,
 				GetWorkingArea.Left,
 				GetWorkingArea.Top+30,
 				GetWorkingArea.Left,
 				GetWorkingArea.Bottom);
-			g.DrawLine(new Pen(Color.Black, 2),
+			g.DrawLine(axisPen,
 				GetWorkingArea.Left,
 				GetWorkingArea.Bottom,
 				GetWorkingArea.Right,
 				GetWorkingArea.Bottom);
+			axisPen.Dispose();
 
 
 		}
@@ -154,12 +157,12 @@ namespace BriveRel
 
 		public void SetXAxis(AxisData xad)
 		{
-			base.XAxisData = xad;
+			base.XAxisData = mxd = xad;
 		}
 
 		public void SetYAxis(AxisData yad)
 		{
-			base.YAxisData = yad;
+			base.YAxisData = myd = yad;
 		}
 		public void PrintGraph(Graphics g)
 		{
@@ -176,9 +179,10 @@ namespace BriveRel
 			{
 				tmptxt = globalDefinition.gph_noDataPrompt;
 
+				using (SolidBrush promptBrush = new SolidBrush(Color.Red))
 				g.DrawString(tmptxt,
 					globalDefinition.Arial9N,
-					new SolidBrush(Color.Red),
+					promptBrush,
 					PrintArea.X + (int)((this.Width + YAxisWidth - g.MeasureString(tmptxt, globalDefinition.Arial9N).Width) * PrintXScale/ 2f),
 					PrintArea.Y + (int)((this.Height - globalDefinition.Arial9N.Height) * PrintYScale) / 2);
 			}
@@ -190,16 +194,18 @@ namespace BriveRel
 				globalDefinition.TextBrush,
 				PrintArea.X + (int)((GetWorkingArea.Left + 20) * PrintXScale),
 				PrintArea.Y + (int)((GetWorkingArea.Top + 2) * PrintYScale));
-			g.DrawLine(new Pen(Color.Black, 2),
+			Pen axisPen = new Pen(Color.Black, 2);
+			g.DrawLine(axisPen,
 				PrintArea.X + (int)(GetWorkingArea.Left * PrintXScale),
 				PrintArea.Y + (int)((GetWorkingArea.Top + 30) * PrintYScale),
 				PrintArea.X + (int)(GetWorkingArea.Left * PrintXScale),
 				PrintArea.Y + (int)(GetWorkingArea.Bottom * PrintYScale));
-			g.DrawLine(new Pen(Color.Black, 2),
+			g.DrawLine(axisPen,
 				PrintArea.X + (int)(GetWorkingArea.Left * PrintXScale),
 				PrintArea.Y + (int)(GetWorkingArea.Bottom * PrintYScale),
 				PrintArea.X + (int)(GetWorkingArea.Right * PrintXScale),
 				PrintArea.Y + (int)(GetWorkingArea.Bottom * PrintYScale));
+			axisPen.Dispose();
 		}
 		public void PrintBar(Graphics g)
 		{

@@ -162,7 +162,7 @@ namespace BriveRel {
         public void DrawGraph(Graphics g)
         {
             
-            g.DrawString(GraphTitle, globalDefinition.Arial8N, new SolidBrush(Color.Black), 3 + YAxisWidth, 3);
+            g.DrawString(GraphTitle, globalDefinition.Arial8N, globalDefinition.TextBrush, 3 + YAxisWidth, 3);
 
             // Transfer marks are drawn before the data so the readings stay visible above the
             // translucent bands.
@@ -335,15 +335,17 @@ namespace BriveRel {
             int WKY = GetWorkingArea.Top + GetWorkingArea.Height / 2;
 
             // Horizontal reference lines at the systolic and diastolic standard values, spanning
-            // the whole x label range. They are drawn before the readings, so the band paints over
-            // them.
+            // the whole x label range, when DrawStandLine is set. They are drawn before the
+            // readings, so the band paints over them.
+            Pen standardPen = new Pen(Color.FromArgb(100,150,10,10),2 );
             p5 = globalDefinition.FromPointFToPoint(OnToGraphics(new PointF(XLabelMin,SysStandard)));
             p6 = globalDefinition.FromPointFToPoint(OnToGraphics(new PointF(XLabelMax,SysStandard)));
-            g.DrawLine(new Pen(Color.FromArgb(100,150,10,10),2 ),p5,p6);
+            if (DrawStandLine) g.DrawLine(standardPen,p5,p6);
 
             p5 = globalDefinition.FromPointFToPoint(OnToGraphics(new PointF(XLabelMin,DiaStandard)));
             p6 = globalDefinition.FromPointFToPoint(OnToGraphics(new PointF(XLabelMax,DiaStandard)));
-            g.DrawLine(new Pen(Color.FromArgb(100,150,10,10),2 ),p5,p6);
+            if (DrawStandLine) g.DrawLine(standardPen,p5,p6);
+            standardPen.Dispose();
 
             for (int i =0; i< mMea.Count;i++)
             {
@@ -466,7 +468,8 @@ namespace BriveRel {
                         // The mark covers one whole day column, from day ts.Days to ts.Days+1,
                         // over the full y label range.
                         p2 = globalDefinition.FromPointFToPoint(OnToGraphics(new PointF(ts.Days+1,YLabelMax)));
-                        g.FillRectangle(new SolidBrush(Color.FromArgb(50,255,255,0)),p1.X,p2.Y,p2.X-p1.X , p1.Y-p2.Y);
+                        using (SolidBrush markBrush = new SolidBrush(Color.FromArgb(50,255,255,0)))
+                            g.FillRectangle(markBrush,p1.X,p2.Y,p2.X-p1.X , p1.Y-p2.Y);
                     }
                 }
             }
@@ -480,7 +483,7 @@ namespace BriveRel {
 			PrintAxis(g);
 			PrintGrid(g);
 			
-			g.DrawString(GraphTitle, globalDefinition.Arial8N, new SolidBrush(Color.Black), PrintArea.X+3+YAxisWidth, PrintArea.Y + 3);
+			g.DrawString(GraphTitle, globalDefinition.Arial8N, globalDefinition.TextBrush, PrintArea.X+3+YAxisWidth, PrintArea.Y + 3);
 
 			if (mMea.Count > 0)
 			{
@@ -499,9 +502,9 @@ namespace BriveRel {
 			{
 				string str = globalDefinition.gph_noDataPrompt;
 				
-				// Centres the prompt using only the print area's size. PrintArea.X and PrintArea.Y
-				// are not added here.
-				g.DrawString(str,globalDefinition.Arial9N, new SolidBrush(Color.Red), (PrintArea.Width + YAxisWidth -g.MeasureString(str,globalDefinition.Arial9N).Width)/2 , (PrintArea.Height - globalDefinition.Arial9N.Height)/2);
+				// Centres the prompt in the print area.
+				using (SolidBrush promptBrush = new SolidBrush(Color.Red))
+					g.DrawString(str,globalDefinition.Arial9N, promptBrush, PrintArea.X + (PrintArea.Width + YAxisWidth -g.MeasureString(str,globalDefinition.Arial9N).Width)/2 , PrintArea.Y + (PrintArea.Height - globalDefinition.Arial9N.Height)/2);
 			}
 		}
 		
@@ -544,16 +547,14 @@ namespace BriveRel {
 					if (!RCTGle.Contains( p1.X,WKY)&& (RCTGle.Contains(p2.X, WKY)))
 					{
 						p1.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - RCTGle.Left ) / (float)(p1.X - p2.X))); 
-                        // The clipped x is set from the unscaled working-area left plus the print
-                        // origin, not from RCTGle.
-                        p1.X = PrintArea.X + GetWorkingArea.Left;
+                        p1.X = RCTGle.Left;
 						globalDefinition.DrawPoint(g,Color.Black,p2);
 						if (duration.Days <= 7)  g.DrawLine(globalDefinition.linePen,p1,p2);
 					}
 					else if ((RCTGle.Contains(p1.X, WKY)) && (!RCTGle.Contains(p2.X, WKY)))
 					{
 						p2.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - (RCTGle.Left + RCTGle.Width)) / (float)(p1.X - p2.X))); 
-                        p2.X = PrintArea.X + GetWorkingArea.Left + RCTGle.Width;
+                        p2.X = RCTGle.Left + RCTGle.Width;
 						if (duration.Days <= 7)  g.DrawLine(globalDefinition.linePen,p1,p2);
 					}
 					else if ((RCTGle.Contains(p1.X, WKY)) && (RCTGle.Contains(p2.X, WKY)))
@@ -564,7 +565,7 @@ namespace BriveRel {
 				}
 				else
 				{
-                    if (p2.X >= GetWorkingArea.Left) globalDefinition.DrawPoint(g, Color.Black, p2);
+                    if (p2.X >= RCTGle.Left) globalDefinition.DrawPoint(g, Color.Black, p2);
 				}
 			}
 		}
@@ -591,13 +592,15 @@ namespace BriveRel {
             p5 = new Point(PrintArea.X + (int)(ppt.X * PrintXScale), PrintArea.Y + (int)(ppt.Y * PrintYScale));
             p6 = new Point(PrintArea.X + (int)(ppt3.X * PrintXScale), PrintArea.Y + (int)(ppt3.Y * PrintYScale));
 
-            g.DrawLine(new Pen(Color.FromArgb(100, 150, 10, 10), 2), p5, p6);
+            Pen standardPen = new Pen(Color.FromArgb(100, 150, 10, 10), 2);
+            if (DrawStandLine) g.DrawLine(standardPen, p5, p6);
             ppt = OnToGraphics(new PointF(XLabelMin,DiaStandard));
             ppt3 = OnToGraphics(new PointF(XLabelMax,DiaStandard));
             p5 = new Point(PrintArea.X + (int)(ppt.X * PrintXScale), PrintArea.Y + (int)(ppt.Y * PrintYScale));
             p6 = new Point(PrintArea.X + (int)(ppt3.X * PrintXScale), PrintArea.Y + (int)(ppt3.Y * PrintYScale));
 
-            g.DrawLine(new Pen(Color.FromArgb(100, 150, 10, 10), 2), p5, p6);
+            if (DrawStandLine) g.DrawLine(standardPen, p5, p6);
+            standardPen.Dispose();
 
             for (int i = 0; i < mMea.Count; i++)
             {
@@ -621,9 +624,9 @@ namespace BriveRel {
                     if (!RCTGle.Contains(p1.X, WKY) && (RCTGle.Contains(p2.X, WKY)))
                     {
                         p1.Y = p1.Y - (int)((p1.Y - p2.Y) * ((float)(p1.X - RCTGle.Left) / (float)(p1.X - p2.X)));
-                        p1.X = PrintArea.X + GetWorkingArea.Left;
+                        p1.X = RCTGle.Left;
                         p3.Y = p3.Y - (int)((p3.Y - p4.Y) * ((float)(p3.X - RCTGle.Left) / (float)(p3.X - p4.X)));
-                        p3.X = PrintArea.X + GetWorkingArea.Left;
+                        p3.X = RCTGle.Left;
 
                         if (duration.Days <= 7)
                         {
@@ -643,9 +646,9 @@ namespace BriveRel {
                     else if ((RCTGle.Contains(p1.X, WKY)) && (!RCTGle.Contains(p2.X, WKY)))
                     {
                         p2.Y = p1.Y - (int)((p1.Y - p2.Y) * ((float)(p1.X - (RCTGle.Left + RCTGle.Width)) / (float)(p1.X - p2.X)));
-                        p2.X = PrintArea.X + GetWorkingArea.Left + RCTGle.Width;
+                        p2.X = RCTGle.Left + RCTGle.Width;
                         p4.Y = p3.Y - (int)((p3.Y - p4.Y) * ((float)(p3.X - (RCTGle.Left + RCTGle.Width)) / (float)(p3.X - p4.X)));
-                        p4.X = PrintArea.X + GetWorkingArea.Left + RCTGle.Width;
+                        p4.X = RCTGle.Left + RCTGle.Width;
                         if (duration.Days <= 7)
                         {
                             g.DrawLine(globalDefinition.linePen, p1, p2);
@@ -677,7 +680,7 @@ namespace BriveRel {
                 }
                 else
                 {
-                    if (p2.X >= GetWorkingArea.Left)
+                    if (p2.X >= RCTGle.Left)
                     {
                         globalDefinition.DrawPoint(g, Color.Black, p2);
                         globalDefinition.DrawPoint(g, Color.Black, p4);
@@ -697,15 +700,17 @@ namespace BriveRel {
             for (int i = 0; i < mDataTransferLog.Count; i++)
             {
                 dtr = (DataTransferRec)mDataTransferLog[i];
-                // Unlike the screen version, every log entry is marked here, with no start-date or
-                // same-day check.
-                ts = dtr.tranDate.Subtract(mStartDay);
+                // As on screen, days before the start, or with no start set, are skipped; unlike
+                // the screen version, there is no same-day check.
+                ts = dtr.tranDate.Date.Subtract(mStartDay);
+                if (mStartDay.Year == 1 || ts.Days < 0) continue;
 
                 PointF pp = OnToGraphics(new PointF(ts.Days, YLabelMin));
                 PointF ppt = OnToGraphics(new PointF(ts.Days+1, YLabelMax));
                 p1 = new Point(PrintArea.X + (int)(pp.X * PrintXScale), PrintArea.Y + (int)(pp.Y * PrintYScale));
                 p2 = new Point(PrintArea.X + (int)(ppt.X * PrintXScale), PrintArea.Y + (int)(ppt.Y * PrintYScale));
-                g.FillRectangle(new SolidBrush(Color.FromArgb(50, 255, 255, 0)), p1.X, p2.Y, p2.X - p1.X, p1.Y - p2.Y);
+                using (SolidBrush markBrush = new SolidBrush(Color.FromArgb(50, 255, 255, 0)))
+                    g.FillRectangle(markBrush, p1.X, p2.Y, p2.X - p1.X, p1.Y - p2.Y);
 
             }
         }

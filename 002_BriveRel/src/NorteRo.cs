@@ -438,6 +438,7 @@ namespace BriveRel
 				}
 				// The title is drawn at the control origin, not at R.
 				g.DrawString(mtitle,globalDefinition.Arial7N,textplate,0,0);
+				textplate.Dispose();
 			}
 			public void YAxisPrint(Graphics g,Rectangle R) 
 			{	
@@ -458,6 +459,7 @@ namespace BriveRel
 					mCounter++;
 				}
 				g.DrawString(mtitle,globalDefinition.Arial7N,textplate,this.PrintOP.X,this.PrintOP.Y);
+				textplate.Dispose();
 			}
 
 		};
@@ -549,6 +551,7 @@ namespace BriveRel
 				// The title is right-aligned 5 pixels in from the strip edge, measured in Arial6N
 				// but drawn in Arial8N.
 				g.DrawString(mtitle,globalDefinition.Arial8N,textplate,R.Right-g.MeasureString(mtitle,globalDefinition.Arial6N).Width-5,R.Bottom-globalDefinition.Arial8N.Height);
+				textplate.Dispose();
 			}
 
 			public void XAxisPrint(Graphics g,Rectangle R) 

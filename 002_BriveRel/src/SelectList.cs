@@ -107,10 +107,10 @@ namespace BriveRel
 		{			
 			base.OnMouseDown (e);
 			if(mHasSelected){
-				// A Selected handler takes precedence; the owning box is written only when nobody
-				// listens.
+				// A Selected handler takes precedence; the owning box, when there is one, is written
+				// only when nobody listens.
 				if(Selected!=null)Selected(this,mcurrent);
-				else mlTB.text =Items[mcurrent];
+				else if(mlTB!=null) mlTB.text =Items[mcurrent];
 				base.Dispose();	
 			}
 		}

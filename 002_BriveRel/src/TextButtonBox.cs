@@ -76,7 +76,8 @@ namespace BriveRel
 					// The label widens to fit the caption plus 5 px. The text box shrinks and
 					// shifts right by the same amount, so its right edge stays put. The label
 					// never narrows here.
-					int dx =(int)(this.CreateGraphics().MeasureString(mPretext,label1.Font).Width+5);
+					int dx;
+					using (Graphics g = this.CreateGraphics()) dx =(int)(g.MeasureString(mPretext,label1.Font).Width+5);
 					if(dx>label1.Width)
 					{
 						textBox1.Width =textBox1.Width - (dx-label1.Width);
@@ -184,6 +185,7 @@ namespace BriveRel
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			mPressed=false;this.Invalidate();this.Update();
+			base.OnMouseUp(e);
 		}
 		protected override void OnResize(EventArgs e)
 		{
@@ -192,7 +194,7 @@ namespace BriveRel
 			label1.Height =this.Height-6;
 			label1.Top = (this.Height - label1.Height)/2;
 			label1.Left =0;
-			label1.Width = (int)(this.CreateGraphics().MeasureString(mPretext, this.Font).Width +2);
+			using (Graphics g = this.CreateGraphics()) label1.Width = (int)(g.MeasureString(mPretext, this.Font).Width +2);
 			textBox1.Top = (this.Height - textBox1.Height)/2;
 			textBox1.Left = 3+label1.Width;
 			base.OnResize (e);

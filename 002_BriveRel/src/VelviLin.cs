@@ -94,7 +94,7 @@ namespace BriveRel
 
 			InitializeComponent();
 			// This Graphics is kept for GetTotalLines to measure text and lives as long as the
-			// control.
+			// control, which disposes it.
 			thisGraphics=this.CreateGraphics();		
 			textBox1.Top=0; textBox1.Left=0;
 			textBox1.Width=this.Width;
@@ -118,6 +118,7 @@ namespace BriveRel
 			this.textBox1.TabIndex = 0;
 			this.textBox1.Text = "";
 			this.textBox1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox1_TextChanged);
+			this.textBox1.TextChanged += new System.EventHandler(this.textBox1_TextPosted);
 			this.textBox1.LostFocus += new System.EventHandler(LostFocused);
 			// 
 			// VelviLin
@@ -135,12 +136,13 @@ namespace BriveRel
 				{
 					components.Dispose();
 				}
+				thisGraphics.Dispose();
 			}
 			base.Dispose( disposing );
 		}
 		/// <summary>
 		/// Wired to KeyPress, so the line count is recomputed from the text before the pressed key
-		/// has been applied.
+		/// has been applied; textBox1_TextPosted, wired to TextChanged, counts again after it.
 		/// </summary>
 		private void textBox1_TextChanged(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{			

@@ -77,6 +77,43 @@ namespace BPA.Tests
 			}
 		}
 
+		private static Bitmap PrintChart(MLLineChart c, Rectangle area)
+		{
+			Bitmap page = new Bitmap(area.Right + 100, area.Bottom + 100);
+			using (Graphics g = Graphics.FromImage(page))
+			{
+				g.Clear(Color.White);
+				c.PrintArea = area;
+				c.PrintGraph(g);
+			}
+			return page;
+		}
+
+		[Fact]
+		public void PrintedChartsClipAReadingPastTheLastDayAtThePlotsPrintedEdge()
+		{
+			foreach (ChartType type in new ChartType[] { ChartType.OneLine, ChartType.Filled })
+			{
+				ArrayList readings = Readings();
+				MLLineChart c = LineChart(type, readings);
+				using (Form f = Ui.Show(c, 400, 200))
+				{
+					Ui.Paint(c);
+					Rectangle area = new Rectangle(100, 100, 800, 400);
+					Bitmap within = PrintChart(c, area);
+					readings.Add(Rec(new DateTime(2026, 12, 6, 8, 0, 0), 140, 90, 90));
+					Bitmap past = PrintChart(c, area);
+					// the last printed working-area column, scaled by 2
+					int edge = area.X + (int)(c.GetWorkingArea.X * 2f) + (int)(c.GetWorkingArea.Width * 2f);
+					int differ = 0;
+					for (int x = edge - c.GetWorkingArea.X + 2; x < edge - 1; x++)
+						for (int y = area.Top; y < area.Bottom; y++)
+							if (within.GetPixel(x, y) != past.GetPixel(x, y)) differ++;
+					Assert.True(differ > 0, type.ToString());
+				}
+			}
+		}
+
 		[Fact]
 		public void ChartsWithoutReadingsShowTheNoDataPrompt()
 		{
@@ -107,6 +144,11 @@ namespace BPA.Tests
 				c.Population = 5;
 				c.StatData = bands;
 				Assert.Equal(30, c.XLabelMax);
+				AxisData y = ((NorteRo)c).YAxisData;
+				y.Max = 200;
+				c.SetYAxis(y);
+				c.PerformLayout();
+				Assert.Equal(200, ((NorteRo)c).YAxisData.Max);
 			}
 		}
 
@@ -129,6 +171,15 @@ namespace BPA.Tests
 				}
 				Rectangle high = ((MeasureRecMark)c.MeasureRecs[1]).RC3, low = ((MeasureRecMark)c.MeasureRecs[2]).RC3;
 				Assert.True(high.X > low.X && high.Y < low.Y);
+
+				// axes set whole stay set through the next layout
+				AxisData x = c.XAxisData, y = c.YAxisData;
+				x.Max = 200; y.Max = 120;
+				c.SetXAxis(x);
+				c.SetYAxis(y);
+				c.PerformLayout();
+				Assert.Equal(200, ((NorteRo)c).XAxisData.Max);
+				Assert.Equal(120, ((NorteRo)c).YAxisData.Max);
 			}
 		}
 	}

@@ -39,11 +39,18 @@ namespace BPA.Tests
 				Assert.Equal(5, s.CommentRecOnPanel.CommentID);
 
 				Ui.Paint(s);
-				Ui.Mouse(s, "OnMouseDown", 157, 5);
-				Ui.Mouse(s, "OnMouseMove", 300, 5);
-				Ui.Mouse(s, "OnMouseUp", 300, 5);
+				Ui.Drag(s, 157, 300, 5);
 				Assert.Equal(new DateTime(2026, 12, 8), changed.endDay);
 				Assert.Equal(new DateTime(2026, 12, 8), ((CommentMark)s.Comments[0]).comment.endDay);
+
+				// an end dragged past the other stops at it, as the bar is drawn
+				Ui.Paint(s);
+				Ui.Drag(s, 82, 390, 5);
+				Assert.Equal(new DateTime(2026, 12, 8), changed.beginDay);
+				Ui.Paint(s);
+				Ui.Drag(s, 317, 20, 5);
+				Assert.Equal(new DateTime(2026, 12, 8), changed.endDay);
+				Assert.Equal(new DateTime(2026, 12, 8), ((CommentMark)s.Comments[0]).comment.beginDay);
 
 				s.AddCommentMark(new DateTime(2026, 12, 9, 15, 0, 0));
 				Assert.Equal(2, s.Comments.Count);
@@ -87,6 +94,14 @@ namespace BPA.Tests
 			Ui.Mouse(t, "OnMouseDown", m.leftRC.X + 3, m.leftRC.Y + 3);
 			Assert.Equal(0, selected);
 			Assert.Equal(7, t.CurrentSelectedCommentID);
+
+			// scrolled by 10, a comment over the first two days keeps their two rows
+			t.Comments.Add(Comment(8, new DateTime(2026, 12, 1), new DateTime(2026, 12, 2), 1));
+			t.Offset = 10;
+			Ui.Paint(t);
+			m = (CommentMark)t.Comments[1];
+			Assert.Equal(2 - 10, m.leftRC.Y);
+			Assert.Equal(40 - 4, m.leftRC.Height);
 		}
 
 		[Fact]
@@ -146,9 +161,15 @@ namespace BPA.Tests
 				v.ScrollRangeChange += (o, e) => rangeChanged = true;
 				v.CommentTextChanged += (o, e) => textChanged = true;
 				v.CommentText = "one\r\ntwo\r\nthree\r\nfour\r\nfive";
-				Ui.Call(v.Controls[0], "OnKeyPress", new KeyPressEventArgs('x'));
 				Assert.True(rangeChanged);
-				Assert.True(v.SizeDifferential > 0);
+				int five = v.SizeDifferential;
+				Assert.True(five > 0);
+				((TextBox)v.Controls[0]).SelectedText = "\r\nsix\r\nseven";
+				Assert.True(v.SizeDifferential > five);
+				v.Notes = "one\r\ntwo";
+				Assert.True(v.SizeDifferential < five);
+				Ui.Call(v.Controls[0], "OnKeyPress", new KeyPressEventArgs('x'));
+				Assert.True(v.SizeDifferential < five);
 				Ui.Call(v.Controls[0], "OnLostFocus", EventArgs.Empty);
 				Assert.True(textChanged);
 			}

@@ -124,9 +124,7 @@ namespace BPA.Tests
 				Ui.Mouse(picker, "OnMouseDown", 5, 2 * 24 + 5);
 				s.Refresh();
 				m = (CommentMark)s.Comments[0];
-				Ui.Mouse(s, "OnMouseDown", m.rightRC.X + 2, 5);
-				Ui.Mouse(s, "OnMouseMove", s.Width - 5, 5);
-				Ui.Mouse(s, "OnMouseUp", s.Width - 5, 5);
+				Ui.Drag(s, m.rightRC.X + 2, s.Width - 5, 5);
 				p.Restart();
 				ToGraph(p, 1);
 				Press(p.Form.graphButtonPanel, "Commentsbtn");

@@ -46,6 +46,14 @@ namespace BPA.Tests
 			Call(c, method, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
 		}
 
+		/// <summary>Presses at x, moves to toX and lets go there, all at height y.</summary>
+		public static void Drag(Control c, int x, int toX, int y)
+		{
+			Mouse(c, "OnMouseDown", x, y);
+			Mouse(c, "OnMouseMove", toX, y);
+			Mouse(c, "OnMouseUp", toX, y);
+		}
+
 		public static void Click(Control c, int x, int y)
 		{
 			Mouse(c, "OnMouseDown", x, y);
