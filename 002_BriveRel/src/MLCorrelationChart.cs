@@ -145,6 +145,7 @@ namespace BriveRel
 				using (SolidBrush promptBrush = new SolidBrush(Color.Red))
 					g.DrawString(s,globalDefinition.Arial9N,promptBrush,this.PrintArea.X + (float)(this.PrintArea.Width + YAxisWidth - g.MeasureString(s,globalDefinition.Arial9N).Width) / 2,this.PrintArea.Y + (float)((this.PrintArea.Height-globalDefinition.Arial9N.Height) / 2));
 			}
+			this.Invalidate();
 		}
 		
 		public void PrintWorkArea(Graphics g)
@@ -177,7 +178,8 @@ namespace BriveRel
 				pt = new Point(PrintArea.X + (int) (pt1.X * PrintXScale),PrintArea.Y + (int)(pt1.Y * PrintYScale));
 				globalDefinition.DrawPoint(g,Color.Black,pt);
 				// The hit rectangle is overwritten with printed coordinates, so after printing it
-				// no longer matches the on-screen point until the next repaint.
+				// no longer matches the on-screen point until the next repaint, which PrintGraph
+				// asks for.
 				meamark.RC3 = globalDefinition.GetPointRect(pt);
 				this.mMea[i] = meamark;
 			}

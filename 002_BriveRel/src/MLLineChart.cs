@@ -506,6 +506,8 @@ namespace BriveRel {
 				using (SolidBrush promptBrush = new SolidBrush(Color.Red))
 					g.DrawString(str,globalDefinition.Arial9N, promptBrush, PrintArea.X + (PrintArea.Width + YAxisWidth -g.MeasureString(str,globalDefinition.Arial9N).Width)/2 , PrintArea.Y + (PrintArea.Height - globalDefinition.Arial9N.Height)/2);
 			}
+			// Printing left the hit rectangles in page coordinates; the next paint restores them.
+			this.Invalidate();
 		}
 		
 		public void PrintOneLine(Graphics g)
