@@ -288,9 +288,9 @@ namespace BPAControl
                 {
                     // Incomplete edits are never saved and the current patient stays loaded, with its ID
                     // and its row in the list.
-                    patientSelectorPanel1.SuspendPatientChange = true;
                     AppManager.systemManager.CurrentID = pCurrent.ID;
                     MLOkDialog.MessageBox(globalDefinition.Dia_LackNecessaryFieldTitle, globalDefinition.Dia_LackNecessaryField, this);
+                    SelectPatientIndex = GetListIndexByID(pCurrent.ID);
                 }
             }
             else if (AppManager.patientManager.patientState == PatientManagerState.On_Add_New_Info)
