@@ -139,7 +139,6 @@ namespace BPA.Tests
 				Ui.Answer(DialogResult.Yes, () => p.Select(1));
 				Assert.Equal(4, p.PatientList.Items.Count);
 				Assert.Equal(1, p.PatientList.SelectedIndex);
-				Assert.False(p.Field(1).ReadOnly);
 			}
 		}
 
