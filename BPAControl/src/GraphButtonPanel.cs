@@ -21,7 +21,7 @@ namespace BPAControl
 		private MLPushButton Statisticsbtn;
 		private MLPushButton Graphbtn;
 		private MLPushButton Histogrambtn;
-		private MLRoundConnerButton DataTransferbtn;
+		private MLRoundCornerButton DataTransferbtn;
 		private MLPushButton Correlationbtn;
 		private System.Windows.Forms.Label correlationlbl;
 		public event SelectEventHandle LeftPanelChange;
@@ -141,7 +141,7 @@ namespace BPAControl
 			this.Statisticsbtn = new BriveRel.MLPushButton();
 			this.Graphbtn = new BriveRel.MLPushButton();
 			this.Histogrambtn = new BriveRel.MLPushButton();
-			this.DataTransferbtn = new BriveRel.MLRoundConnerButton();
+			this.DataTransferbtn = new BriveRel.MLRoundCornerButton();
 			this.Correlationbtn = new BriveRel.MLPushButton();
 			this.correlationlbl = new System.Windows.Forms.Label();
 			this.SuspendLayout();
@@ -268,7 +268,7 @@ namespace BPAControl
 			this.DataTransferbtn.Name = "DataTransferbtn";
 			this.DataTransferbtn.Size = new System.Drawing.Size(34, 33);
 			this.DataTransferbtn.TabIndex = 21;
-			this.DataTransferbtn.Text = "mlRoundConnerButton1";
+			this.DataTransferbtn.Text = "mlRoundCornerButton1";
 			this.DataTransferbtn.myClick += new System.EventHandler(this.DataTransferbtn_Click);
 			// 
 			// Correlationbtn

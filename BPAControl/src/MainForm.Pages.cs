@@ -28,7 +28,7 @@ namespace BPAControl
 		public VScrollBar tableScroll;
 		public Panel leftPanel;
 		public Panel commentsPanel;
-		public VelviLin commentText;
+		public MLCommentBox commentText;
 		public Button degreeButton;
 		public Label statisticsLabel;
 
@@ -100,7 +100,7 @@ namespace BPAControl
 
 			commentsPanel = new Panel();
 			commentsPanel.Dock = DockStyle.Fill;
-			commentText = new VelviLin();
+			commentText = new MLCommentBox();
 			commentText.SetBounds(8, 8, 164, 160);
 			commentText.ReadOnly = true;
 			commentText.CommentTextChanged += new EventHandler(commentText_CommentTextChanged);
@@ -326,7 +326,7 @@ namespace BPAControl
 		private void degreeButton_Click(object sender, EventArgs e)
 		{
 			if (!HasSelectedComment) return;
-			VelviLinDegreeSelector picker = new VelviLinDegreeSelector();
+			MLCommentDegreeSelector picker = new MLCommentDegreeSelector();
 			picker.Location = new Point(degreeButton.Right - globalDefinition.CommentDegreeBackgroung.Width, degreeButton.Top);
 			picker.CommentDegreeChaned += new ListSelectEventHandle(picker_CommentDegreeChaned);
 			commentsPanel.Controls.Add(picker);

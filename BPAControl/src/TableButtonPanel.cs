@@ -16,7 +16,7 @@ namespace BPAControl
 		private System.Windows.Forms.Label Statisticslbl;
 		private BriveRel.MLPushButton Commentsbtn;
 		private BriveRel.MLPushButton Statisticsbtn;
-		private BriveRel.MLRoundConnerButton DataTransferbtn;
+		private BriveRel.MLRoundCornerButton DataTransferbtn;
 		private System.ComponentModel.Container components;
 		
 		//UserControl 重写 dispose 以清理组件列表。
@@ -43,7 +43,7 @@ namespace BPAControl
             this.DataTransferlbl = new System.Windows.Forms.Label();
             this.Commentsbtn = new BriveRel.MLPushButton();
             this.Statisticsbtn = new BriveRel.MLPushButton();
-            this.DataTransferbtn = new BriveRel.MLRoundConnerButton();
+            this.DataTransferbtn = new BriveRel.MLRoundCornerButton();
             this.SuspendLayout();
             // 
             // Commentslbl
@@ -118,7 +118,7 @@ namespace BPAControl
             this.DataTransferbtn.Name = "DataTransferbtn";
             this.DataTransferbtn.Size = new System.Drawing.Size(34, 33);
             this.DataTransferbtn.TabIndex = 21;
-            this.DataTransferbtn.Text = "mlRoundConnerButton1";
+            this.DataTransferbtn.Text = "mlRoundCornerButton1";
             this.DataTransferbtn.myClick += new System.EventHandler(this.DataTransferbtn_Click);
             // 
             // TableButtonPanel

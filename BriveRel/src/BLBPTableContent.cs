@@ -76,7 +76,7 @@ namespace BriveRel
 			dr.rc = new Rectangle( 0, 0,
 				0, 0 );
 
-			General.globalDefinition.DrawRoundConner( pe.Graphics, 
+			General.globalDefinition.DrawRoundCorner( pe.Graphics, 
 				Color.White, 1, new Rectangle( 0, 0, Width, Height ), true );
 
 			if ( ( Measures.Count == 0 ) 
@@ -537,7 +537,7 @@ namespace BriveRel
 			Color c = Color.FromArgb( 50, 255, 255, 0 );
 			Rectangle rc = new Rectangle( 0,
 				( mCursorY - Yoffset ), this.Width, 20 );
-			General.globalDefinition.DrawRoundConner( g, c, 1, rc, true );
+			General.globalDefinition.DrawRoundCorner( g, c, 1, rc, true );
 		}
 
 
@@ -1213,7 +1213,7 @@ namespace BriveRel
 					cm = (General.CommentMark)mComments[ i ];
 					Point p = GetNextCommentLoc( i );
 					Rectangle rc = new Rectangle( p.X, p.Y, 80, 50 );
-					General.globalDefinition.DrawRoundConner( g, 
+					General.globalDefinition.DrawRoundCorner( g, 
 						Color.Black, 1, rc, false );
 					g.DrawString( 
 						General.globalDefinition.DateToString

@@ -181,7 +181,7 @@ namespace BriveRel
 		{
 			Graphics g = pe.Graphics;
 			Rectangle rect = new Rectangle(2, 2, Width - 4, Height - 4);
-			BriveRel.General.globalDefinition.DrawRoundConner(g,Color.FromArgb(100, 0, 0, 0),2,rect,false);
+			BriveRel.General.globalDefinition.DrawRoundCorner(g,Color.FromArgb(100, 0, 0, 0),2,rect,false);
       Rectangle barOutSide = new Rectangle(new Point(16, 60), new Size(250,12));
       Rectangle barINSide = new Rectangle(new Point(16, 60), new Size(250*mPercent/100,12));
           

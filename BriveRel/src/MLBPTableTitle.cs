@@ -122,7 +122,7 @@ namespace BriveRel
 			string strPulseUnit = General.globalDefinition.tbl_lblPulseUnit;
 
 			// Background is painted first so the labels land on top of it.
-			General.globalDefinition.DrawRoundConner( g, Color.White, 1, new Rectangle( 0, 0, this.Width, this.Height ), true );
+			General.globalDefinition.DrawRoundCorner( g, Color.White, 1, new Rectangle( 0, 0, this.Width, this.Height ), true );
 			
 			// Integer arithmetic: Width*1/9 multiplies before dividing, so with Width 512 the time
 			// column starts at 56, not 0.
@@ -189,7 +189,7 @@ namespace BriveRel
 			string strPressureUnit = General.globalDefinition.tbl_lblPressureUnit;
 			string strPulseUnit = General.globalDefinition.tbl_lblPulseUnit;
 
-			General.globalDefinition.DrawRoundConner( g, Color.White, 1, new Rectangle( 0, 0, this.Width, this.Height ), true );
+			General.globalDefinition.DrawRoundCorner( g, Color.White, 1, new Rectangle( 0, 0, this.Width, this.Height ), true );
 			
 			g.DrawString( strDate, f, b, 0, y1 );
 			g.DrawString( strTime, f, b, (this.Width/8 ), y1 );
@@ -349,7 +349,7 @@ namespace BriveRel
 			// printed.
 			int y = ( this.Height-f.Height )/2;
 
-			General.globalDefinition.DrawRoundConner( g, Color.White, 1, new Rectangle( PrintArea.X, PrintArea.Y, (int)(this.Width*PrintXScale), (int)(this.Height*PrintYScale) ), true );
+			General.globalDefinition.DrawRoundCorner( g, Color.White, 1, new Rectangle( PrintArea.X, PrintArea.Y, (int)(this.Width*PrintXScale), (int)(this.Height*PrintYScale) ), true );
 			
 			g.DrawString( strDate, f, b, PrintArea.X, PrintArea.Y+(int)(y*PrintYScale) );
 			g.DrawString( strTime, f, b, PrintArea.X+(int)(this.Width*PrintXScale*1f/8), PrintArea.Y+(int)(y*PrintYScale) );
@@ -401,7 +401,7 @@ namespace BriveRel
 			
 			int y = ( this.Height-f.Height )/2;
 
-			General.globalDefinition.DrawRoundConner( g, Color.White, 1, new Rectangle( PrintArea.X, PrintArea.Y, (int)(this.Width*PrintXScale), (int)(this.Height*PrintYScale) ), true );
+			General.globalDefinition.DrawRoundCorner( g, Color.White, 1, new Rectangle( PrintArea.X, PrintArea.Y, (int)(this.Width*PrintXScale), (int)(this.Height*PrintYScale) ), true );
 			
 			g.DrawString( strDate, f, b, PrintArea.X, PrintArea.Y+(int)(y*PrintYScale) );
 			g.DrawString( strTime, f, b, PrintArea.X+(int)(this.Width*PrintXScale*1f/9), PrintArea.Y+(int)(y*PrintYScale) );

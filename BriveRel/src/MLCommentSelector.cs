@@ -648,7 +648,7 @@ namespace BriveRel
 					markWidth,
 					globalDefinition.Arial8N.Height);
 
-				globalDefinition.DrawRoundConner (g, markColor, 3, rec, false);
+				globalDefinition.DrawRoundCorner (g, markColor, 3, rec, false);
 			}
 			else
 				if ((mstate == CommentSelectorState.DragRightor) && (index == mCurrentIndex))
@@ -662,20 +662,20 @@ namespace BriveRel
 					}
 					rec = new Rectangle ((int)(moffset+(float)mtickWidth*daypos), 0, markWidth, globalDefinition.Arial8N.Height);
 
-					globalDefinition.DrawRoundConner (g, markColor, 3, rec, false);
+					globalDefinition.DrawRoundCorner (g, markColor, 3, rec, false);
 				}
 				else
 					if ((mstate == CommentSelectorState.SelectAItem) && (index == mCurrentIndex))
 					{
 						rec = new Rectangle ((int)(moffset+(float)mtickWidth*daypos), 0, (int)(mtickWidth*(daylong+1)), globalDefinition.Arial8N.Height);
 
-						globalDefinition.DrawRoundConner (g, markColor, 3, rec, false);
+						globalDefinition.DrawRoundCorner (g, markColor, 3, rec, false);
 					}
 					else
 					{
 						
 						rec = new Rectangle ((int)(moffset+(float)mtickWidth*daypos), 0, (int)(mtickWidth*(daylong+1)), globalDefinition.Arial8N.Height);
-						globalDefinition.DrawRoundConner (g, markColor, 1, rec, false);
+						globalDefinition.DrawRoundCorner (g, markColor, 1, rec, false);
 					}
 
 			crm.leftRC = new Rectangle (rec.X, rec.Y, 5, rec.Height);
@@ -806,7 +806,7 @@ namespace BriveRel
 					(int)(rec.Width*(float)PrintXScale),
 					(int)(rec.Height*(float)PrintYScale));
 								
-				globalDefinition.DrawRoundConner (g, markColor, 3, rec, false);
+				globalDefinition.DrawRoundCorner (g, markColor, 3, rec, false);
 			}
 			else
 				if ((mstate == CommentSelectorState.DragRightor) && (index == mCurrentIndex))
@@ -823,7 +823,7 @@ namespace BriveRel
 						(int)(rec.Width*(float)PrintXScale),
 						(int)(rec.Height*(float)PrintYScale));
 
-					globalDefinition.DrawRoundConner (g, markColor, 3, rec, false);
+					globalDefinition.DrawRoundCorner (g, markColor, 3, rec, false);
 				}
 				else
 					if ((mstate == CommentSelectorState.SelectAItem) && (index == mCurrentIndex))
@@ -835,7 +835,7 @@ namespace BriveRel
 							(int)(rec.Width*(float)PrintXScale),
 							(int)(rec.Height*(float)PrintYScale));
 
-						globalDefinition.DrawRoundConner (g, markColor, 3, rec, false);
+						globalDefinition.DrawRoundCorner (g, markColor, 3, rec, false);
 					}
 					else
 					{
@@ -847,7 +847,7 @@ namespace BriveRel
 							(int)(rec.Width*(float)PrintXScale),
 							(int)(rec.Height*(float)PrintYScale));
 
-						globalDefinition.DrawRoundConner (g, markColor, 1, rec, false);
+						globalDefinition.DrawRoundCorner (g, markColor, 1, rec, false);
 					}
 
 			// Printing also rewrites the hit rectangles, now in print coordinates, until the next

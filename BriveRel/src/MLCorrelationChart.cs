@@ -4,13 +4,13 @@ using BriveRel.General;
 
 namespace BriveRel
 {
-	public class MLCorrelationChart : NorteRo
+	public class MLCorrelationChart : MLChart
 	{
 		#region private variable and object declare
 		private int mSysStandard = 0;
 		private int mDiaStandard = 0;
 		private string mGraphTitle;
-		private NorteRo graph = new NorteRo();
+		private MLChart graph = new MLChart();
 		private AxisData mxd;
 		private AxisData myd;
 		private System.Collections.ArrayList mMea = new System.Collections.ArrayList();

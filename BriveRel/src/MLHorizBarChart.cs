@@ -4,10 +4,10 @@ using BriveRel.General;
 
 namespace BriveRel
 {
-	public class MLHorizBarChart : NorteRo
+	public class MLHorizBarChart : MLChart
 	{
 		#region private variables
-		NorteRo graph = new NorteRo();
+		MLChart graph = new MLChart();
 		private HistoRec mSelectedRec;
 		private string mGraphTitle;
 		private AxisData mxd;

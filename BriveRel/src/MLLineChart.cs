@@ -8,13 +8,13 @@ using BriveRel.General;
 using BriveRel;
 
 namespace BriveRel {
-    public class MLLineChart : NorteRo
+    public class MLLineChart : MLChart
     {
         private int mCurrentIndex = 0;
 
         private MeasureRecMark mSelectedRec = new MeasureRecMark();
         private bool mInRegion = false;
-        private NorteRo graph = new NorteRo();
+        private MLChart graph = new MLChart();
         private ArrayList mMea = new ArrayList();
         private ArrayList mDataTransferLog = new ArrayList();
         private  DateTime mStartDay = new DateTime(0);

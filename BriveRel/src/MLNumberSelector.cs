@@ -69,7 +69,7 @@ namespace BriveRel
 			for (int n = 1; n <= mMaxVal; n++)
 			{
 				Rectangle rc = new Rectangle(((n - 1) % Columns) * cell.Width, ((n - 1) / Columns) * cell.Height, cell.Width, cell.Height);
-				if (n == mHover) globalDefinition.DrawRoundConner(g, globalDefinition.SkinBlue, 1, rc, true);
+				if (n == mHover) globalDefinition.DrawRoundCorner(g, globalDefinition.SkinBlue, 1, rc, true);
 				string s = n.ToString();
 				SizeF sz = g.MeasureString(s, Font);
 				g.DrawString(s, Font, globalDefinition.TextBrush, rc.X + (rc.Width - sz.Width) / 2, rc.Y + (rc.Height - sz.Height) / 2);

@@ -43,9 +43,9 @@ namespace BriveRel
 		{
 			Graphics g = e.Graphics;
 			g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-			globalDefinition.DrawRoundConner(g,Color.FromArgb(100,255,255,255),1,this.ClientRectangle,true);
+			globalDefinition.DrawRoundCorner(g,Color.FromArgb(100,255,255,255),1,this.ClientRectangle,true);
 			// Width-1 and Height-1 keep the 1 px outline inside the client area.
-			globalDefinition.DrawRoundConner(g,Color.Black,1,new Rectangle( this.ClientRectangle.Left,this.ClientRectangle.Top,this.ClientRectangle.Width-1,this.ClientRectangle.Height-1),false);
+			globalDefinition.DrawRoundCorner(g,Color.Black,1,new Rectangle( this.ClientRectangle.Left,this.ClientRectangle.Top,this.ClientRectangle.Width-1,this.ClientRectangle.Height-1),false);
 			
 			g.DrawString(mText,globalDefinition.Arial8N,globalDefinition.TextBrush,4.0f,4.0f);
 		}

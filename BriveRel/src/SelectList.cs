@@ -77,14 +77,14 @@ namespace BriveRel
 			s.Height = (float)this.Font.Height;
 			this.Height = (int)s.Height*Items.Length+10;
 
-			globalDefinition.DrawRoundConner(g,Color.White,1,new Rectangle(0,0,this.Width,this.Height),true);
+			globalDefinition.DrawRoundCorner(g,Color.White,1,new Rectangle(0,0,this.Width,this.Height),true);
 			// The outline rectangle is 1 px smaller so the right and bottom strokes fall inside
 			// the control.
-			globalDefinition.DrawRoundConner(g,Color.Black,1,new Rectangle(0,0,this.Width-1,this.Height-1),false);
+			globalDefinition.DrawRoundCorner(g,Color.Black,1,new Rectangle(0,0,this.Width-1,this.Height-1),false);
 
 			if(mHasSelected)
 			{
-				globalDefinition.DrawRoundConner(g,Color.FromArgb(100,0,0,200),1,new Rectangle(5,(int)(s.Height*mcurrent)+5,this.Width-10,(int)s.Height),true);				
+				globalDefinition.DrawRoundCorner(g,Color.FromArgb(100,0,0,200),1,new Rectangle(5,(int)(s.Height*mcurrent)+5,this.Width-10,(int)s.Height),true);				
 			}
 			for(int i = 0;i < Items.Length;i++)
 			{					

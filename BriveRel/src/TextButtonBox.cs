@@ -209,19 +209,19 @@ namespace BriveRel
 				// Text box width is recomputed on every paint, reserving 24 px for the arrow and 6
 				// px of margin. Width 200 with a 60 px label gives 110.
 				textBox1.Width = this.Width-24-6-label1.Width;
-				globalDefinition.DrawRoundConner(g,Color.White,3,r,true);
+				globalDefinition.DrawRoundCorner(g,Color.White,3,r,true);
 				DrawButton(e.Graphics,this.ClientRectangle);
 			}
 			else
 			{
 				textBox1.Width = this.Width-label1.Width-6;
-				globalDefinition.DrawRoundConner(g,Color.White,3,r,true);
+				globalDefinition.DrawRoundCorner(g,Color.White,3,r,true);
 			}
 			if(DrawBorder)
 			{
 				// Inset 2 px so the border lies inside the white rounded fill.
 				r.Inflate(-2,-2);
-				globalDefinition.DrawRoundConner(g,Color.Black,1,r,false);
+				globalDefinition.DrawRoundCorner(g,Color.Black,1,r,false);
 			}
 		}
 		protected override void OnMouseEnter(EventArgs e)

@@ -117,7 +117,7 @@ namespace BPA.Tests
 		[Fact]
 		public void ChartsWithoutReadingsShowTheNoDataPrompt()
 		{
-			foreach (NorteRo c in new NorteRo[] { LineChart(ChartType.Filled, new ArrayList()), new MLHorizBarChart(), new MLCorrelationChart() })
+			foreach (MLChart c in new MLChart[] { LineChart(ChartType.Filled, new ArrayList()), new MLHorizBarChart(), new MLCorrelationChart() })
 			{
 				using (Form f = Ui.Show(c, 300, 200))
 				{
@@ -144,11 +144,11 @@ namespace BPA.Tests
 				c.Population = 5;
 				c.StatData = bands;
 				Assert.Equal(30, c.XLabelMax);
-				AxisData y = ((NorteRo)c).YAxisData;
+				AxisData y = ((MLChart)c).YAxisData;
 				y.Max = 200;
 				c.SetYAxis(y);
 				c.PerformLayout();
-				Assert.Equal(200, ((NorteRo)c).YAxisData.Max);
+				Assert.Equal(200, ((MLChart)c).YAxisData.Max);
 			}
 		}
 
@@ -178,8 +178,8 @@ namespace BPA.Tests
 				c.SetXAxis(x);
 				c.SetYAxis(y);
 				c.PerformLayout();
-				Assert.Equal(200, ((NorteRo)c).XAxisData.Max);
-				Assert.Equal(120, ((NorteRo)c).YAxisData.Max);
+				Assert.Equal(200, ((MLChart)c).XAxisData.Max);
+				Assert.Equal(120, ((MLChart)c).YAxisData.Max);
 			}
 		}
 	}

@@ -154,7 +154,7 @@ namespace BPA.Tests
 		[Fact]
 		public void CommentBoxGrowsWithItsTextAndReportsTheTextOnLeaving()
 		{
-			VelviLin v = new VelviLin();
+			MLCommentBox v = new MLCommentBox();
 			using (Form f = Ui.Show(v, 100, 40))
 			{
 				bool rangeChanged = false, textChanged = false;
@@ -178,7 +178,7 @@ namespace BPA.Tests
 		[Fact]
 		public void DegreeSelectorReportsTheBandPicked()
 		{
-			VelviLinDegreeSelector d = new VelviLinDegreeSelector();
+			MLCommentDegreeSelector d = new MLCommentDegreeSelector();
 			using (Form f = Ui.Show(d, 24, 96))
 			{
 				Ui.Paint(d);

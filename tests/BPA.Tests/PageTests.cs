@@ -119,7 +119,7 @@ namespace BPA.Tests
 				f.commentText.CommentText = "Dose doubled";
 				Ui.Call(f.commentText.Controls[0], "OnLostFocus", EventArgs.Empty);
 				f.degreeButton.PerformClick();
-				VelviLinDegreeSelector picker = Program_.Find<VelviLinDegreeSelector>(f.commentsPanel);
+				MLCommentDegreeSelector picker = Program_.Find<MLCommentDegreeSelector>(f.commentsPanel);
 				Ui.Paint(picker);
 				Ui.Mouse(picker, "OnMouseDown", 5, 2 * 24 + 5);
 				s.Refresh();

@@ -11,7 +11,7 @@ namespace BriveRel
 	/// the plot area R, which is the client area minus the Y axis strip on the left and the X axis
 	/// strip at the bottom.
 	/// </summary>
-	public class NorteRo : Control
+	public class MLChart : Control
 	{
 		protected BriveRel.General.GraphPara CGp;
 		protected BriveRel.General.GraphPara PGp;	//Graphics and Physicals
@@ -158,7 +158,7 @@ namespace BriveRel
 		}
 
 		
-		public NorteRo()
+		public MLChart()
 		{
 			SetStyle(ControlStyles.UserPaint | 
 							ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor |
@@ -246,7 +246,7 @@ namespace BriveRel
 		public void DrawGrid(Graphics g)
 		{
 			Pen p=new Pen(Color.FromArgb(100,(Int32)155,(Int32)155,(Int32)155),1);
-			BriveRel.General.globalDefinition.DrawRoundConner(g,Color.White,1,R,true);
+			BriveRel.General.globalDefinition.DrawRoundCorner(g,Color.White,1,R,true);
 
 			// Only interior grid lines are drawn (i from 1 to ticks-2), so the rounded border
 			// stands in for the first and last ones. For example, min 40, max 210 and interval 20

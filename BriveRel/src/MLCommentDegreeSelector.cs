@@ -10,7 +10,7 @@ namespace BriveRel
 	/// Four-band severity picker: black, red, blue and yellow from top to bottom, each a quarter of
 	/// the height.
 	/// </summary>
-	public class VelviLinDegreeSelector : System.Windows.Forms.UserControl
+	public class MLCommentDegreeSelector : System.Windows.Forms.UserControl
 	{
 		private System.ComponentModel.Container components =null;
 		public event ListSelectEventHandle CommentDegreeChaned;
@@ -31,7 +31,7 @@ namespace BriveRel
 		Image mBlack = globalDefinition.CommentDegreeBlack;
 		
 		
-		public VelviLinDegreeSelector()
+		public MLCommentDegreeSelector()
 		{
 			SetStyle(ControlStyles.UserPaint | 
 							ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor |

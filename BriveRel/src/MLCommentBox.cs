@@ -11,9 +11,9 @@ namespace BriveRel
 	/// Comment box whose inner text box grows to fit its wrapped lines. The parent scrolls it
 	/// through Offset, using SizeDifferential as the extra height.
 	/// </summary>
-	public class VelviLin : System.Windows.Forms.UserControl
+	public class MLCommentBox : System.Windows.Forms.UserControl
 	{
-		private MyText textBox1;
+		private ArrowKeyTextBox textBox1;
 		private System.ComponentModel.Container components;	
 
 		public delegate void ThumbOnHandler(object sender, bool show);
@@ -84,7 +84,7 @@ namespace BriveRel
 			set { mEditing=value; }
 		}
 				
-		public VelviLin()
+		public MLCommentBox()
 		{
 			this.SetStyle(ControlStyles.UserPaint | 
 							ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor ,true);
@@ -102,7 +102,7 @@ namespace BriveRel
 		}
 		private void InitializeComponent()
 		{
-			this.textBox1 = new MyText();
+			this.textBox1 = new ArrowKeyTextBox();
 			this.SuspendLayout();
 			// 
 			// textBox1
@@ -121,10 +121,10 @@ namespace BriveRel
 			this.textBox1.TextChanged += new System.EventHandler(this.textBox1_TextPosted);
 			this.textBox1.LostFocus += new System.EventHandler(LostFocused);
 			// 
-			// VelviLin
+			// MLCommentBox
 			// 
 			this.Controls.Add(this.textBox1);
-			this.Name = "VelviLin";
+			this.Name = "MLCommentBox";
 			this.Size = new System.Drawing.Size(104, 112);
 			this.ResumeLayout(false);
 		}
@@ -199,7 +199,7 @@ namespace BriveRel
 		}
 		protected override void OnPaint(PaintEventArgs pe)
 		{
-			globalDefinition.DrawRoundConner(pe.Graphics, Color.White, 3, new Rectangle(0,0,this.Width,this.Height), true);
+			globalDefinition.DrawRoundCorner(pe.Graphics, Color.White, 3, new Rectangle(0,0,this.Width,this.Height), true);
 		}
 		public string Notes
 		{

@@ -6,7 +6,7 @@ namespace BriveRel
     /// <summary>
     /// Text box that also reports the arrow keys as key-press characters.
     /// </summary>
-    public class MyText :TextBox 
+    public class ArrowKeyTextBox :TextBox 
     {
 		private const char myLeft='\u00fc';
 		private const char myRight='\u00fd';
