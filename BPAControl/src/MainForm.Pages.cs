@@ -270,7 +270,7 @@ namespace BPAControl
 			{
 				if (((CommentMark)commentSelector.Comments[i]).comment.CommentID == commentID)
 				{
-					commentSelector.CurrnetCommentIDChanged(i);
+					commentSelector.CurrentCommentIDChanged(i);
 					return;
 				}
 			}
@@ -306,7 +306,7 @@ namespace BPAControl
 
 		private void tableContent_SelectComment(object sender, int index)
 		{
-			commentSelector.CurrnetCommentIDChanged(index);
+			commentSelector.CurrentCommentIDChanged(index);
 		}
 
 		private void commentSelector_CommentDurationChanged(object sender, int commentID, CommentRec comment)
@@ -327,13 +327,13 @@ namespace BPAControl
 		{
 			if (!HasSelectedComment) return;
 			MLCommentDegreeSelector picker = new MLCommentDegreeSelector();
-			picker.Location = new Point(degreeButton.Right - globalDefinition.CommentDegreeBackgroung.Width, degreeButton.Top);
-			picker.CommentDegreeChaned += new ListSelectEventHandle(picker_CommentDegreeChaned);
+			picker.Location = new Point(degreeButton.Right - globalDefinition.CommentDegreeBackground.Width, degreeButton.Top);
+			picker.CommentDegreeChanged += new ListSelectEventHandle(picker_CommentDegreeChanged);
 			commentsPanel.Controls.Add(picker);
 			picker.BringToFront();
 		}
 
-		private void picker_CommentDegreeChaned(object sender, int degree)
+		private void picker_CommentDegreeChanged(object sender, int degree)
 		{
 			CommentRec c = commentSelector.CommentRecOnPanel;
 			c.Degree = degree;
@@ -375,7 +375,7 @@ namespace BPAControl
 		{
 			tableScroll.Enabled = maxOffset > 0;
 			tableScroll.LargeChange = Math.Max(tableContent.Height, 1);
-			tableScroll.SmallChange = tableContent.FieldHeight_Scrren;
+			tableScroll.SmallChange = tableContent.FieldHeight_Screen;
 			tableScroll.Maximum = Math.Max(maxOffset, 0) + tableScroll.LargeChange - 1;
 		}
 

@@ -20,7 +20,7 @@ namespace BPAControl
 			// The graph strip keeps mode 4 until a chart mode is set again.
 			graphButtonPanel.GraphMode = mChartMode;
 			graphButtonPanel.LeftPanel = graphButtonPanel.LeftPanel;
-			PatientProfile patient = AppManager.patientManager.CurrnetPatient;
+			PatientProfile patient = AppManager.patientManager.CurrentPatient;
 			if (patient == null) return;
 			ArrayList stored = new BPMonitor(Program.SettingPath("MonitorFile")).ReadStoredReadings();
 			if (stored.Count == 0) return;

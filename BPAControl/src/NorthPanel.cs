@@ -20,7 +20,7 @@ namespace BPAControl
 		private BriveRel.MLPushButton graphBtn;
 		private BriveRel.MLPushButton tableBtn;
 		private System.Windows.Forms.Label patientlbl;
-		private System.Windows.Forms.Label grapglbl;
+		private System.Windows.Forms.Label graphlbl;
 		private System.Windows.Forms.Label tablelbl;
 
 		private System.ComponentModel.Container components = null;
@@ -53,7 +53,7 @@ namespace BPAControl
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(NorthPanel));
 			this.pictureBox1 = new System.Windows.Forms.PictureBox();
 			this.patientlbl = new System.Windows.Forms.Label();
-			this.grapglbl = new System.Windows.Forms.Label();
+			this.graphlbl = new System.Windows.Forms.Label();
 			this.patientBtn = new BriveRel.MLPushButton();
 			this.graphBtn = new BriveRel.MLPushButton();
 			this.tableBtn = new BriveRel.MLPushButton();
@@ -82,17 +82,17 @@ namespace BPAControl
 			this.patientlbl.Text = "patient";
 			this.patientlbl.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
-			// grapglbl
+			// graphlbl
 			// 
-            this.grapglbl.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.grapglbl.BackColor = System.Drawing.Color.Transparent;
-            this.grapglbl.Font = new System.Drawing.Font("Arial", 10F);
-			this.grapglbl.Location = new System.Drawing.Point(497, 80);
-			this.grapglbl.Name = "grapglbl";
-			this.grapglbl.Size = new System.Drawing.Size(75, 20);
-			this.grapglbl.TabIndex = 6;
-			this.grapglbl.Text = "graph";
-			this.grapglbl.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.graphlbl.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.graphlbl.BackColor = System.Drawing.Color.Transparent;
+            this.graphlbl.Font = new System.Drawing.Font("Arial", 10F);
+			this.graphlbl.Location = new System.Drawing.Point(497, 80);
+			this.graphlbl.Name = "graphlbl";
+			this.graphlbl.Size = new System.Drawing.Size(75, 20);
+			this.graphlbl.TabIndex = 6;
+			this.graphlbl.Text = "graph";
+			this.graphlbl.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
 			// patientBtn
 			// 
@@ -160,7 +160,7 @@ namespace BPAControl
 			// NorthPanel
 			// 
 			this.Controls.Add(this.tablelbl);
-			this.Controls.Add(this.grapglbl);
+			this.Controls.Add(this.graphlbl);
 			this.Controls.Add(this.patientlbl);
 			this.Controls.Add(this.pictureBox1);
 			this.Controls.Add(this.patientBtn);
@@ -224,7 +224,7 @@ namespace BPAControl
                 tableBtn.BtnState = ButtonState.Normal;
 
                 patientlbl.Font = globalDefinition.Arial9B;
-                grapglbl.Font = globalDefinition.Arial9N;
+                graphlbl.Font = globalDefinition.Arial9N;
                 tablelbl.Font = globalDefinition.Arial9N;
 
                 if (TabPageChange != null)
@@ -244,7 +244,7 @@ namespace BPAControl
                 tableBtn.BtnState = ButtonState.Normal;
 
                 patientlbl.Font = globalDefinition.Arial9N;
-                grapglbl.Font = globalDefinition.Arial9B;
+                graphlbl.Font = globalDefinition.Arial9B;
                 tablelbl.Font = globalDefinition.Arial9N;
 
                 if (TabPageChange != null)
@@ -264,7 +264,7 @@ namespace BPAControl
 				graphBtn.BtnState = ButtonState.Normal;
 
                 patientlbl.Font = globalDefinition.Arial9N;
-                grapglbl.Font = globalDefinition.Arial9N;
+                graphlbl.Font = globalDefinition.Arial9N;
                 tablelbl.Font = globalDefinition.Arial9B;
 
                 if (TabPageChange != null)
@@ -299,13 +299,13 @@ namespace BPAControl
 			if (globalDefinition.Language == "TradChinese")      // traditional Chinese
 			{
 				patientlbl.Font = globalDefinition.Arial9N;
-				grapglbl.Font = globalDefinition.Arial9N;
+				graphlbl.Font = globalDefinition.Arial9N;
 				tablelbl.Font = globalDefinition.Arial9N;
 			}
 			else
 			{
 				patientlbl.Font = globalDefinition.Arial10N;
-				grapglbl.Font = globalDefinition.Arial10N;
+				graphlbl.Font = globalDefinition.Arial10N;
 				tablelbl.Font = globalDefinition.Arial10N;
 			}
 		}
@@ -315,7 +315,7 @@ namespace BPAControl
             // The captions come from shared localized names and replace the designer defaults, so
             // this must run after InitializeComponent.
             patientlbl.Text = globalDefinition.pat_FolderName;
-            grapglbl.Text = globalDefinition.gph_Foldername;
+            graphlbl.Text = globalDefinition.gph_Foldername;
             tablelbl.Text = globalDefinition.tbl_FolderName;
         }
 

@@ -182,8 +182,8 @@ namespace BPAControl
         /// <returns></returns>
         public bool CheckPatientEdited()
         {
-            PatientProfile pEdit = patientPanel1.GetPatietProfile();
-            PatientProfile pCurrent = AppManager.patientManager.CurrnetPatient;
+            PatientProfile pEdit = patientPanel1.GetPatientProfile();
+            PatientProfile pCurrent = AppManager.patientManager.CurrentPatient;
             if (!AppManager.patientManager.IsSamePatientProfile(pEdit, pCurrent))
             {
                 if (AppManager.patientManager.ValidatePatientProfile(pEdit))
@@ -233,10 +233,10 @@ namespace BPAControl
             {
                 patientSelectorPanel1.SuspendPatientChange = false;
                 // The current patient must be set before its ID goes to the comment manager and
-                // before the panel reads CurrnetPatient.
+                // before the panel reads CurrentPatient.
                 AppManager.patientManager.setCurrentPatientByID(ID);//  Load doc
                 AppManager.commentManager.CurrentPatientIndex = ID;
-                patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrnetPatient);
+                patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrentPatient);
                 if (CurrentPatientChanged != null) CurrentPatientChanged(this, ID);
                 // From here on each switch compares the panel against the stored profile.
                 AppManager.patientManager.patientState = PatientManagerState.HAS_SELECT;
@@ -247,14 +247,14 @@ namespace BPAControl
             {
                 // The panel's entries are compared with the stored current patient; when nothing
                 // differs the switch happens without asking.
-                PatientProfile pEdit = patientPanel1.GetPatietProfile();
-                PatientProfile pCurrent = AppManager.patientManager.CurrnetPatient;
+                PatientProfile pEdit = patientPanel1.GetPatientProfile();
+                PatientProfile pCurrent = AppManager.patientManager.CurrentPatient;
                 if (AppManager.patientManager.IsSamePatientProfile(pEdit, pCurrent))
                 {
                     patientSelectorPanel1.SuspendPatientChange = false;
                     AppManager.patientManager.setCurrentPatientByID(ID);//  Load doc
                     AppManager.commentManager.CurrentPatientIndex = ID;
-                    patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrnetPatient);
+                    patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrentPatient);
                     if (CurrentPatientChanged != null) CurrentPatientChanged(this, ID);
                 }
 
@@ -270,7 +270,7 @@ namespace BPAControl
                         patientSelectorPanel1.SuspendPatientChange = false;
                         AppManager.patientManager.setCurrentPatientByID(ID);//  Load doc
                         AppManager.commentManager.CurrentPatientIndex = ID;
-                        patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrnetPatient);
+                        patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrentPatient);
                         RefreshList(true);
                         AppManager.dataManager.SaveDatabase();
                         if (CurrentPatientChanged != null) CurrentPatientChanged(this, ID);
@@ -280,7 +280,7 @@ namespace BPAControl
                         patientSelectorPanel1.SuspendPatientChange = false;
                         AppManager.patientManager.setCurrentPatientByID(ID);//  Load doc
                         AppManager.commentManager.CurrentPatientIndex = ID;
-                        patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrnetPatient);
+                        patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrentPatient);
                         if (CurrentPatientChanged != null) CurrentPatientChanged(this, ID);
                     }
                 }
@@ -297,7 +297,7 @@ namespace BPAControl
             {
                 // The entries being typed for a new patient are copied into OnEditPatient first,
                 // so the same profile is checked, saved and then made current.
-                AppManager.patientManager.OnEditPatient = patientPanel1.GetPatietProfile();
+                AppManager.patientManager.OnEditPatient = patientPanel1.GetPatientProfile();
                 if (AppManager.patientManager.ValidatePatientProfile(AppManager.patientManager.OnEditPatient))
                 {
                     DialogResult dBox =MLYesNoDialog.MessageBox(globalDefinition.Dia_SaveChangedPatientTitle,
@@ -310,7 +310,7 @@ namespace BPAControl
                         // change goes through the compare-and-save path instead of the new-patient
                         // path.
                         SetPatientStatus(PatientManagerState.HAS_SELECT);
-                        AppManager.patientManager.CurrnetPatient = AppManager.patientManager.OnEditPatient;
+                        AppManager.patientManager.CurrentPatient = AppManager.patientManager.OnEditPatient;
                         // Setting this through the page property also locks the ID field, so a
                         // saved patient's ID cannot be edited afterwards.
                         OnAddNewpatient = false;
@@ -320,7 +320,7 @@ namespace BPAControl
                         patientSelectorPanel1.SelectIndex = patientSelectorPanel1.GetListIndexByID(ID);
                         AppManager.patientManager.setCurrentPatientByID(ID);//  Load doc
                         AppManager.commentManager.CurrentPatientIndex = ID;
-                        patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrnetPatient);
+                        patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrentPatient);
                         RefreshList(true);
                         AppManager.dataManager.SaveDatabase();
                         if (CurrentPatientChanged != null) CurrentPatientChanged(this, ID);
@@ -333,7 +333,7 @@ namespace BPAControl
                         OnAddNewpatient = false;
                         AppManager.patientManager.setCurrentPatientByID(ID);//  Load doc
                         AppManager.commentManager.CurrentPatientIndex = ID;
-                        patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrnetPatient);
+                        patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrentPatient);
                         patientSelectorPanel1.hasSelected = true;
                         patientSelectorPanel1.SelectIndex = patientSelectorPanel1.GetListIndexByID(ID);
                         if (CurrentPatientChanged != null) CurrentPatientChanged(this, ID);
@@ -414,9 +414,9 @@ namespace BPAControl
         /// Get PatientProfile from PatientPanel
         /// </summary>
         /// <returns></returns>
-        public  PatientProfile GetPatietProfile()
+        public  PatientProfile GetPatientProfile()
         {
-            return patientPanel1.GetPatietProfile();
+            return patientPanel1.GetPatientProfile();
         }
         #endregion
 

@@ -107,7 +107,7 @@ namespace BPAControl
 			get { return mMetricFormat; }
 			set
 			{
-				PatientProfile p = GetPatietProfile();
+				PatientProfile p = GetPatientProfile();
 				mMetricFormat = value;
 				SetUnitCaptions();
 				ShowPatientProfile(p);
@@ -152,7 +152,7 @@ namespace BPAControl
 			WeightBox.text = UnitText(p.Weight, KgPerPound);
 		}
 
-		public PatientProfile GetPatietProfile()
+		public PatientProfile GetPatientProfile()
 		{
 			PatientProfile p = new PatientProfile();
 			p.ID = IDBox.text.Trim();

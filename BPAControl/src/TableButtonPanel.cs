@@ -137,7 +137,7 @@ namespace BPAControl
 		}
 		#endregion
 		
-        private int mLeftPanel = 0;//0 : nothing; 1 : Comments; 2 : Stastics
+        private int mLeftPanel = 0;//0 : nothing; 1 : Comments; 2 : Statistics
 
         private int mGraphMode = 1;
 
@@ -258,19 +258,19 @@ namespace BPAControl
             // button; caption or font changes only take effect here on the next resize.
             textLength = (int)(g.MeasureString(this.Commentslbl.Text, this.Commentslbl.Font)).Width;
             this.Commentslbl.Width = textLength + 5;
-            //centre the lable on the button
+            //centre the label on the button
             this.Commentslbl.Location = new Point(Commentsbtn.Location.X + x - this.Commentslbl.Width / 2, 40);
 
             this.Statisticsbtn.Location = new Point((int)((float)this.Width * 0.14f) + 20, 8);
             textLength = (int)(g.MeasureString(this.Statisticslbl.Text, this.Statisticslbl.Font)).Width;
             this.Statisticslbl.Width = textLength + 5;
-            //centre the lable on the button
+            //centre the label on the button
             this.Statisticslbl.Location = new Point(Statisticsbtn.Location.X + x - this.Statisticslbl.Width / 2, 40);
 
             this.DataTransferbtn.Location = new Point((int)((float)this.Width * 0.9f) , 8);
             textLength = (int)(g.MeasureString(this.DataTransferlbl.Text, this.DataTransferlbl.Font)).Width;
             this.DataTransferlbl.Width = textLength + 5;
-            //centre the lable on the button
+            //centre the label on the button
             this.DataTransferlbl.Location = new Point(DataTransferbtn.Location.X + x - this.DataTransferlbl.Width / 2, 40);
             g.Dispose();
             base.OnResize(e);

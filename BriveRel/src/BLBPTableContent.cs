@@ -40,7 +40,7 @@ namespace BriveRel
 		private Rectangle mCurrentPrintWindow = new Rectangle();
 		private int mCurrentPageNumber = 0;
 		private int mCuttingEdge = 0;
-		private int mPageButtom = 0;
+		private int mPageBottom = 0;
 		private bool mHasMorePage = false;
 		private bool mPrintFinished = false;
 		private int mFirstPageOffset = 0;
@@ -383,7 +383,7 @@ namespace BriveRel
 			}
 		}
 
-		public int FieldHeight_Scrren
+		public int FieldHeight_Screen
 		{
 			get
 			{
@@ -1169,7 +1169,7 @@ namespace BriveRel
 				mCursorY = OtherPageOffset;
 			}
 			HasMorePage = false;
-			mCuttingEdge = mPageButtom;
+			mCuttingEdge = mPageBottom;
 		}
 		
 		public void Print_NewSession()
@@ -1178,7 +1178,7 @@ namespace BriveRel
 			Yoffset = 0;
 			CurrentPageNumber = 1;
 			mCuttingEdge = 0;
-			mPageButtom = 0;
+			mPageBottom = 0;
 			mCurrentPrintWindow = new Rectangle ( 0, 0, 0, 0 );
 			PreWindowHeight = 0;
 		}
@@ -1882,7 +1882,7 @@ namespace BriveRel
 		/// <summary>
 		/// Tests whether a row starting at Yv would end inside the current print window, by adding
 		/// one print row height first. The first row found past the window bottom sets HasMorePage
-		/// and records mCursorY in mPageButtom; Print_NewPage later copies that into mCuttingEdge,
+		/// and records mCursorY in mPageBottom; Print_NewPage later copies that into mCuttingEdge,
 		/// so the next page starts drawing from that row.
 		/// </summary>
 		private bool InPrintWindow( int Yv )
@@ -1901,12 +1901,12 @@ namespace BriveRel
 			}
 			else if ( Yv >= mCurrentPrintWindow.Bottom )
 			{
-				// Only the first overflow on a page is recorded, so mPageButtom marks the first
+				// Only the first overflow on a page is recorded, so mPageBottom marks the first
 				// row that did not fit and later rows cannot push it down.
 				if ( !HasMorePage )
 				{
 					HasMorePage = true;
-					mPageButtom = mCursorY;
+					mPageBottom = mCursorY;
 				}
 				InPrintWindow = false;
 			}

@@ -13,7 +13,7 @@ namespace BriveRel
 	public class MLCommentDegreeSelector : System.Windows.Forms.UserControl
 	{
 		private System.ComponentModel.Container components =null;
-		public event ListSelectEventHandle CommentDegreeChaned;
+		public event ListSelectEventHandle CommentDegreeChanged;
 
 		
 
@@ -24,7 +24,7 @@ namespace BriveRel
 		
 
 	
-		Image mBackGround = globalDefinition.CommentDegreeBackgroung;
+		Image mBackGround = globalDefinition.CommentDegreeBackground;
 		Image mBlue = globalDefinition.CommentDegreeBlue;
 		Image mYellow = globalDefinition.CommentDegreeYellow;
 		Image mRed = globalDefinition.CommentDegreeRed;
@@ -105,30 +105,30 @@ namespace BriveRel
 			{
 				case 0:
 					this.mSelectedIndex=CommentDegree.BlackDegree;
-					if (CommentDegreeChaned!=null)
+					if (CommentDegreeChanged!=null)
 					{
 						// The event value is the band number plus one (1 to 4). The selector then
 						// disposes itself, so it lasts for one pick only.
-						CommentDegreeChaned(this,1);
+						CommentDegreeChanged(this,1);
 					}
 					this.Dispose();
 					break;
 				case 1:
 					this.mSelectedIndex=CommentDegree.RedDegree;
-					if (CommentDegreeChaned!=null)
-						CommentDegreeChaned(this,2);
+					if (CommentDegreeChanged!=null)
+						CommentDegreeChanged(this,2);
 					this.Dispose();
 					break;
 				case 2:
 					this.mSelectedIndex=CommentDegree.BlueDegree;
-					if (CommentDegreeChaned!=null)
-						CommentDegreeChaned(this,3);
+					if (CommentDegreeChanged!=null)
+						CommentDegreeChanged(this,3);
 					this.Dispose();
 					break;
 				case 3:
 					this.mSelectedIndex=CommentDegree.YellowDegree;
-					if (CommentDegreeChaned!=null)
-						CommentDegreeChaned(this,4);
+					if (CommentDegreeChanged!=null)
+						CommentDegreeChanged(this,4);
 					this.Dispose();					
 					break;									
 			}

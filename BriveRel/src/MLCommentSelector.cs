@@ -978,7 +978,7 @@ namespace BriveRel
 		/// <summary>
 		/// Selects the mark by its position in the list, raises SelectComment and repaints at once.
 		/// </summary>
-		public void CurrnetCommentIDChanged (int serialID)
+		public void CurrentCommentIDChanged (int serialID)
 		{
 			mCurrentIndex = serialID;
 			mstate = CommentSelectorState.SelectAItem;

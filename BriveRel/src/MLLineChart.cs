@@ -98,7 +98,7 @@ namespace BriveRel {
                         Rectangle trc = new Rectangle(mGraphTip.Left,mGraphTip.Top,mGraphTip.Width,mGraphTip.Height);
                         // Both rectangles go in by ref. The tooltip is shown at whatever position
                         // comes back in trc.
-                        globalDefinition.DectectRCConflict(ref irc, ref trc);
+                        globalDefinition.DetectRCConflict(ref irc, ref trc);
                         mGraphTip.Location = new Point(trc.Left,trc.Top);
                         MeasureRecMark msr = (MeasureRecMark) mMea[mToolTipID];
                         mGraphTip.tipText =
@@ -132,7 +132,7 @@ namespace BriveRel {
                         // Unlike the one-line branch, the rectangle starts at the mouse position
                         // directly, with no earlier move of the tooltip.
                         Rectangle trc = new Rectangle(e.X,e.Y,mGraphTip.Width,mGraphTip.Height);
-                        globalDefinition.DectectRCConflict(ref irc, ref trc);
+                        globalDefinition.DetectRCConflict(ref irc, ref trc);
                         mGraphTip.Location = new Point(trc.Left,trc.Top);
                         // Relies on the CheckFilled call just above having set mToolTipID.
                         MeasureRecMark msr = (MeasureRecMark) mMea[mToolTipID];

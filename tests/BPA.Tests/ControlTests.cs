@@ -183,7 +183,7 @@ namespace BPA.Tests
 			{
 				Ui.Paint(d);
 				int picked = 0;
-				d.CommentDegreeChaned += (o, i) => picked = i;
+				d.CommentDegreeChanged += (o, i) => picked = i;
 				Ui.Mouse(d, "OnMouseDown", 5, 3 * 24 + 5);
 				Assert.Equal(4, picked);
 				Assert.True(d.IsDisposed);

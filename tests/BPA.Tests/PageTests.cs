@@ -137,7 +137,7 @@ namespace BPA.Tests
 				Assert.Equal(2, p.Form.commentSelector.Comments.Count);
 				Assert.Equal(2, p.Form.tableContent.Comments.Count);
 				Assert.Equal(new DateTime(2026, 12, 6), p.Form.commentSelector.CommentRecOnPanel.beginDay);
-				p.Form.commentSelector.CurrnetCommentIDChanged(0);
+				p.Form.commentSelector.CurrentCommentIDChanged(0);
 				foreach (Control b in p.Form.commentsPanel.Controls) if (b.Text == globalDefinition.cmt_btnDelete) ((Button)b).PerformClick();
 				p.Restart();
 				p.Select(1);

@@ -53,7 +53,7 @@ namespace BPA.Tests
 
 				AppManager.Start(file);
 				AppManager.patientManager.setCurrentPatientByID("P001");
-				Assert.True(AppManager.patientManager.IsSamePatientProfile(Alice(), AppManager.patientManager.CurrnetPatient));
+				Assert.True(AppManager.patientManager.IsSamePatientProfile(Alice(), AppManager.patientManager.CurrentPatient));
 				Assert.Equal(r, ((MeasureRecMark)AppManager.dataManager.GetMeasureRecs("P001")[0]).mrec);
 				Assert.Empty(AppManager.dataManager.GetMeasureRecs("P002"));
 				Assert.Equal(t, AppManager.dataManager.GetDataTransferLog("P001")[0]);
@@ -79,9 +79,9 @@ namespace BPA.Tests
 			Assert.Equal("64.96", height.text);
 			Assert.Equal("137.79", weight.text);
 			Assert.Contains("(in)", height.preText);
-			Assert.Equal(165, panel.GetPatietProfile().Height);
+			Assert.Equal(165, panel.GetPatientProfile().Height);
 			weight.text = "100";
-			Assert.Equal(45.359237, panel.GetPatietProfile().Weight, 6);
+			Assert.Equal(45.359237, panel.GetPatientProfile().Weight, 6);
 			panel.metricFormat = MetricFormat.METRIC;
 			Assert.Equal("45.36", weight.text);
 		}
@@ -107,7 +107,7 @@ namespace BPA.Tests
 				Ui.Click(days, 3, 3);
 				Assert.True(changed);
 				Assert.Equal("1960/04/01", birthday.text);
-				Assert.Equal(new DateTime(1960, 4, 1), panel.GetPatietProfile().Birthday);
+				Assert.Equal(new DateTime(1960, 4, 1), panel.GetPatientProfile().Birthday);
 
 				MLTextButtonBox gender = (MLTextButtonBox)panel.Controls[3];
 				Ui.Click(gender, gender.Width - 12, gender.Height / 2);

@@ -11,7 +11,7 @@ namespace BriveRel.Base
 	/// </summary>
 	public class PatientManager
 	{
-		public PatientProfile CurrnetPatient;
+		public PatientProfile CurrentPatient;
 		public PatientProfile OnEditPatient = new PatientProfile();
 		public PatientManagerState patientState = PatientManagerState.BROWSING;
 
@@ -87,13 +87,13 @@ namespace BriveRel.Base
 			DataRow r = FindRow(p.ID);
 			if (r == null) return;
 			ToRow(p, r);
-			if (CurrnetPatient != null && CurrnetPatient.ID == p.ID) CurrnetPatient = ToProfile(r);
+			if (CurrentPatient != null && CurrentPatient.ID == p.ID) CurrentPatient = ToProfile(r);
 		}
 
 		public void setCurrentPatientByID(string ID)
 		{
 			DataRow r = FindRow(ID);
-			CurrnetPatient = r == null ? null : ToProfile(r);
+			CurrentPatient = r == null ? null : ToProfile(r);
 		}
 	}
 }
