@@ -354,7 +354,7 @@ namespace BPAControl
 
 		private void AddComment(DateTime day)
 		{
-			if (AppManager.commentManager.CurrentPatientIndex == "") return;
+			if (AppManager.commentManager.CurrentPatientID == "") return;
 			commentSelector.AddCommentMark(day);
 			SaveComment(commentSelector.CommentRecOnPanel);
 		}

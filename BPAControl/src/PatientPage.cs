@@ -235,7 +235,7 @@ namespace BPAControl
                 // The current patient must be set before its ID goes to the comment manager and
                 // before the panel reads CurrentPatient.
                 AppManager.patientManager.setCurrentPatientByID(ID);//  Load doc
-                AppManager.commentManager.CurrentPatientIndex = ID;
+                AppManager.commentManager.CurrentPatientID = ID;
                 patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrentPatient);
                 if (CurrentPatientChanged != null) CurrentPatientChanged(this, ID);
                 // From here on each switch compares the panel against the stored profile.
@@ -253,7 +253,7 @@ namespace BPAControl
                 {
                     patientSelectorPanel1.SuspendPatientChange = false;
                     AppManager.patientManager.setCurrentPatientByID(ID);//  Load doc
-                    AppManager.commentManager.CurrentPatientIndex = ID;
+                    AppManager.commentManager.CurrentPatientID = ID;
                     patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrentPatient);
                     if (CurrentPatientChanged != null) CurrentPatientChanged(this, ID);
                 }
@@ -269,7 +269,7 @@ namespace BPAControl
                         AppManager.patientManager.UpdatePatientProfile(pEdit);
                         patientSelectorPanel1.SuspendPatientChange = false;
                         AppManager.patientManager.setCurrentPatientByID(ID);//  Load doc
-                        AppManager.commentManager.CurrentPatientIndex = ID;
+                        AppManager.commentManager.CurrentPatientID = ID;
                         patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrentPatient);
                         RefreshList(true);
                         AppManager.dataManager.SaveDatabase();
@@ -279,7 +279,7 @@ namespace BPAControl
                     {
                         patientSelectorPanel1.SuspendPatientChange = false;
                         AppManager.patientManager.setCurrentPatientByID(ID);//  Load doc
-                        AppManager.commentManager.CurrentPatientIndex = ID;
+                        AppManager.commentManager.CurrentPatientID = ID;
                         patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrentPatient);
                         if (CurrentPatientChanged != null) CurrentPatientChanged(this, ID);
                     }
@@ -319,7 +319,7 @@ namespace BPAControl
                         // the names can move the new patient's row.
                         patientSelectorPanel1.SelectIndex = patientSelectorPanel1.GetListIndexByID(ID);
                         AppManager.patientManager.setCurrentPatientByID(ID);//  Load doc
-                        AppManager.commentManager.CurrentPatientIndex = ID;
+                        AppManager.commentManager.CurrentPatientID = ID;
                         patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrentPatient);
                         RefreshList(true);
                         AppManager.dataManager.SaveDatabase();
@@ -332,7 +332,7 @@ namespace BPAControl
                         SetPatientStatus(PatientManagerState.HAS_SELECT);
                         OnAddNewpatient = false;
                         AppManager.patientManager.setCurrentPatientByID(ID);//  Load doc
-                        AppManager.commentManager.CurrentPatientIndex = ID;
+                        AppManager.commentManager.CurrentPatientID = ID;
                         patientPanel1.ShowPatientProfile(AppManager.patientManager.CurrentPatient);
                         patientSelectorPanel1.hasSelected = true;
                         patientSelectorPanel1.SelectIndex = patientSelectorPanel1.GetListIndexByID(ID);

@@ -30,7 +30,7 @@ namespace BriveRel
 		private DateTime mBeginDay = new DateTime(0);
 		private DateTime mEndDay = new DateTime(0);
 		private General.DateRange dr;
-		private General.DateRange Predr;
+		private General.DateRange prevRange;
 
 		private float mPrintXScale = 0;
 		private float mPrintYScale = 0;
@@ -458,7 +458,7 @@ namespace BriveRel
 		{
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			General.MeasureRecMark mr = new General.MeasureRecMark();
-			DateTime fdt = new DateTime( 1, 1, 1 );
+			DateTime prevDt = new DateTime( 1, 1, 1 );
 			DateTime dt = new DateTime( 1, 1, 1 );
 			
 			mDateRange.Clear();
@@ -470,24 +470,24 @@ namespace BriveRel
 				mr = (General.MeasureRecMark)mMeasure[i]; 
 				dt = mr.mrec.recDt;
 				// Days are compared through an invariant yyyy/MM/dd string, so readings on the
-				// same date but at different times stay in one day range. Year 1 in fdt marks that
+				// same date but at different times stay in one day range. Year 1 in prevDt marks that
 				// no reading has been seen yet.
 				if ( ( dt.ToString
 					( "yyyy/MM/dd",
 					System.Globalization.DateTimeFormatInfo.InvariantInfo ) 
-					!= fdt.ToString
+					!= prevDt.ToString
 					( "yyyy/MM/dd",
 					System.Globalization.DateTimeFormatInfo.InvariantInfo ) )
-					&& ( fdt.Year != 1 ) )
+					&& ( prevDt.Year != 1 ) )
 				{
 					// A new calendar day closes the previous day's range, with its height running
 					// from its start to the current cursor. Empty commented days between the two
 					// readings are inserted before the new day's range is opened.
-					Predr = dr;
-					Predr.rc.Height = mCursorY - dr.rc.Y;
-					mDateRange.Add( Predr );
+					prevRange = dr;
+					prevRange.rc.Height = mCursorY - dr.rc.Y;
+					mDateRange.Add( prevRange );
 					InsertNullDataDateIntoTable
-						( g, fdt, dt );
+						( g, prevDt, dt );
 						
 					dr.dt = dt;
 					dr.rc.Y = mCursorY;
@@ -499,10 +499,10 @@ namespace BriveRel
 				else if ( ( dt.ToString
 					( "yyyy/MM/dd",
 					System.Globalization.DateTimeFormatInfo.InvariantInfo ) 
-					!= fdt.ToString
+					!= prevDt.ToString
 					( "yyyy/MM/dd",
 					System.Globalization.DateTimeFormatInfo.InvariantInfo ) )
-					&& ( fdt.Year == 1 ) )
+					&& ( prevDt.Year == 1 ) )
 				{
 					// For the first reading, the gap is measured from the day before BeginDay, so
 					// commented empty days from BeginDay itself onward are listed ahead of it.
@@ -518,7 +518,7 @@ namespace BriveRel
 				{
 					DrawMeasureRec( g, false, mr.mrec );
 				}
-				fdt = dt;
+				prevDt = dt;
 			}
 			// Closes the last open day range. With no readings, dr keeps whatever was left in it
 			// and is still added.
@@ -1032,7 +1032,7 @@ namespace BriveRel
 			DateTime beginDay,
 			DateTime endDay )
 		{
-			int m_mCursorY = 0;
+			int rowTop = 0;
 			beginDay = new DateTime( beginDay.Year, beginDay.Month,
 				beginDay.Day );
 			endDay = new DateTime( endDay.Year, endDay.Month,
@@ -1047,14 +1047,14 @@ namespace BriveRel
 					dt = beginDay.AddDays( i );
 					if ( mNullDataDate.Contains( dt ) )
 					{
-						m_mCursorY = mCursorY;
+						rowTop = mCursorY;
 						DrawNullData( g, dt );
 						DrawSplitLine( g );
 						dr.dt = dt;
-						dr.rc.Y = m_mCursorY;
+						dr.rc.Y = rowTop;
 						dr.rc.X = this.Width * 7 / 8;
 						dr.rc.Width = 8;
-						dr.rc.Height = mCursorY - m_mCursorY;
+						dr.rc.Height = mCursorY - rowTop;
 						mDateRange.Add( dr );
 					}
 				}
@@ -1250,7 +1250,7 @@ namespace BriveRel
 		{
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			General.MeasureRecMark mr = new General.MeasureRecMark();
-			DateTime fdt = new DateTime( 1, 1, 1 );
+			DateTime prevDt = new DateTime( 1, 1, 1 );
 			DateTime dt = new DateTime( 1, 1, 1 );
 			
 			mDateRange.Clear();
@@ -1263,15 +1263,15 @@ namespace BriveRel
 				dt = mr.mrec.recDt;
 				if ( ( dt.ToString( "yyyy/MM/dd",
 					System.Globalization.DateTimeFormatInfo.InvariantInfo ) 
-					!= fdt.ToString( "yyyy/MM/dd",
+					!= prevDt.ToString( "yyyy/MM/dd",
 					System.Globalization.DateTimeFormatInfo.InvariantInfo ) )
-					&& ( fdt.Year != 1 ) )
+					&& ( prevDt.Year != 1 ) )
 				{
-					Predr = dr;
-					Predr.rc.Height = mCursorY - dr.rc.Y;
-					mDateRange.Add( Predr );
+					prevRange = dr;
+					prevRange.rc.Height = mCursorY - dr.rc.Y;
+					mDateRange.Add( prevRange );
 					PrintInsertNullDataDateIntoTable
-						( g, fdt, dt );
+						( g, prevDt, dt );
 						
 					dr.dt = dt;
 					dr.rc.Y = mCursorY;
@@ -1283,10 +1283,10 @@ namespace BriveRel
 				else if ( ( dt.ToString
 					( "yyyy/MM/dd",
 					System.Globalization.DateTimeFormatInfo.InvariantInfo ) 
-					!= fdt.ToString
+					!= prevDt.ToString
 					( "yyyy/MM/dd",
 					System.Globalization.DateTimeFormatInfo.InvariantInfo ) )
-					&& ( fdt.Year == 1 ) )
+					&& ( prevDt.Year == 1 ) )
 				{
 					PrintInsertNullDataDateIntoTable
 						( g, BeginDay.AddDays( -1 ), dt );
@@ -1300,7 +1300,7 @@ namespace BriveRel
 				{
 					PrintMeasureRec( g, false, mr.mrec );
 				}
-				fdt = dt;
+				prevDt = dt;
 			}
 			dr.rc.Height = mCursorY - dr.rc.Y;
 			mDateRange.Add( dr );
@@ -1343,7 +1343,7 @@ namespace BriveRel
 			DateTime beginDay,
 			DateTime endDay )
 		{
-			int m_mCursorY = 0;
+			int rowTop = 0;
 			beginDay = new DateTime( beginDay.Year, beginDay.Month,
 				beginDay.Day );
 			endDay = new DateTime( endDay.Year, endDay.Month,
@@ -1358,14 +1358,14 @@ namespace BriveRel
 					dt = beginDay.AddDays( i );
 					if ( mNullDataDate.Contains( dt ) )
 					{
-						m_mCursorY = mCursorY;
+						rowTop = mCursorY;
 						PrintNullData( g, dt );
 						PrintSplitLine( g );
 						dr.dt = dt;
-						dr.rc.Y = m_mCursorY;
+						dr.rc.Y = rowTop;
 						dr.rc.X = this.Width * 7 / 8;
 						dr.rc.Width = 8;
-						dr.rc.Height = mCursorY - m_mCursorY;
+						dr.rc.Height = mCursorY - rowTop;
 						mDateRange.Add( dr );
 					}
 				}
@@ -1547,16 +1547,16 @@ namespace BriveRel
 			// The line is drawn page-relative (mCursorY minus mCuttingEdge), but visibility is
 			// tested on the absolute PrintArea.Y plus mCursorY, because the window itself moves
 			// down the table from page to page.
-			int m_mCursorY = PrintArea.Y + ( mCursorY - mCuttingEdge );
+			int rowTop = PrintArea.Y + ( mCursorY - mCuttingEdge );
 
 			if ( InPrintWindow( PrintArea.Y + mCursorY ) )
 			{
 				g.DrawLine
 					( aPen,
 					PrintArea.X,
-					m_mCursorY,
+					rowTop,
 					PrintArea.X + this.Width * PrintXScale,
-					m_mCursorY 
+					rowTop 
 					);
 			}
 		}
@@ -1583,7 +1583,7 @@ namespace BriveRel
 			Brush brush = new SolidBrush( Color.Black );
 			Pen pen = new Pen( brush, 1.0F );
 			Font f = General.globalDefinition.Arial9N;
-			int m_mCursorY = PrintArea.Y + ( mCursorY - mCuttingEdge );
+			int rowTop = PrintArea.Y + ( mCursorY - mCuttingEdge );
 
 			if ( InPrintWindow( PrintArea.Y + mCursorY ) )
 			{
@@ -1600,7 +1600,7 @@ namespace BriveRel
 							f,
 							brush,
 							PrintArea.X,
-							m_mCursorY
+							rowTop
 							);
 					}
 					else
@@ -1610,7 +1610,7 @@ namespace BriveRel
 							f,
 							brush,
 							PrintArea.X,
-							m_mCursorY
+							rowTop
 							);
 					}
 				}
@@ -1623,7 +1623,7 @@ namespace BriveRel
 						f,
 						brush,
 						PrintArea.X + this.Width / 9 * PrintXScale,
-						m_mCursorY
+						rowTop
 						);
 				}
 				else
@@ -1633,7 +1633,7 @@ namespace BriveRel
 						f,
 						brush,
 						PrintArea.X + this.Width / 9 * PrintXScale,
-						m_mCursorY
+						rowTop
 						);
 				}
 				if ( ShowMAM ) 
@@ -1643,7 +1643,7 @@ namespace BriveRel
 						g.FillEllipse
 							( brush, 
 							PrintArea.X + this.Width * 2 / 9 * PrintXScale,
-							m_mCursorY,
+							rowTop,
 							9, 9 );
 					}
 				}
@@ -1657,7 +1657,7 @@ namespace BriveRel
 							f,
 							brush,
 							PrintArea.X + this.Width * 3 / 9 * PrintXScale,
-							m_mCursorY
+							rowTop
 							);
 					}
 					else if ( mr.Arrhythmia == 2 )
@@ -1667,7 +1667,7 @@ namespace BriveRel
 							f,
 							brush,
 							PrintArea.X + this.Width * 3 / 9 * PrintXScale,
-							m_mCursorY
+							rowTop
 							);
 					}
 					else if ( mr.Arrhythmia == 5 )
@@ -1677,7 +1677,7 @@ namespace BriveRel
 							f,
 							brush,
 							PrintArea.X + this.Width * 3 / 9 * PrintXScale,
-							m_mCursorY
+							rowTop
 							);
 					}
 					else if ( ( mr.Arrhythmia == 0 )
@@ -1688,7 +1688,7 @@ namespace BriveRel
 							f,
 							brush,
 							PrintArea.X + this.Width * 3 / 9 * PrintXScale,
-							m_mCursorY
+							rowTop
 							);
 					}
 				}
@@ -1697,21 +1697,21 @@ namespace BriveRel
 					f,
 					brush,
 					PrintArea.X + this.Width * 4 / 9 * PrintXScale,
-					m_mCursorY
+					rowTop
 					);
 				g.DrawString
 					( mr.Dia.ToString(),
 					f,
 					brush,
 					PrintArea.X + this.Width * 5 / 9 * PrintXScale,
-					m_mCursorY
+					rowTop
 					);
 				g.DrawString
 					( mr.Pulse.ToString(),
 					f,
 					brush,
 					PrintArea.X + this.Width * 6 / 9 * PrintXScale,
-					m_mCursorY
+					rowTop
 					);
 				if ( ShowPP )
 				{
@@ -1720,7 +1720,7 @@ namespace BriveRel
 						f,
 						brush,
 						PrintArea.X + this.Width * 7 / 9 * PrintXScale,
-						m_mCursorY
+						rowTop
 						);
 				}
 				else
@@ -1730,7 +1730,7 @@ namespace BriveRel
 						f,
 						brush,
 						PrintArea.X + this.Width * 7 / 9 * PrintXScale,
-						m_mCursorY
+						rowTop
 						);
 				}
 			}
@@ -1744,7 +1744,7 @@ namespace BriveRel
 		{
 			Brush brush = new SolidBrush( Color.Black );
 			Font f = General.globalDefinition.Arial9N;
-			int m_mCursorY = PrintArea.Y + ( mCursorY - mCuttingEdge );
+			int rowTop = PrintArea.Y + ( mCursorY - mCuttingEdge );
 
 			if ( InPrintWindow( PrintArea.Y + mCursorY ) )
 			{
@@ -1759,7 +1759,7 @@ namespace BriveRel
 							f,
 							brush,
 							PrintArea.X,
-							m_mCursorY
+							rowTop
 							);
 					}
 					else
@@ -1769,7 +1769,7 @@ namespace BriveRel
 							f,
 							brush,
 							PrintArea.X,
-							m_mCursorY
+							rowTop
 							);
 					}
 				}
@@ -1782,7 +1782,7 @@ namespace BriveRel
 						f,
 						brush,
 						PrintArea.X + this.Width / 8 * PrintXScale,
-						m_mCursorY
+						rowTop
 						);
 				}
 				else
@@ -1792,7 +1792,7 @@ namespace BriveRel
 						f,
 						brush,
 						PrintArea.X + this.Width / 8 * PrintXScale,
-						m_mCursorY
+						rowTop
 						);
 				}
 				if ( ShowMAM ) 
@@ -1802,7 +1802,7 @@ namespace BriveRel
 						g.FillEllipse
 							( brush, 
 							PrintArea.X + this.Width * 2 / 8 * PrintXScale,
-							m_mCursorY,
+							rowTop,
 							9, 9 );
 					}
 				}
@@ -1812,21 +1812,21 @@ namespace BriveRel
 					f,
 					brush,
 					PrintArea.X + this.Width * 3 / 8 * PrintXScale,
-					m_mCursorY
+					rowTop
 					);
 				g.DrawString
 					( mr.Dia.ToString(),
 					f,
 					brush,
 					PrintArea.X + this.Width * 4 / 8 * PrintXScale,
-					m_mCursorY
+					rowTop
 					);
 				g.DrawString
 					( mr.Pulse.ToString(),
 					f,
 					brush,
 					PrintArea.X + this.Width * 5 / 8 * PrintXScale,
-					m_mCursorY
+					rowTop
 					);
 				if ( ShowPP )
 				{
@@ -1835,7 +1835,7 @@ namespace BriveRel
 						f,
 						brush,
 						PrintArea.X + this.Width * 6 / 8 * PrintXScale,
-						m_mCursorY
+						rowTop
 						);
 				}
 				else
@@ -1845,7 +1845,7 @@ namespace BriveRel
 						f,
 						brush,
 						PrintArea.X + this.Width * 6 / 8 * PrintXScale,
-						m_mCursorY
+						rowTop
 						);
 				}
 			}
@@ -1856,7 +1856,7 @@ namespace BriveRel
 		{
 			Brush brush = new SolidBrush( Color.Black );
 			Font f = General.globalDefinition.Arial9N;
-			int m_mCursorY = PrintArea.Y + 
+			int rowTop = PrintArea.Y + 
 				(int)(float)( mCursorY - mCuttingEdge );
 			
 			if ( InPrintWindow( PrintArea.Y + mCursorY ) )
@@ -1866,14 +1866,14 @@ namespace BriveRel
 					f,
 					brush,
 					PrintArea.X,
-					m_mCursorY
+					rowTop
 					);
 				g.DrawString
 					( "---",
 					f,
 					brush,
 					PrintArea.X + this.Width * 4 / 8 * PrintXScale,
-					m_mCursorY
+					rowTop
 					);
 			}
 			mCursorY += mPrintFieldHeight;

@@ -152,8 +152,8 @@ namespace BriveRel
 				{
 					return;
 				}
-				xa.PrintOP=new Point(value.X,value.Y);
-				ya.PrintOP=new Point(value.X,value.Y);
+				xa.PrintOrigin=new Point(value.X,value.Y);
+				ya.PrintOrigin=new Point(value.X,value.Y);
 			}
 		}
 
@@ -400,11 +400,11 @@ namespace BriveRel
 				}
 			}
 
-			private Point mPrintOP=new Point(0,0);
-			public Point PrintOP
+			private Point mPrintOrigin=new Point(0,0);
+			public Point PrintOrigin
 			{
-				get { return mPrintOP; }
-				set { mPrintOP=value; }
+				get { return mPrintOrigin; }
+				set { mPrintOrigin=value; }
 			}
 			public YAxis(int MaxValue,int MinValue, string unit, Rectangle R)
 			{
@@ -425,41 +425,41 @@ namespace BriveRel
 		
 				this.Reset(R);
 
-				Brush textplate=new SolidBrush(Color.Black);
+				Brush textBrush=new SolidBrush(Color.Black);
 				mCounter=1;
 				// Labels run from the first tick through ticks-3, so neither end value is printed.
 				while (mCounter<tickno-2)
 				{
 					string b=Convert.ToString(mMin+mCounter*mInterval);
 					int h=globalDefinition.Arial8N.Height;
-					g.DrawString(b,globalDefinition.Arial8N,textplate, R.Left+R.Width-g.MeasureString(b,globalDefinition.Arial8N).Width,
+					g.DrawString(b,globalDefinition.Arial8N,textBrush, R.Left+R.Width-g.MeasureString(b,globalDefinition.Arial8N).Width,
 						R.Bottom-h/2-mGraphicalOffset- this.mInterval*mscale*mCounter);
 					mCounter++;
 				}
 				// The title is drawn at the control origin, not at R.
-				g.DrawString(mtitle,globalDefinition.Arial7N,textplate,0,0);
-				textplate.Dispose();
+				g.DrawString(mtitle,globalDefinition.Arial7N,textBrush,0,0);
+				textBrush.Dispose();
 			}
 			public void YAxisPrint(Graphics g,Rectangle R) 
 			{	
 		
 				this.Reset(R);
 
-				Brush textplate=new SolidBrush(Color.Black);
+				Brush textBrush=new SolidBrush(Color.Black);
 				mCounter=1;
 				while (mCounter<tickno-2)
 				{
 					string b=Convert.ToString(mMin+mCounter*mInterval);
 					int h=globalDefinition.Arial8N.Height;
 					// For print, the X position is measured from R.Width rather than R.Left,
-					// unlike YAxisPaint, and the result is then scaled and offset by PrintOP.
-					g.DrawString(b,globalDefinition.Arial8N,textplate, 
-						this.PrintOP.X+(int)((R.Width-g.MeasureString(b,globalDefinition.Arial8N).Width)*PrintXScale),
-						this.PrintOP.Y+(int)((R.Bottom-h/2-mGraphicalOffset- mInterval*mscale*mCounter)*PrintYScale));
+					// unlike YAxisPaint, and the result is then scaled and offset by PrintOrigin.
+					g.DrawString(b,globalDefinition.Arial8N,textBrush, 
+						this.PrintOrigin.X+(int)((R.Width-g.MeasureString(b,globalDefinition.Arial8N).Width)*PrintXScale),
+						this.PrintOrigin.Y+(int)((R.Bottom-h/2-mGraphicalOffset- mInterval*mscale*mCounter)*PrintYScale));
 					mCounter++;
 				}
-				g.DrawString(mtitle,globalDefinition.Arial7N,textplate,this.PrintOP.X,this.PrintOP.Y);
-				textplate.Dispose();
+				g.DrawString(mtitle,globalDefinition.Arial7N,textBrush,this.PrintOrigin.X,this.PrintOrigin.Y);
+				textBrush.Dispose();
 			}
 
 		};
@@ -506,11 +506,11 @@ namespace BriveRel
 				}
 			}
 
-			private Point mPrintOP=new Point(0,0);
-			public Point PrintOP
+			private Point mPrintOrigin=new Point(0,0);
+			public Point PrintOrigin
 			{
-				get { return mPrintOP; }
-				set { mPrintOP=value;}
+				get { return mPrintOrigin; }
+				set { mPrintOrigin=value;}
 			}
 
 
@@ -537,21 +537,21 @@ namespace BriveRel
 		
 				this.Reset(R);
 
-				Brush textplate=new SolidBrush(Color.Black);
+				Brush textBrush=new SolidBrush(Color.Black);
 				mCounter=1;
 				while (mCounter<tickno-2)
 				{
 					string b=Convert.ToString(mMin+mCounter*mInterval);
 					int w=(int)g.MeasureString(b,globalDefinition.Arial8N).Width;
 					// Each label is centred on its tick by subtracting half its measured width.
-					g.DrawString(b,globalDefinition.Arial8N,textplate,R.Left+mGraphicalOffset+this.mInterval*mscale*mCounter-w/2,
+					g.DrawString(b,globalDefinition.Arial8N,textBrush,R.Left+mGraphicalOffset+this.mInterval*mscale*mCounter-w/2,
 						R.Bottom-globalDefinition.Arial8N.Height);
 					mCounter++;
 				}
 				// The title is right-aligned 5 pixels in from the strip edge, measured in Arial6N
 				// but drawn in Arial8N.
-				g.DrawString(mtitle,globalDefinition.Arial8N,textplate,R.Right-g.MeasureString(mtitle,globalDefinition.Arial6N).Width-5,R.Bottom-globalDefinition.Arial8N.Height);
-				textplate.Dispose();
+				g.DrawString(mtitle,globalDefinition.Arial8N,textBrush,R.Right-g.MeasureString(mtitle,globalDefinition.Arial6N).Width-5,R.Bottom-globalDefinition.Arial8N.Height);
+				textBrush.Dispose();
 			}
 
 			public void XAxisPrint(Graphics g,Rectangle R) 
@@ -559,22 +559,22 @@ namespace BriveRel
 
 				this.Reset(R);
 
-				Brush textplate=new SolidBrush(Color.Black);
+				Brush textBrush=new SolidBrush(Color.Black);
 				mCounter=1;
 				while (mCounter<tickno-2)
 				{
 					string b=Convert.ToString(mMin+mCounter*mInterval);
 					int w=(int)g.MeasureString(b,globalDefinition.Arial8N).Width;
-					g.DrawString(b,globalDefinition.Arial8N,textplate,
-						this.PrintOP.X+(int)((R.Left+mGraphicalOffset+this.mInterval*mscale*mCounter-w/2)*PrintXScale),
-						this.PrintOP.Y+(int)((R.Bottom-globalDefinition.Arial8N.Height)*PrintYScale));
+					g.DrawString(b,globalDefinition.Arial8N,textBrush,
+						this.PrintOrigin.X+(int)((R.Left+mGraphicalOffset+this.mInterval*mscale*mCounter-w/2)*PrintXScale),
+						this.PrintOrigin.Y+(int)((R.Bottom-globalDefinition.Arial8N.Height)*PrintYScale));
 					mCounter++;
 				}
-				g.DrawString(mtitle,globalDefinition.Arial8N,textplate,
-					this.PrintOP.X+(int)((R.Right-g.MeasureString(mtitle,globalDefinition.Arial6N).Width-5)*PrintXScale),
-					this.PrintOP.Y+(int)((R.Bottom-globalDefinition.Arial8N.Height)*PrintYScale));
+				g.DrawString(mtitle,globalDefinition.Arial8N,textBrush,
+					this.PrintOrigin.X+(int)((R.Right-g.MeasureString(mtitle,globalDefinition.Arial6N).Width-5)*PrintXScale),
+					this.PrintOrigin.Y+(int)((R.Bottom-globalDefinition.Arial8N.Height)*PrintYScale));
 
-				textplate.Dispose();
+				textBrush.Dispose();
 			}
 
 		};

@@ -978,9 +978,9 @@ namespace BriveRel
 		/// <summary>
 		/// Selects the mark by its position in the list, raises SelectComment and repaints at once.
 		/// </summary>
-		public void CurrentCommentIDChanged (int serialID)
+		public void CurrentCommentIDChanged (int index)
 		{
-			mCurrentIndex = serialID;
+			mCurrentIndex = index;
 			mstate = CommentSelectorState.SelectAItem;
 
 			if (SelectComment!=null)

@@ -13,7 +13,7 @@ namespace BriveRel
 		private MLChart graph = new MLChart();
 		private AxisData mxd;
 		private AxisData myd;
-		private System.Collections.ArrayList mMea = new System.Collections.ArrayList();
+		private System.Collections.ArrayList mMeasures = new System.Collections.ArrayList();
 		private bool mHasData = false;
 		#endregion
 
@@ -60,7 +60,7 @@ namespace BriveRel
 			DrawBackground(g);
 			// With no records only the corner labels and the prompt are drawn; the title, points
 			// and limit lines are skipped.
-			if (this.mMea.Count > 0)
+			if (this.mMeasures.Count > 0)
 			{
 				DrawWorkArea(g);
 				DrawPoint(g);
@@ -99,9 +99,9 @@ namespace BriveRel
 		{
 			MeasureRecMark meamark = new MeasureRecMark();
 			Point pt = new Point(0,0);
-			for (int i=0;i<this.mMea.Count;i++)
+			for (int i=0;i<this.mMeasures.Count;i++)
 			{
-				meamark = (MeasureRecMark)this.mMea[i];
+				meamark = (MeasureRecMark)this.mMeasures[i];
 				// Each point is plotted as (Sys, Dia), so the axes must be scaled for systolic
 				// along X and diastolic along Y.
 				pt = globalDefinition.FromPointFToPoint(this.OnToGraphics(new PointF((float)meamark.mrec.Sys, (float)meamark.mrec.Dia)));
@@ -109,7 +109,7 @@ namespace BriveRel
 				// MeasureRecMark is a struct held boxed in the ArrayList, so the updated hit
 				// rectangle only sticks because the copy is written back into the list.
 				meamark.RC3 = globalDefinition.GetPointRect(pt);
-				this.mMea[i] = meamark;
+				this.mMeasures[i] = meamark;
 				
 			}
 		}
@@ -119,10 +119,10 @@ namespace BriveRel
 			int border = 5;
 			Font font = globalDefinition.Arial8N;
 			Brush brush = new SolidBrush (Color.Black);
-			g.DrawString(globalDefinition.CorrectUpLeft, font, brush, (float) border + 30, (float) border);
-			g.DrawString(globalDefinition.CorrectDownLeft, font, brush, (float) border + 30, (float) (Height - 30 - border));
-			g.DrawString(globalDefinition.CorrectDownRight, font, brush, (float) (Width - border - g.MeasureString(globalDefinition.CorrectDownRight,font).Width),(float) (Height - 30 - border));
-			g.DrawString(globalDefinition.CorrectUpRight, font,brush, (float) (Width - border - g.MeasureString(globalDefinition.CorrectUpRight,font).Width), (float) border);
+			g.DrawString(globalDefinition.CorrelationUpLeft, font, brush, (float) border + 30, (float) border);
+			g.DrawString(globalDefinition.CorrelationDownLeft, font, brush, (float) border + 30, (float) (Height - 30 - border));
+			g.DrawString(globalDefinition.CorrelationDownRight, font, brush, (float) (Width - border - g.MeasureString(globalDefinition.CorrelationDownRight,font).Width),(float) (Height - 30 - border));
+			g.DrawString(globalDefinition.CorrelationUpRight, font,brush, (float) (Width - border - g.MeasureString(globalDefinition.CorrelationUpRight,font).Width), (float) border);
 			brush.Dispose();
 		}
 
@@ -133,7 +133,7 @@ namespace BriveRel
 			PrintAxis(g);
 			PrintGrid(g);
 			PrintBackground(g);
-			if (this.mMea.Count > 0)
+			if (this.mMeasures.Count > 0)
 			{
 				PrintWorkArea(g);
 				PrintPoint(g);
@@ -171,9 +171,9 @@ namespace BriveRel
 			MeasureRecMark meamark = new MeasureRecMark();
 			Point pt = new Point(0,0);
 			PointF pt1 = new PointF(0,0);
-			for (int i=0;i<this.mMea.Count;i++)
+			for (int i=0;i<this.mMeasures.Count;i++)
 			{
-				meamark = (MeasureRecMark)this.mMea[i];
+				meamark = (MeasureRecMark)this.mMeasures[i];
 				pt1 = this.OnToGraphics(new PointF((float)meamark.mrec.Sys, (float)meamark.mrec.Dia));
 				pt = new Point(PrintArea.X + (int) (pt1.X * PrintXScale),PrintArea.Y + (int)(pt1.Y * PrintYScale));
 				globalDefinition.DrawPoint(g,Color.Black,pt);
@@ -181,7 +181,7 @@ namespace BriveRel
 				// no longer matches the on-screen point until the next repaint, which PrintGraph
 				// asks for.
 				meamark.RC3 = globalDefinition.GetPointRect(pt);
-				this.mMea[i] = meamark;
+				this.mMeasures[i] = meamark;
 			}
 		}
 		public void PrintBackground(Graphics g)
@@ -189,12 +189,12 @@ namespace BriveRel
 			int border = 5;
 			Font font = globalDefinition.Arial8N;
 			Brush brush = new SolidBrush (Color.Black);
-			g.DrawString(globalDefinition.CorrectUpLeft, font, brush, this.PrintArea.X + (float) (border + 30) * PrintXScale, this.PrintArea.Y + (float) border * PrintYScale);
-			g.DrawString(globalDefinition.CorrectDownLeft, font, brush, (float)PrintArea.X + (float) (border + 30) * PrintXScale, this.PrintArea.Y + (float) (Height - 30 - border) * PrintYScale);
+			g.DrawString(globalDefinition.CorrelationUpLeft, font, brush, this.PrintArea.X + (float) (border + 30) * PrintXScale, this.PrintArea.Y + (float) border * PrintYScale);
+			g.DrawString(globalDefinition.CorrelationDownLeft, font, brush, (float)PrintArea.X + (float) (border + 30) * PrintXScale, this.PrintArea.Y + (float) (Height - 30 - border) * PrintYScale);
 			// Only the position is scaled and not the font, so the text width is measured on the
 			// print surface and subtracted after scaling.
-			g.DrawString(globalDefinition.CorrectDownRight, font, brush, this.PrintArea.X + (float) (Width - border) * PrintXScale - (float)g.MeasureString(globalDefinition.CorrectDownRight,font).Width,this.PrintArea.Y + (float) (Height - 30 - border) * PrintYScale);
-			g.DrawString(globalDefinition.CorrectUpRight, font,brush, this.PrintArea.X + (this.Width - border) * PrintXScale - g.MeasureString(globalDefinition.CorrectUpRight,font).Width,this.PrintArea.Y + border * PrintYScale);		
+			g.DrawString(globalDefinition.CorrelationDownRight, font, brush, this.PrintArea.X + (float) (Width - border) * PrintXScale - (float)g.MeasureString(globalDefinition.CorrelationDownRight,font).Width,this.PrintArea.Y + (float) (Height - 30 - border) * PrintYScale);
+			g.DrawString(globalDefinition.CorrelationUpRight, font,brush, this.PrintArea.X + (this.Width - border) * PrintXScale - g.MeasureString(globalDefinition.CorrelationUpRight,font).Width,this.PrintArea.Y + border * PrintYScale);		
 			brush.Dispose();
 		}
 
@@ -374,13 +374,13 @@ namespace BriveRel
 		{
 			get
 			{
-				return this.mMea;
+				return this.mMeasures;
 			}
 			set 
 			{
 				// The list is stored by reference, not copied, so later changes by the caller show
 				// up on the next repaint without a call here.
-				this.mMea = value;
+				this.mMeasures = value;
 				this.Invalidate();
 				this.Update();
 			}

@@ -85,25 +85,25 @@ namespace BriveRel
 		/// </summary>
 		public void CheckScale()
 		{
-			int CurrZZZ = 0;
-			int MaxZZZ = 0;
+			int currPercent = 0;
+			int maxPercent = 0;
 			for (int mRec = 0; mRec < arr.GetLength(0); mRec++)
 			{
 				// Truncated to a whole percent, so 1 of 3 counts as 33. This uses Population, so
 				// Population must be set before StatData.
-				CurrZZZ = (int)(100f * arr[mRec] / Population);
-				if (CurrZZZ > MaxZZZ) MaxZZZ = CurrZZZ;
+				currPercent = (int)(100f * arr[mRec] / Population);
+				if (currPercent > maxPercent) maxPercent = currPercent;
 			}
 
-			if (MaxZZZ <= 20 && MaxZZZ > 0)
+			if (maxPercent <= 20 && maxPercent > 0)
 				XLabelMax = 30;
-			else if (MaxZZZ <= 40 && MaxZZZ > 20)
+			else if (maxPercent <= 40 && maxPercent > 20)
 				XLabelMax = 50;
-			else if (MaxZZZ <= 60 && MaxZZZ > 40)
+			else if (maxPercent <= 60 && maxPercent > 40)
 				XLabelMax = 70;
-			else if (MaxZZZ <= 80 && MaxZZZ > 60)
+			else if (maxPercent <= 80 && maxPercent > 60)
 				XLabelMax = 90;
-			else if (MaxZZZ <= 100 && MaxZZZ > 80)
+			else if (maxPercent <= 100 && maxPercent > 80)
 				XLabelMax = 100;
 
 		}

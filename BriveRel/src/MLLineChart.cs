@@ -15,7 +15,7 @@ namespace BriveRel {
         private MeasureRecMark mSelectedRec = new MeasureRecMark();
         private bool mInRegion = false;
         private MLChart graph = new MLChart();
-        private ArrayList mMea = new ArrayList();
+        private ArrayList mMeasures = new ArrayList();
         private ArrayList mDataTransferLog = new ArrayList();
         private  DateTime mStartDay = new DateTime(0);
         private  DateTime mEndDay = new DateTime(0);
@@ -100,7 +100,7 @@ namespace BriveRel {
                         // comes back in trc.
                         globalDefinition.DetectRCConflict(ref irc, ref trc);
                         mGraphTip.Location = new Point(trc.Left,trc.Top);
-                        MeasureRecMark msr = (MeasureRecMark) mMea[mToolTipID];
+                        MeasureRecMark msr = (MeasureRecMark) mMeasures[mToolTipID];
                         mGraphTip.tipText =
                             globalDefinition.gph_lblDate + " " + globalDefinition.GetDateString(msr.mrec.recDt,mdateFormat)  + globalDefinition.CarryReturn +
                             globalDefinition.gph_lblShortSys + " "+ msr.mrec.Sys.ToString() + globalDefinition.CarryReturn +
@@ -135,7 +135,7 @@ namespace BriveRel {
                         globalDefinition.DetectRCConflict(ref irc, ref trc);
                         mGraphTip.Location = new Point(trc.Left,trc.Top);
                         // Relies on the CheckFilled call just above having set mToolTipID.
-                        MeasureRecMark msr = (MeasureRecMark) mMea[mToolTipID];
+                        MeasureRecMark msr = (MeasureRecMark) mMeasures[mToolTipID];
                         mGraphTip.tipText =
                             globalDefinition.gph_lblDate + " " + globalDefinition.GetDateString(msr.mrec.recDt,mdateFormat)  + globalDefinition.CarryReturn +
                             globalDefinition.gph_lblShortSys + " " + msr.mrec.Sys.ToString() + globalDefinition.CarryReturn +
@@ -166,7 +166,7 @@ namespace BriveRel {
 
             // Transfer marks are drawn before the data so the readings stay visible above the
             // translucent bands.
-            if (mMea.Count > 0)
+            if (mMeasures.Count > 0)
             {
                 if (charttype == ChartType.Filled)
                 {
@@ -202,10 +202,10 @@ namespace BriveRel {
 
             // A fixed y at mid-height, so the Contains tests below only check whether an x
             // position lies inside the working area.
-            int WKY = GetWorkingArea.Top + GetWorkingArea.Height / 2;
-            for (int i =0; i< mMea.Count;i++)
+            int midY = GetWorkingArea.Top + GetWorkingArea.Height / 2;
+            for (int i =0; i< mMeasures.Count;i++)
             {
-                msr= ((MeasureRecMark)mMea[i]);
+                msr= ((MeasureRecMark)mMeasures[i]);
                 interv = msr.mrec.recDt.Subtract(mStartDay );
                 // p1 carries the previous record's screen point. The records are drawn in list
                 // order, so the list is expected to be sorted by date.
@@ -217,11 +217,11 @@ namespace BriveRel {
                 msr.RC3 = globalDefinition.GetPointRect(p2);
                 // Stores the record back with its new hit rectangle, so the mouse hit test can
                 // find the point as drawn.
-                mMea[i] = msr;
+                mMeasures[i] = msr;
 
                 if (i!= 0)
                 {
-                    if (!GetWorkingArea.Contains( p1.X,WKY)&& (GetWorkingArea.Contains(p2.X,WKY)))
+                    if (!GetWorkingArea.Contains( p1.X,midY)&& (GetWorkingArea.Contains(p2.X,midY)))
                     {
                         // Moves the previous point onto the left edge along the segment, so a
                         // reading before the visible range still draws a line into it. For
@@ -235,7 +235,7 @@ namespace BriveRel {
                         // duration is huge, but that record never reaches this branch.
                         if (duration.Days<= 7)  g.DrawLine(globalDefinition.linePen,p1,p2);
                     }
-                    else if ((GetWorkingArea.Contains(p1.X,WKY)) && (!GetWorkingArea.Contains(p2.X,WKY)))
+                    else if ((GetWorkingArea.Contains(p1.X,midY)) && (!GetWorkingArea.Contains(p2.X,midY)))
                     {
                         // Clips the current point to the right edge along the segment, the same
                         // way as on the left. The clipped value stays in p2 and becomes p1 on the
@@ -244,7 +244,7 @@ namespace BriveRel {
                         p2.X = GetWorkingArea.Left + GetWorkingArea.Width;
                         if (duration.Days<= 7)  g.DrawLine(globalDefinition.linePen,p1,p2);
                     }
-                    else if ((GetWorkingArea.Contains(p1.X,WKY)) && (GetWorkingArea.Contains(p2.X,WKY)))
+                    else if ((GetWorkingArea.Contains(p1.X,midY)) && (GetWorkingArea.Contains(p2.X,midY)))
                     {
                         globalDefinition.DrawPoint(g,Color.Black,p2);
                         if (duration.Days<= 7)  g.DrawLine(globalDefinition.linePen,p1,p2);
@@ -266,17 +266,17 @@ namespace BriveRel {
 
             bool re = false;
 
-            if (mMea.Count >0)
+            if (mMeasures.Count >0)
             {
-                msr= ((MeasureRecMark)mMea[0]); 
+                msr= ((MeasureRecMark)mMeasures[0]); 
                 // A zero-size rectangle on the first record means no paint has stored positions
                 // yet. Refresh repaints at once so the hit rectangles exist before the loop below.
                 if (msr.RC.Width == 0 && msr.RC.Height == 0) Refresh();
             }
             
-            for (int i =0; i< mMea.Count;i++)
+            for (int i =0; i< mMeasures.Count;i++)
             {
-                msr = ((MeasureRecMark)mMea[i]); 
+                msr = ((MeasureRecMark)mMeasures[i]); 
                 if (msr.RC3.Contains(X,Y ))
                 {
                     // Remembers the matched index. OnMouseMove reads it to build the tooltip text.
@@ -295,16 +295,16 @@ namespace BriveRel {
 
             MeasureRecMark msr = new MeasureRecMark();
 
-            if (mMea.Count >0)
+            if (mMeasures.Count >0)
             {
-                msr= ((MeasureRecMark)mMea[0]); 
+                msr= ((MeasureRecMark)mMeasures[0]); 
                 if (msr.RC.Width == 0 && msr.RC.Height == 0) Refresh();
             }
             
 
-            for (int i =0; i< mMea.Count;i++)
+            for (int i =0; i< mMeasures.Count;i++)
             {
-                msr = ((MeasureRecMark)mMea[i]); 
+                msr = ((MeasureRecMark)mMeasures[i]); 
                 // In the filled chart, either the systolic point or the diastolic point of a
                 // record counts as a hit.
                 if (msr.RC.Contains(X,Y ) || msr.RC2.Contains(X,Y ))
@@ -332,7 +332,7 @@ namespace BriveRel {
 
             g.SmoothingMode = SmoothingMode.AntiAlias;
 
-            int WKY = GetWorkingArea.Top + GetWorkingArea.Height / 2;
+            int midY = GetWorkingArea.Top + GetWorkingArea.Height / 2;
 
             // Horizontal reference lines at the systolic and diastolic standard values, spanning
             // the whole x label range, when DrawStandLine is set. They are drawn before the
@@ -347,9 +347,9 @@ namespace BriveRel {
             if (DrawStandLine) g.DrawLine(standardPen,p5,p6);
             standardPen.Dispose();
 
-            for (int i =0; i< mMea.Count;i++)
+            for (int i =0; i< mMeasures.Count;i++)
             {
-                msr= ((MeasureRecMark)mMea[i]);
+                msr= ((MeasureRecMark)mMeasures[i]);
                 interv = msr.mrec.recDt.Subtract(mStartDay );
                 p1 = p2; p3 = p4;
                 p2 = globalDefinition.FromPointFToPoint(OnToGraphics(new PointF((float)interv.TotalDays,msr.mrec.Sys )));
@@ -362,10 +362,10 @@ namespace BriveRel {
                 // both.
                 msr.RC = globalDefinition.GetPointRect(p2);
                 msr.RC2 = globalDefinition.GetPointRect(p4);
-                mMea[i] = msr;
+                mMeasures[i] = msr;
                 if (i != 0)
                 {
-                    if (!GetWorkingArea.Contains(p1.X, WKY)&& (GetWorkingArea.Contains(p2.X, WKY)))
+                    if (!GetWorkingArea.Contains(p1.X, midY)&& (GetWorkingArea.Contains(p2.X, midY)))
                     {
                         p1.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - GetWorkingArea.Left ) / (float)(p1.X - p2.X))); 
                         p1.X = GetWorkingArea.Left;
@@ -390,7 +390,7 @@ namespace BriveRel {
                         globalDefinition.DrawPoint(g,Color.Black,p2);
                         globalDefinition.DrawPoint(g,Color.Black,p4);
                     }
-                    else if ((GetWorkingArea.Contains(p1.X, WKY)) && (!GetWorkingArea.Contains(p2.X, WKY)))
+                    else if ((GetWorkingArea.Contains(p1.X, midY)) && (!GetWorkingArea.Contains(p2.X, midY)))
                     {
                         p2.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - (GetWorkingArea.Left + GetWorkingArea.Width)) / (float)(p1.X - p2.X))); 
                         p2.X = GetWorkingArea.Left + GetWorkingArea.Width;
@@ -408,7 +408,7 @@ namespace BriveRel {
                             g.FillPolygon(globalDefinition.FilledBrush,points);
                         }
                     }
-                    else if ((GetWorkingArea.Contains(p1.X, WKY))&& (GetWorkingArea.Contains(p2.X, WKY)))
+                    else if ((GetWorkingArea.Contains(p1.X, midY))&& (GetWorkingArea.Contains(p2.X, midY)))
                     {
                         if (duration.Days <= 7)
                         {
@@ -485,7 +485,7 @@ namespace BriveRel {
 			
 			g.DrawString(GraphTitle, globalDefinition.Arial8N, globalDefinition.TextBrush, PrintArea.X+3+YAxisWidth, PrintArea.Y + 3);
 
-			if (mMea.Count > 0)
+			if (mMeasures.Count > 0)
 			{
 				if (charttype == ChartType.Filled)
 				{
@@ -521,14 +521,14 @@ namespace BriveRel {
 			
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			
-			int WKY = PrintArea.Top + PrintArea.Height/2;
+			int midY = PrintArea.Top + PrintArea.Height/2;
             // The working area converted to print coordinates: scaled and offset by PrintArea, so
             // the edge tests match the printed points.
-            Rectangle RCTGle = new Rectangle(PrintArea.X + (int)(GetWorkingArea.X *PrintXScale),PrintArea.Y + (int)(GetWorkingArea.Y *PrintYScale),(int)(GetWorkingArea.Width *PrintXScale),(int)(GetWorkingArea.Height *PrintYScale));
+            Rectangle printWorkingArea = new Rectangle(PrintArea.X + (int)(GetWorkingArea.X *PrintXScale),PrintArea.Y + (int)(GetWorkingArea.Y *PrintYScale),(int)(GetWorkingArea.Width *PrintXScale),(int)(GetWorkingArea.Height *PrintYScale));
 			
-			for (int i =0; i< mMea.Count;i++)
+			for (int i =0; i< mMeasures.Count;i++)
 			{
-				msr= ((MeasureRecMark)mMea[i]);
+				msr= ((MeasureRecMark)mMeasures[i]);
 				interv = msr.mrec.recDt.Subtract(mStartDay );
 				p1 = p2;
 				
@@ -542,24 +542,24 @@ namespace BriveRel {
 				// Printing overwrites the same hit rectangles that painting uses, now in page
 				// coordinates.
 				msr.RC3 = globalDefinition.GetPointRect(p2);
-				mMea[i] = msr;
+				mMeasures[i] = msr;
 				
 				if (i!= 0)
 				{
-					if (!RCTGle.Contains( p1.X,WKY)&& (RCTGle.Contains(p2.X, WKY)))
+					if (!printWorkingArea.Contains( p1.X,midY)&& (printWorkingArea.Contains(p2.X, midY)))
 					{
-						p1.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - RCTGle.Left ) / (float)(p1.X - p2.X))); 
-                        p1.X = RCTGle.Left;
+						p1.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - printWorkingArea.Left ) / (float)(p1.X - p2.X))); 
+                        p1.X = printWorkingArea.Left;
 						globalDefinition.DrawPoint(g,Color.Black,p2);
 						if (duration.Days <= 7)  g.DrawLine(globalDefinition.linePen,p1,p2);
 					}
-					else if ((RCTGle.Contains(p1.X, WKY)) && (!RCTGle.Contains(p2.X, WKY)))
+					else if ((printWorkingArea.Contains(p1.X, midY)) && (!printWorkingArea.Contains(p2.X, midY)))
 					{
-						p2.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - (RCTGle.Left + RCTGle.Width)) / (float)(p1.X - p2.X))); 
-                        p2.X = RCTGle.Left + RCTGle.Width;
+						p2.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - (printWorkingArea.Left + printWorkingArea.Width)) / (float)(p1.X - p2.X))); 
+                        p2.X = printWorkingArea.Left + printWorkingArea.Width;
 						if (duration.Days <= 7)  g.DrawLine(globalDefinition.linePen,p1,p2);
 					}
-					else if ((RCTGle.Contains(p1.X, WKY)) && (RCTGle.Contains(p2.X, WKY)))
+					else if ((printWorkingArea.Contains(p1.X, midY)) && (printWorkingArea.Contains(p2.X, midY)))
 					{
 						globalDefinition.DrawPoint(g,Color.Black,p2);
 						if (duration.Days <= 7)  g.DrawLine(globalDefinition.linePen,p1,p2);
@@ -567,7 +567,7 @@ namespace BriveRel {
 				}
 				else
 				{
-                    if (p2.X >= RCTGle.Left) globalDefinition.DrawPoint(g, Color.Black, p2);
+                    if (p2.X >= printWorkingArea.Left) globalDefinition.DrawPoint(g, Color.Black, p2);
 				}
 			}
 		}
@@ -584,8 +584,8 @@ namespace BriveRel {
             Point p3 = new Point(0, 0); Point p4 = new Point(0, 0);
             Point p5 = new Point(0, 0); Point p6 = new Point(0, 0);
 
-            int WKY = PrintArea.Top + PrintArea.Height/2;
-            Rectangle RCTGle = new Rectangle(PrintArea.X + (int)(GetWorkingArea.X *PrintXScale),PrintArea.Y + (int)(GetWorkingArea.Y *PrintYScale),(int)(GetWorkingArea.Width *PrintXScale),(int)(GetWorkingArea.Height *PrintYScale));
+            int midY = PrintArea.Top + PrintArea.Height/2;
+            Rectangle printWorkingArea = new Rectangle(PrintArea.X + (int)(GetWorkingArea.X *PrintXScale),PrintArea.Y + (int)(GetWorkingArea.Y *PrintYScale),(int)(GetWorkingArea.Width *PrintXScale),(int)(GetWorkingArea.Height *PrintYScale));
 
             g.SmoothingMode = SmoothingMode.AntiAlias;
 
@@ -604,9 +604,9 @@ namespace BriveRel {
             if (DrawStandLine) g.DrawLine(standardPen, p5, p6);
             standardPen.Dispose();
 
-            for (int i = 0; i < mMea.Count; i++)
+            for (int i = 0; i < mMeasures.Count; i++)
             {
-                msr = ((MeasureRecMark)mMea[i]);
+                msr = ((MeasureRecMark)mMeasures[i]);
                 interv = msr.mrec.recDt.Subtract(mStartDay);
                 p1 = p2; p3 = p4;
                 PointF pph = OnToGraphics(new PointF((float)interv.TotalDays,msr.mrec.Sys));
@@ -620,15 +620,15 @@ namespace BriveRel {
 
                 msr.RC = globalDefinition.GetPointRect(p2);
                 msr.RC2 = globalDefinition.GetPointRect(p4);
-                mMea[i] = msr;
+                mMeasures[i] = msr;
                 if (i != 0)
                 {
-                    if (!RCTGle.Contains(p1.X, WKY) && (RCTGle.Contains(p2.X, WKY)))
+                    if (!printWorkingArea.Contains(p1.X, midY) && (printWorkingArea.Contains(p2.X, midY)))
                     {
-                        p1.Y = p1.Y - (int)((p1.Y - p2.Y) * ((float)(p1.X - RCTGle.Left) / (float)(p1.X - p2.X)));
-                        p1.X = RCTGle.Left;
-                        p3.Y = p3.Y - (int)((p3.Y - p4.Y) * ((float)(p3.X - RCTGle.Left) / (float)(p3.X - p4.X)));
-                        p3.X = RCTGle.Left;
+                        p1.Y = p1.Y - (int)((p1.Y - p2.Y) * ((float)(p1.X - printWorkingArea.Left) / (float)(p1.X - p2.X)));
+                        p1.X = printWorkingArea.Left;
+                        p3.Y = p3.Y - (int)((p3.Y - p4.Y) * ((float)(p3.X - printWorkingArea.Left) / (float)(p3.X - p4.X)));
+                        p3.X = printWorkingArea.Left;
 
                         if (duration.Days <= 7)
                         {
@@ -645,12 +645,12 @@ namespace BriveRel {
                         globalDefinition.DrawPoint(g, Color.Black, p2);
                         globalDefinition.DrawPoint(g, Color.Black, p4);
                     }
-                    else if ((RCTGle.Contains(p1.X, WKY)) && (!RCTGle.Contains(p2.X, WKY)))
+                    else if ((printWorkingArea.Contains(p1.X, midY)) && (!printWorkingArea.Contains(p2.X, midY)))
                     {
-                        p2.Y = p1.Y - (int)((p1.Y - p2.Y) * ((float)(p1.X - (RCTGle.Left + RCTGle.Width)) / (float)(p1.X - p2.X)));
-                        p2.X = RCTGle.Left + RCTGle.Width;
-                        p4.Y = p3.Y - (int)((p3.Y - p4.Y) * ((float)(p3.X - (RCTGle.Left + RCTGle.Width)) / (float)(p3.X - p4.X)));
-                        p4.X = RCTGle.Left + RCTGle.Width;
+                        p2.Y = p1.Y - (int)((p1.Y - p2.Y) * ((float)(p1.X - (printWorkingArea.Left + printWorkingArea.Width)) / (float)(p1.X - p2.X)));
+                        p2.X = printWorkingArea.Left + printWorkingArea.Width;
+                        p4.Y = p3.Y - (int)((p3.Y - p4.Y) * ((float)(p3.X - (printWorkingArea.Left + printWorkingArea.Width)) / (float)(p3.X - p4.X)));
+                        p4.X = printWorkingArea.Left + printWorkingArea.Width;
                         if (duration.Days <= 7)
                         {
                             g.DrawLine(globalDefinition.linePen, p1, p2);
@@ -663,7 +663,7 @@ namespace BriveRel {
                             g.FillPolygon(globalDefinition.FilledBrush, points);
                         }
                     }
-                    else if ((RCTGle.Contains(p1.X, WKY)) && (RCTGle.Contains(p2.X, WKY)))
+                    else if ((printWorkingArea.Contains(p1.X, midY)) && (printWorkingArea.Contains(p2.X, midY)))
                     {
                         if (duration.Days <= 7)
                         {
@@ -682,7 +682,7 @@ namespace BriveRel {
                 }
                 else
                 {
-                    if (p2.X >= RCTGle.Left)
+                    if (p2.X >= printWorkingArea.Left)
                     {
                         globalDefinition.DrawPoint(g, Color.Black, p2);
                         globalDefinition.DrawPoint(g, Color.Black, p4);
@@ -884,8 +884,8 @@ namespace BriveRel {
         {
             // Replacing the list does not repaint. The hit rectangles stay empty until the next
             // paint.
-            set { mMea = value; }
-            get { return mMea; }
+            set { mMeasures = value; }
+            get { return mMeasures; }
         }
         
         public ArrayList DataTransferLog

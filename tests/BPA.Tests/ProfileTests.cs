@@ -47,7 +47,7 @@ namespace BPA.Tests
 				Assert.False(AppManager.dataManager.AddMeasureRec("P001", r));
 				DataTransferRec t = new DataTransferRec(); t.tranDate = new DateTime(2026, 12, 2);
 				AppManager.dataManager.AddDataTransferRec("P001", t);
-				AppManager.commentManager.CurrentPatientIndex = "P001";
+				AppManager.commentManager.CurrentPatientID = "P001";
 				AppManager.commentManager.SaveComment(ControlTests.Comment(1, new DateTime(2026, 12, 1), new DateTime(2026, 12, 2), 3).comment);
 				AppManager.dataManager.SaveDatabase();
 
@@ -57,7 +57,7 @@ namespace BPA.Tests
 				Assert.Equal(r, ((MeasureRecMark)AppManager.dataManager.GetMeasureRecs("P001")[0]).mrec);
 				Assert.Empty(AppManager.dataManager.GetMeasureRecs("P002"));
 				Assert.Equal(t, AppManager.dataManager.GetDataTransferLog("P001")[0]);
-				AppManager.commentManager.CurrentPatientIndex = "P001";
+				AppManager.commentManager.CurrentPatientID = "P001";
 				CommentRec c = ((CommentMark)AppManager.commentManager.GetComments()[0]).comment;
 				Assert.Equal("note 1", c.Comment);
 				c.Comment = "changed";

@@ -6,16 +6,16 @@ using BriveRel.General;
 namespace BriveRel.Base
 {
 	/// <summary>
-	/// The comments of the patient whose ID is CurrentPatientIndex.
+	/// The comments of the patient whose ID is CurrentPatientID.
 	/// </summary>
 	public class CommentManager
 	{
-		public string CurrentPatientIndex = "";
+		public string CurrentPatientID = "";
 
 		public ArrayList GetComments()
 		{
 			ArrayList list = new ArrayList();
-			foreach (DataRow r in AppManager.dataManager.Rows("Comment", CurrentPatientIndex, "beginDay"))
+			foreach (DataRow r in AppManager.dataManager.Rows("Comment", CurrentPatientID, "beginDay"))
 			{
 				CommentMark m = new CommentMark();
 				m.comment.CommentID = (int)r["CommentID"];
@@ -30,7 +30,7 @@ namespace BriveRel.Base
 
 		private DataRow FindRow(int commentID)
 		{
-			foreach (DataRow r in AppManager.dataManager.Rows("Comment", CurrentPatientIndex, "beginDay"))
+			foreach (DataRow r in AppManager.dataManager.Rows("Comment", CurrentPatientID, "beginDay"))
 			{
 				if ((int)r["CommentID"] == commentID) return r;
 			}
@@ -43,7 +43,7 @@ namespace BriveRel.Base
 			DataRow r = FindRow(c.CommentID);
 			if (r == null)
 			{
-				AppManager.dataManager.Data.Tables["Comment"].Rows.Add(CurrentPatientIndex, c.CommentID, c.Degree, c.beginDay, c.endDay, c.Comment);
+				AppManager.dataManager.Data.Tables["Comment"].Rows.Add(CurrentPatientID, c.CommentID, c.Degree, c.beginDay, c.endDay, c.Comment);
 				return;
 			}
 			r["Degree"] = c.Degree;
