@@ -120,8 +120,8 @@ namespace BPAControl
 			set
 			{
 				mPrintArea = value;
-				PrintXScale = (float)value.Width / (float)Width;
-				PrintYScale = (float)value.Height / (float)Height;
+				PrintXScale = (float)value.Width / Width;
+				PrintYScale = (float)value.Height / Height;
 			}
 		}
 

@@ -253,7 +253,7 @@ namespace BPAControl
             int x = Commentsbtn.InactiveImg.Width / 2;
             int textLength = 0;
 			//Resize Event Check
-            this.Commentsbtn.Location = new Point((int)((float)this.Width * 0.02f) + 20, 8);
+            this.Commentsbtn.Location = new Point((int)(this.Width * 0.02f) + 20, 8);
             // Each label is sized to its measured text plus 5 pixels, then centred under its
             // button; caption or font changes only take effect here on the next resize.
             textLength = (int)(g.MeasureString(this.Commentslbl.Text, this.Commentslbl.Font)).Width;
@@ -261,13 +261,13 @@ namespace BPAControl
             //centre the label on the button
             this.Commentslbl.Location = new Point(Commentsbtn.Location.X + x - this.Commentslbl.Width / 2, 40);
 
-            this.Statisticsbtn.Location = new Point((int)((float)this.Width * 0.14f) + 20, 8);
+            this.Statisticsbtn.Location = new Point((int)(this.Width * 0.14f) + 20, 8);
             textLength = (int)(g.MeasureString(this.Statisticslbl.Text, this.Statisticslbl.Font)).Width;
             this.Statisticslbl.Width = textLength + 5;
             //centre the label on the button
             this.Statisticslbl.Location = new Point(Statisticsbtn.Location.X + x - this.Statisticslbl.Width / 2, 40);
 
-            this.DataTransferbtn.Location = new Point((int)((float)this.Width * 0.9f) , 8);
+            this.DataTransferbtn.Location = new Point((int)(this.Width * 0.9f) , 8);
             textLength = (int)(g.MeasureString(this.DataTransferlbl.Text, this.DataTransferlbl.Font)).Width;
             this.DataTransferlbl.Width = textLength + 5;
             //centre the label on the button

@@ -339,7 +339,7 @@ namespace BriveRel
 				mPrintArea = value;
 				// Scale from screen width to print width. For example, a print width of 1168 on a
 				// 584-wide control gives 2.0, and every column position is multiplied by it.
-				PrintXScale = (float)value.Width / (float)this.Width ;
+				PrintXScale = (float)value.Width / this.Width ;
 				// Each assignment moves the print window down by the height of the previous
 				// window, so successive pages cover successive slices of the table.
 				// Print_NewSession resets PreWindowHeight and the window to zero, so it must be

@@ -307,8 +307,8 @@ namespace BriveRel
 					mPrintArea = value;
 					// Goes through the scale properties, so a caller who set scales directly has
 					// them overwritten on each area change.
-					PrintXScale = (float)value.Width/(float)Width;
-					PrintYScale = (float)value.Height/(float)Height;
+					PrintXScale = (float)value.Width/Width;
+					PrintYScale = (float)value.Height/Height;
 				}
 			}
 		}

@@ -144,8 +144,8 @@ namespace BriveRel
 				// Print scale is the target size over the on-screen size, so a 1000 pixel print
 				// width for a 500 pixel control gives 2.0. A zero control width yields an infinite
 				// or NaN scale.
-				PrintXScale=(float)value.Width/(float)this.Width;
-				PrintYScale=(float)value.Height/(float)this.Height;
+				PrintXScale=(float)value.Width/this.Width;
+				PrintYScale=(float)value.Height/this.Height;
 				// The scales above are stored even before the axes exist, but the print origin is
 				// not, so set PrintArea again after CreateAxis has run.
 				if (xa==null || ya==null)
@@ -170,7 +170,7 @@ namespace BriveRel
 
 		protected override void OnPaint(PaintEventArgs pe)
 		{
-			SolidBrush myBrush=new SolidBrush(Color.FromArgb(255,206,219,239));			
+			SolidBrush myBrush=new SolidBrush(globalDefinition.SkinBlue);			
 			pe.Graphics.FillRectangle(myBrush, 0,0,Width,Height);
 			DrawAxis(pe.Graphics);			
 			DrawGrid(pe.Graphics);
@@ -245,7 +245,7 @@ namespace BriveRel
 		}
 		public void DrawGrid(Graphics g)
 		{
-			Pen p=new Pen(Color.FromArgb(100,(Int32)155,(Int32)155,(Int32)155),1);
+			Pen p=new Pen(Color.FromArgb(100,155,155,155),1);
 			BriveRel.General.globalDefinition.DrawRoundCorner(g,Color.White,1,R,true);
 
 			// Only interior grid lines are drawn (i from 1 to ticks-2), so the rounded border
@@ -286,7 +286,7 @@ namespace BriveRel
 		/// </summary>
 		public void PrintGrid(Graphics g)
 		{
-			Pen p=new Pen(Color.FromArgb(100,(Int32)155,(Int32)155,(Int32)155),1);					
+			Pen p=new Pen(Color.FromArgb(100,155,155,155),1);					
 
 			for (int i=1;i<ya.ticks-1;i++)
 			{
@@ -416,7 +416,7 @@ namespace BriveRel
 			public void Reset(Rectangle R)
 			{
 				tickno=(mMax-mMin)/mInterval+1;
-				mscale=(float)R.Height/(float)(mMax-mMin);
+				mscale=(float)R.Height/(mMax-mMin);
 				moffset=mMin;
 			}
 
@@ -527,7 +527,7 @@ namespace BriveRel
 			public void Reset(Rectangle R)
 			{
 				tickno=(mMax-mMin)/mInterval+1;
-				mscale=(float)R.Width/(float)(mMax-mMin);
+				mscale=(float)R.Width/(mMax-mMin);
 				moffset=mMin;
 			}
 

@@ -240,8 +240,8 @@ namespace BriveRel
 					// The scales are the print area size divided by the control size, for example
 					// 800 / 400 = 2. The control should therefore have its final size before
 					// PrintArea is set.
-					this.PrintXScale = (float)value.Width/(float)this.Width;	
-					this.PrintYScale = (float)value.Height/(float)this.Height;	
+					this.PrintXScale = (float)value.Width/this.Width;	
+					this.PrintYScale = (float)value.Height/this.Height;	
 				}
 			}
 			get
@@ -543,7 +543,7 @@ namespace BriveRel
 				// The span includes both ends. For example, 22 Dec to 9 Jan is 18 days apart,
 				// giving 19 cells, and a 380-pixel control gives 20 pixels per cell.
 				mspan = ts.Days+1;
-				mtickWidth = (float)this.Width/(float)mspan;
+				mtickWidth = (float)this.Width/mspan;
 				for (DateTime dateTime=mBeginDay; dateTime<=mEndDay; dateTime=dateTime.AddDays(1))
 				{
 					// With numberdata at 0, nothing is drawn, although mspan and mtickWidth are
@@ -630,8 +630,8 @@ namespace BriveRel
 				// During a left-edge drag the right edge stays fixed and the width runs from the
 				// cursor to it. For example, with tickWidth 20, daypos 3 and daylong 1, the right
 				// edge is 60 + 40 = 100, so a cursor at 70 gives a width of 30.
-				markWidth = (int)(moffset+(float)mtickWidth*daypos)+(int)(mtickWidth*(daylong+1))-mcursorPos.X;
-				System.Drawing.Point pntMax = new Point ((int)(moffset+(float)mtickWidth*daypos)+(int)(mtickWidth*(daylong+1))-(int)mtickWidth, 0);
+				markWidth = (int)(moffset+mtickWidth*daypos)+(int)(mtickWidth*(daylong+1))-mcursorPos.X;
+				System.Drawing.Point pntMax = new Point ((int)(moffset+mtickWidth*daypos)+(int)(mtickWidth*(daylong+1))-(int)mtickWidth, 0);
 				// The bar never gets narrower than one tick. When the cursor passes the last day,
 				// it is pulled back to that day's left edge (80 in the example above) so the bar
 				// cannot flip past its end.
@@ -655,26 +655,26 @@ namespace BriveRel
 				{
 					// During a right-edge drag the start stays fixed and the width runs from the
 					// start to the cursor, with a minimum of one tick.
-					markWidth = mcursorPos.X - (int)(moffset+(float)mtickWidth*daypos);
+					markWidth = mcursorPos.X - (int)(moffset+mtickWidth*daypos);
 					if (markWidth<(int)mtickWidth)
 					{
 						markWidth = (int)mtickWidth;
 					}
-					rec = new Rectangle ((int)(moffset+(float)mtickWidth*daypos), 0, markWidth, globalDefinition.Arial8N.Height);
+					rec = new Rectangle ((int)(moffset+mtickWidth*daypos), 0, markWidth, globalDefinition.Arial8N.Height);
 
 					globalDefinition.DrawRoundCorner (g, markColor, 3, rec, false);
 				}
 				else
 					if ((mstate == CommentSelectorState.SelectAItem) && (index == mCurrentIndex))
 					{
-						rec = new Rectangle ((int)(moffset+(float)mtickWidth*daypos), 0, (int)(mtickWidth*(daylong+1)), globalDefinition.Arial8N.Height);
+						rec = new Rectangle ((int)(moffset+mtickWidth*daypos), 0, (int)(mtickWidth*(daylong+1)), globalDefinition.Arial8N.Height);
 
 						globalDefinition.DrawRoundCorner (g, markColor, 3, rec, false);
 					}
 					else
 					{
 						
-						rec = new Rectangle ((int)(moffset+(float)mtickWidth*daypos), 0, (int)(mtickWidth*(daylong+1)), globalDefinition.Arial8N.Height);
+						rec = new Rectangle ((int)(moffset+mtickWidth*daypos), 0, (int)(mtickWidth*(daylong+1)), globalDefinition.Arial8N.Height);
 						globalDefinition.DrawRoundCorner (g, markColor, 1, rec, false);
 					}
 
@@ -714,7 +714,7 @@ namespace BriveRel
 				}
 
 				mspan = ts.Days+1;
-				mtickWidth = (float)this.Width/(float)mspan;
+				mtickWidth = (float)this.Width/mspan;
 				for (DateTime dateTime=mBeginDay; dateTime<=mEndDay; dateTime=dateTime.AddDays(1))
 				{
 					if (numberdata == 0)
@@ -724,11 +724,11 @@ namespace BriveRel
 					{
 						if ((dateTime.DayOfWeek == DayOfWeek.Saturday) || (dateTime.DayOfWeek == DayOfWeek.Sunday))
 						{
-							g.DrawString (dateTime.Day.ToString(), globalDefinition.Arial8B, clrBrushText, PrintArea.X+mtickWidth*days*(float)PrintXScale, PrintArea.Y);
+							g.DrawString (dateTime.Day.ToString(), globalDefinition.Arial8B, clrBrushText, PrintArea.X+mtickWidth*days*PrintXScale, PrintArea.Y);
 						}
 						else
 						{
-							g.DrawString (dateTime.Day.ToString(), globalDefinition.Arial8N, clrBrushText, PrintArea.X+mtickWidth*days*(float)PrintXScale, PrintArea.Y);
+							g.DrawString (dateTime.Day.ToString(), globalDefinition.Arial8N, clrBrushText, PrintArea.X+mtickWidth*days*PrintXScale, PrintArea.Y);
 						}
 					}
 
@@ -737,14 +737,14 @@ namespace BriveRel
 						month = dateTime.Month;
 						if (mIsDateDraw)
 						{
-							g.DrawString (String.Format("{0} {1}", ToLocalMonthName (dateTime), dateTime.ToString ("yyyy", CultureInfo.InvariantCulture.DateTimeFormat)), globalDefinition.Arial8B, clrBrushText, PrintArea.X+mtickWidth*days*(float)PrintXScale, PrintArea.Y+globalDefinition.Arial8B.Height*(float)PrintYScale);
+							g.DrawString (String.Format("{0} {1}", ToLocalMonthName (dateTime), dateTime.ToString ("yyyy", CultureInfo.InvariantCulture.DateTimeFormat)), globalDefinition.Arial8B, clrBrushText, PrintArea.X+mtickWidth*days*PrintXScale, PrintArea.Y+globalDefinition.Arial8B.Height*PrintYScale);
 						}
 						else
 						{
-							g.DrawString (ToLocalMonthName (dateTime), globalDefinition.Arial8B, clrBrushText, PrintArea.X+mtickWidth*days*(float)PrintXScale, PrintArea.Y);
+							g.DrawString (ToLocalMonthName (dateTime), globalDefinition.Arial8B, clrBrushText, PrintArea.X+mtickWidth*days*PrintXScale, PrintArea.Y);
 							if (year != dateTime.Year)
 							{
-								g.DrawString (dateTime.ToString ("yyyy", CultureInfo.InvariantCulture.DateTimeFormat), globalDefinition.Arial8B, clrBrushText, PrintArea.X+mtickWidth*days*(float)PrintXScale, PrintArea.Y+globalDefinition.Arial8B.Height*(float)PrintYScale);
+								g.DrawString (dateTime.ToString ("yyyy", CultureInfo.InvariantCulture.DateTimeFormat), globalDefinition.Arial8B, clrBrushText, PrintArea.X+mtickWidth*days*PrintXScale, PrintArea.Y+globalDefinition.Arial8B.Height*PrintYScale);
 								year = dateTime.Year;
 							}
 						}
@@ -784,8 +784,8 @@ namespace BriveRel
 
 			if ((mstate == CommentSelectorState.DragLeftor) && (index == mCurrentIndex))
 			{
-				markWidth = (int)(moffset+(float)mtickWidth*daypos)+(int)(mtickWidth*(daylong+1))-mcursorPos.X;
-				System.Drawing.Point pntMax = new Point ((int)(moffset+(float)mtickWidth*daypos)+(int)(mtickWidth*(daylong+1))-(int)mtickWidth, 0);
+				markWidth = (int)(moffset+mtickWidth*daypos)+(int)(mtickWidth*(daylong+1))-mcursorPos.X;
+				System.Drawing.Point pntMax = new Point ((int)(moffset+mtickWidth*daypos)+(int)(mtickWidth*(daylong+1))-(int)mtickWidth, 0);
 				if (markWidth<(int)mtickWidth)
 				{
 					markWidth = (int)mtickWidth;
@@ -801,51 +801,51 @@ namespace BriveRel
 
 				// The rectangle is first computed in screen pixels and then mapped into the print
 				// area. With PrintArea.X 50 and a scale of 2, a screen X of 60 prints at 170.
-				rec = new Rectangle (PrintArea.X+(int)(rec.X*(float)PrintXScale),
-					PrintArea.Y+(int)(rec.Y*(float)PrintYScale),
-					(int)(rec.Width*(float)PrintXScale),
-					(int)(rec.Height*(float)PrintYScale));
+				rec = new Rectangle (PrintArea.X+(int)(rec.X*PrintXScale),
+					PrintArea.Y+(int)(rec.Y*PrintYScale),
+					(int)(rec.Width*PrintXScale),
+					(int)(rec.Height*PrintYScale));
 								
 				globalDefinition.DrawRoundCorner (g, markColor, 3, rec, false);
 			}
 			else
 				if ((mstate == CommentSelectorState.DragRightor) && (index == mCurrentIndex))
 				{
-					markWidth = mcursorPos.X - (int)(moffset+(float)mtickWidth*daypos);
+					markWidth = mcursorPos.X - (int)(moffset+mtickWidth*daypos);
 					if (markWidth<(int)mtickWidth)
 					{
 						markWidth = (int)mtickWidth;
 					}
-					rec = new Rectangle ((int)(moffset+(float)mtickWidth*daypos), 0, markWidth, globalDefinition.Arial8N.Height);
+					rec = new Rectangle ((int)(moffset+mtickWidth*daypos), 0, markWidth, globalDefinition.Arial8N.Height);
 
-					rec = new Rectangle (PrintArea.X+(int)(rec.X*(float)PrintXScale),
-						PrintArea.Y+(int)(rec.Y*(float)PrintYScale),
-						(int)(rec.Width*(float)PrintXScale),
-						(int)(rec.Height*(float)PrintYScale));
+					rec = new Rectangle (PrintArea.X+(int)(rec.X*PrintXScale),
+						PrintArea.Y+(int)(rec.Y*PrintYScale),
+						(int)(rec.Width*PrintXScale),
+						(int)(rec.Height*PrintYScale));
 
 					globalDefinition.DrawRoundCorner (g, markColor, 3, rec, false);
 				}
 				else
 					if ((mstate == CommentSelectorState.SelectAItem) && (index == mCurrentIndex))
 					{
-						rec = new Rectangle ((int)(moffset+(float)mtickWidth*daypos), 0, (int)(mtickWidth*(daylong+1)), globalDefinition.Arial8N.Height);
+						rec = new Rectangle ((int)(moffset+mtickWidth*daypos), 0, (int)(mtickWidth*(daylong+1)), globalDefinition.Arial8N.Height);
 
-						rec = new Rectangle (PrintArea.X+(int)(rec.X*(float)PrintXScale),
-							PrintArea.Y+(int)(rec.Y*(float)PrintYScale),
-							(int)(rec.Width*(float)PrintXScale),
-							(int)(rec.Height*(float)PrintYScale));
+						rec = new Rectangle (PrintArea.X+(int)(rec.X*PrintXScale),
+							PrintArea.Y+(int)(rec.Y*PrintYScale),
+							(int)(rec.Width*PrintXScale),
+							(int)(rec.Height*PrintYScale));
 
 						globalDefinition.DrawRoundCorner (g, markColor, 3, rec, false);
 					}
 					else
 					{
 						
-						rec = new Rectangle ((int)(moffset+(float)mtickWidth*daypos), 0, (int)(mtickWidth*(daylong+1)), globalDefinition.Arial8N.Height);
+						rec = new Rectangle ((int)(moffset+mtickWidth*daypos), 0, (int)(mtickWidth*(daylong+1)), globalDefinition.Arial8N.Height);
 
-						rec = new Rectangle (PrintArea.X+(int)(rec.X*(float)PrintXScale),
-							PrintArea.Y+(int)(rec.Y*(float)PrintYScale),
-							(int)(rec.Width*(float)PrintXScale),
-							(int)(rec.Height*(float)PrintYScale));
+						rec = new Rectangle (PrintArea.X+(int)(rec.X*PrintXScale),
+							PrintArea.Y+(int)(rec.Y*PrintYScale),
+							(int)(rec.Width*PrintXScale),
+							(int)(rec.Height*PrintYScale));
 
 						globalDefinition.DrawRoundCorner (g, markColor, 1, rec, false);
 					}

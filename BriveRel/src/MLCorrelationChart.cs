@@ -72,13 +72,13 @@ namespace BriveRel
 				// The text is centred in the area to the right of the Y axis: adding YAxisWidth
 				// before halving moves the centre right by half the axis width.
 				using (SolidBrush promptBrush = new SolidBrush(Color.Red))
-					g.DrawString(s,globalDefinition.Arial9N,promptBrush,(float)(Width + YAxisWidth - g.MeasureString(s,globalDefinition.Arial9N).Width) / 2,(float)((Height-globalDefinition.Arial9N.Height) / 2));
+					g.DrawString(s,globalDefinition.Arial9N,promptBrush,(Width + YAxisWidth - g.MeasureString(s,globalDefinition.Arial9N).Width) / 2,(Height-globalDefinition.Arial9N.Height) / 2);
 			}
 			
 		}
 		public void DrawWorkArea(Graphics g)
 		{
-			g.DrawString(mGraphTitle,globalDefinition.Arial8N,globalDefinition.TextBrush,(float)(GetWorkingArea.Left + 2), (float)(GetWorkingArea.Top + 2));
+			g.DrawString(mGraphTitle,globalDefinition.Arial8N,globalDefinition.TextBrush,GetWorkingArea.Left + 2, GetWorkingArea.Top + 2);
 		}
 		public void DrawStandardLine(Graphics g)
 		{
@@ -87,8 +87,8 @@ namespace BriveRel
 			// Dia is the vertical axis and Sys the horizontal, so the Dia limit becomes a
 			// horizontal line across the plot and the Sys limit a vertical one.
 			Point pt2 = new Point();
-			pt1 = globalDefinition.FromPointFToPoint(this.OnToGraphics(new PointF(0,(float)this.DiaStandard)));
-			pt2 = globalDefinition.FromPointFToPoint(this.OnToGraphics(new PointF((float)this.SysStandard,0)));
+			pt1 = globalDefinition.FromPointFToPoint(this.OnToGraphics(new PointF(0,this.DiaStandard)));
+			pt2 = globalDefinition.FromPointFToPoint(this.OnToGraphics(new PointF(this.SysStandard,0)));
 			// Starts at YAxisWidth so the Dia limit line does not cross the Y axis labels.
 			g.DrawLine(p,YAxisWidth,pt1.Y,Width,pt1.Y);
 			// Stops 13 pixels above the bottom edge, leaving that strip for the X axis.
@@ -104,7 +104,7 @@ namespace BriveRel
 				meamark = (MeasureRecMark)this.mMeasures[i];
 				// Each point is plotted as (Sys, Dia), so the axes must be scaled for systolic
 				// along X and diastolic along Y.
-				pt = globalDefinition.FromPointFToPoint(this.OnToGraphics(new PointF((float)meamark.mrec.Sys, (float)meamark.mrec.Dia)));
+				pt = globalDefinition.FromPointFToPoint(this.OnToGraphics(new PointF(meamark.mrec.Sys, meamark.mrec.Dia)));
 				globalDefinition.DrawPoint(g,Color.Black,pt);
 				// MeasureRecMark is a struct held boxed in the ArrayList, so the updated hit
 				// rectangle only sticks because the copy is written back into the list.
@@ -119,10 +119,10 @@ namespace BriveRel
 			int border = 5;
 			Font font = globalDefinition.Arial8N;
 			Brush brush = new SolidBrush (Color.Black);
-			g.DrawString(globalDefinition.CorrelationUpLeft, font, brush, (float) border + 30, (float) border);
-			g.DrawString(globalDefinition.CorrelationDownLeft, font, brush, (float) border + 30, (float) (Height - 30 - border));
-			g.DrawString(globalDefinition.CorrelationDownRight, font, brush, (float) (Width - border - g.MeasureString(globalDefinition.CorrelationDownRight,font).Width),(float) (Height - 30 - border));
-			g.DrawString(globalDefinition.CorrelationUpRight, font,brush, (float) (Width - border - g.MeasureString(globalDefinition.CorrelationUpRight,font).Width), (float) border);
+			g.DrawString(globalDefinition.CorrelationUpLeft, font, brush, border + 30, border);
+			g.DrawString(globalDefinition.CorrelationDownLeft, font, brush, border + 30, Height - 30 - border);
+			g.DrawString(globalDefinition.CorrelationDownRight, font, brush, Width - border - g.MeasureString(globalDefinition.CorrelationDownRight,font).Width,Height - 30 - border);
+			g.DrawString(globalDefinition.CorrelationUpRight, font,brush, Width - border - g.MeasureString(globalDefinition.CorrelationUpRight,font).Width, border);
 			brush.Dispose();
 		}
 
@@ -143,14 +143,14 @@ namespace BriveRel
 			{
 				string s = globalDefinition.gph_noDataPrompt;
 				using (SolidBrush promptBrush = new SolidBrush(Color.Red))
-					g.DrawString(s,globalDefinition.Arial9N,promptBrush,this.PrintArea.X + (float)(this.PrintArea.Width + YAxisWidth - g.MeasureString(s,globalDefinition.Arial9N).Width) / 2,this.PrintArea.Y + (float)((this.PrintArea.Height-globalDefinition.Arial9N.Height) / 2));
+					g.DrawString(s,globalDefinition.Arial9N,promptBrush,this.PrintArea.X + (this.PrintArea.Width + YAxisWidth - g.MeasureString(s,globalDefinition.Arial9N).Width) / 2,this.PrintArea.Y + (this.PrintArea.Height-globalDefinition.Arial9N.Height) / 2);
 			}
 			this.Invalidate();
 		}
 		
 		public void PrintWorkArea(Graphics g)
 		{
-			g.DrawString(mGraphTitle,globalDefinition.Arial8N,globalDefinition.TextBrush,(float)(PrintArea.X + (int)((GetWorkingArea.Left + 2)* PrintXScale)), (float)(PrintArea.Y + (int)((GetWorkingArea.Top + 2) * PrintYScale)));
+			g.DrawString(mGraphTitle,globalDefinition.Arial8N,globalDefinition.TextBrush,PrintArea.X + (int)((GetWorkingArea.Left + 2)* PrintXScale), PrintArea.Y + (int)((GetWorkingArea.Top + 2) * PrintYScale));
 		}
 		public void PrintStandardLine(Graphics g)
 		{
@@ -160,8 +160,8 @@ namespace BriveRel
 			// Positions are computed in screen pixels first and then scaled by
 			// PrintXScale/PrintYScale into PrintArea. With a scale of 2 and PrintArea.X of 100, a
 			// screen X of 50 prints at 200.
-			pt1 = globalDefinition.FromPointFToPoint(this.OnToGraphics(new PointF(0,(float)mDiaStandard)));
-			pt2 = globalDefinition.FromPointFToPoint(this.OnToGraphics(new PointF((float)mSysStandard,0)));
+			pt1 = globalDefinition.FromPointFToPoint(this.OnToGraphics(new PointF(0,mDiaStandard)));
+			pt2 = globalDefinition.FromPointFToPoint(this.OnToGraphics(new PointF(mSysStandard,0)));
 			g.DrawLine(p,PrintArea.X + (int) (YAxisWidth * PrintXScale),PrintArea.Y + (int)(pt1.Y * PrintYScale),PrintArea.X + (int)(Width * PrintXScale),PrintArea.Y + (int)(pt1.Y * PrintYScale));
 			g.DrawLine(p,PrintArea.X + (int)(pt2.X * PrintXScale),PrintArea.Y,PrintArea.X + (int)(pt2.X * PrintXScale),PrintArea.Y + (int)((Height - 13) * PrintYScale));
 			p.Dispose();
@@ -174,7 +174,7 @@ namespace BriveRel
 			for (int i=0;i<this.mMeasures.Count;i++)
 			{
 				meamark = (MeasureRecMark)this.mMeasures[i];
-				pt1 = this.OnToGraphics(new PointF((float)meamark.mrec.Sys, (float)meamark.mrec.Dia));
+				pt1 = this.OnToGraphics(new PointF(meamark.mrec.Sys, meamark.mrec.Dia));
 				pt = new Point(PrintArea.X + (int) (pt1.X * PrintXScale),PrintArea.Y + (int)(pt1.Y * PrintYScale));
 				globalDefinition.DrawPoint(g,Color.Black,pt);
 				// The hit rectangle is overwritten with printed coordinates, so after printing it
@@ -189,11 +189,11 @@ namespace BriveRel
 			int border = 5;
 			Font font = globalDefinition.Arial8N;
 			Brush brush = new SolidBrush (Color.Black);
-			g.DrawString(globalDefinition.CorrelationUpLeft, font, brush, this.PrintArea.X + (float) (border + 30) * PrintXScale, this.PrintArea.Y + (float) border * PrintYScale);
-			g.DrawString(globalDefinition.CorrelationDownLeft, font, brush, (float)PrintArea.X + (float) (border + 30) * PrintXScale, this.PrintArea.Y + (float) (Height - 30 - border) * PrintYScale);
+			g.DrawString(globalDefinition.CorrelationUpLeft, font, brush, this.PrintArea.X + (border + 30) * PrintXScale, this.PrintArea.Y + border * PrintYScale);
+			g.DrawString(globalDefinition.CorrelationDownLeft, font, brush, PrintArea.X + (border + 30) * PrintXScale, this.PrintArea.Y + (Height - 30 - border) * PrintYScale);
 			// Only the position is scaled and not the font, so the text width is measured on the
 			// print surface and subtracted after scaling.
-			g.DrawString(globalDefinition.CorrelationDownRight, font, brush, this.PrintArea.X + (float) (Width - border) * PrintXScale - (float)g.MeasureString(globalDefinition.CorrelationDownRight,font).Width,this.PrintArea.Y + (float) (Height - 30 - border) * PrintYScale);
+			g.DrawString(globalDefinition.CorrelationDownRight, font, brush, this.PrintArea.X + (Width - border) * PrintXScale - g.MeasureString(globalDefinition.CorrelationDownRight,font).Width,this.PrintArea.Y + (Height - 30 - border) * PrintYScale);
 			g.DrawString(globalDefinition.CorrelationUpRight, font,brush, this.PrintArea.X + (this.Width - border) * PrintXScale - g.MeasureString(globalDefinition.CorrelationUpRight,font).Width,this.PrintArea.Y + border * PrintYScale);		
 			brush.Dispose();
 		}
