@@ -459,7 +459,7 @@ namespace BPAControl
 			else
 				LeftPanel = 1;
 			if(LeftPanelChange != null)
-				LeftPanelChange(this,(int)LeftPanel);
+				LeftPanelChange(this,LeftPanel);
 		}
 
 		private void Statisticsbtn_Click(object sender, System.EventArgs e)
@@ -475,7 +475,7 @@ namespace BPAControl
 			else
 				LeftPanel = 2;
 			if(LeftPanelChange != null)
-				LeftPanelChange(this,(int)LeftPanel);	
+				LeftPanelChange(this,LeftPanel);	
 		}
 
 		private void Graphbtn_Click(object sender, System.EventArgs e)
@@ -485,7 +485,7 @@ namespace BPAControl
 			// new type.
 			AppManager.CurrentGraphType = BriveRel.General.GraphType.Graph;
 			if(GraphModeChange != null)
-				GraphModeChange(this,(int)mGraphMode);
+				GraphModeChange(this,mGraphMode);
 		}
 
 		private void Histogrambtn_Click(object sender, System.EventArgs e)
@@ -493,14 +493,14 @@ namespace BPAControl
 			GraphMode = 2;
 			AppManager.CurrentGraphType = BriveRel.General.GraphType.Histogram;
 			if(GraphModeChange != null)
-				GraphModeChange(this,(int)mGraphMode);
+				GraphModeChange(this,mGraphMode);
 		}
 		private void Correlationbtn_Click(object sender, System.EventArgs e)
 		{
 			GraphMode = 3;
 			AppManager.CurrentGraphType = BriveRel.General.GraphType.Correlation;
 			if(GraphModeChange != null)
-				GraphModeChange(this,(int)mGraphMode);
+				GraphModeChange(this,mGraphMode);
 		}
 
 		private void DataTransferbtn_Click(object sender, System.EventArgs e)
@@ -510,7 +510,7 @@ namespace BPAControl
 			// statistics buttons until a chart mode is chosen again.
 			GraphMode = 4;
 			if(GraphModeChange != null)
-				GraphModeChange(this,(int)mGraphMode);
+				GraphModeChange(this,mGraphMode);
 		}
 		private void UpdateUI()
 		{

@@ -876,8 +876,7 @@ namespace BriveRel
 
 		public bool CommentHandler()
 		{
-			bool ret = false;
-			return ret;
+			return false;
 		}
 
 		/// <summary>
@@ -888,8 +887,7 @@ namespace BriveRel
 		/// </summary>
 		public DateTime GetDatefromX(int X)
 		{
-			DateTime dt = new DateTime (2002, 1, 1);
-			dt = mBeginDay.AddDays ((X-moffset)/mtickWidth);
+			DateTime dt = mBeginDay.AddDays ((X-moffset)/mtickWidth);
 			dt = new DateTime (dt.Year, dt.Month, dt.Day);
 			return dt;
 		}

@@ -141,8 +141,8 @@ namespace BriveRel
 			{
 				// Band i spans i*Space to (i+1)*Space; with the default 30 bands of 10 this covers
 				// 0 to 300.
-				tmpRec.FromValue = (int)i * Space;
-				tmpRec.ToValue = (int)(i + 1) * Space;
+				tmpRec.FromValue = i * Space;
+				tmpRec.ToValue = (i + 1) * Space;
 				tmpRec.Percentage = (int)(100f * arr[i] / Population);
 				// Maps (percent, band start) to pixels. The bar starts at the working area's left
 				// edge and is 8 Y-scale units high, drawn above the band start.
@@ -215,8 +215,8 @@ namespace BriveRel
 			HistoRec tmpRec = new HistoRec();
 			for (int i = 0; i < arr.GetLength(0); i++)
 			{
-				tmpRec.FromValue = (int)i * Space;
-				tmpRec.ToValue = (int)(i + 1) * Space;
+				tmpRec.FromValue = i * Space;
+				tmpRec.ToValue = (i + 1) * Space;
 				tmpRec.Percentage = (int)(100f * arr[i] / Population);
 				// Same mapping as on screen; the result is then scaled by PrintXScale/PrintYScale
 				// and offset by PrintArea.

@@ -227,7 +227,7 @@ namespace BriveRel {
                         // reading before the visible range still draws a line into it. For
                         // example, with p1 = (10,100), p2 = (60,50) and a left edge of 30, the
                         // fraction is (10-30)/(10-60) = 0.4 and p1.Y becomes 100 - 50*0.4 = 80.
-                        p1.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - GetWorkingArea.Left ) / (float)(p1.X - p2.X))); 
+                        p1.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - GetWorkingArea.Left ) / (p1.X - p2.X))); 
                         p1.X = GetWorkingArea.Left;
                         globalDefinition.DrawPoint(g,Color.Black,p2);
                         // A gap of more than 7 whole days between two readings leaves the points
@@ -240,7 +240,7 @@ namespace BriveRel {
                         // Clips the current point to the right edge along the segment, the same
                         // way as on the left. The clipped value stays in p2 and becomes p1 on the
                         // next pass.
-                        p2.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - (GetWorkingArea.Left + GetWorkingArea.Width)) / (float)(p1.X - p2.X))); 
+                        p2.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - (GetWorkingArea.Left + GetWorkingArea.Width)) / (p1.X - p2.X))); 
                         p2.X = GetWorkingArea.Left + GetWorkingArea.Width;
                         if (duration.Days<= 7)  g.DrawLine(globalDefinition.linePen,p1,p2);
                     }
@@ -367,9 +367,9 @@ namespace BriveRel {
                 {
                     if (!GetWorkingArea.Contains(p1.X, midY)&& (GetWorkingArea.Contains(p2.X, midY)))
                     {
-                        p1.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - GetWorkingArea.Left ) / (float)(p1.X - p2.X))); 
+                        p1.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - GetWorkingArea.Left ) / (p1.X - p2.X))); 
                         p1.X = GetWorkingArea.Left;
-                        p3.Y = p3.Y - (int)((p3.Y - p4.Y)*((float)(p3.X - GetWorkingArea.Left ) / (float)(p3.X - p4.X))); 
+                        p3.Y = p3.Y - (int)((p3.Y - p4.Y)*((float)(p3.X - GetWorkingArea.Left ) / (p3.X - p4.X))); 
                         p3.X = GetWorkingArea.Left;
                         if (duration.Days <= 7)
                         {
@@ -392,9 +392,9 @@ namespace BriveRel {
                     }
                     else if ((GetWorkingArea.Contains(p1.X, midY)) && (!GetWorkingArea.Contains(p2.X, midY)))
                     {
-                        p2.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - (GetWorkingArea.Left + GetWorkingArea.Width)) / (float)(p1.X - p2.X))); 
+                        p2.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - (GetWorkingArea.Left + GetWorkingArea.Width)) / (p1.X - p2.X))); 
                         p2.X = GetWorkingArea.Left + GetWorkingArea.Width;
-                        p4.Y = p3.Y - (int)((p3.Y - p4.Y)*((float)(p3.X - (GetWorkingArea.Left + GetWorkingArea.Width)) / (float)(p3.X - p4.X))); 
+                        p4.Y = p3.Y - (int)((p3.Y - p4.Y)*((float)(p3.X - (GetWorkingArea.Left + GetWorkingArea.Width)) / (p3.X - p4.X))); 
                         p4.X =GetWorkingArea.Left + GetWorkingArea.Width;
                         if (duration.Days <= 7)
                         {
@@ -548,14 +548,14 @@ namespace BriveRel {
 				{
 					if (!printWorkingArea.Contains( p1.X,midY)&& (printWorkingArea.Contains(p2.X, midY)))
 					{
-						p1.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - printWorkingArea.Left ) / (float)(p1.X - p2.X))); 
+						p1.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - printWorkingArea.Left ) / (p1.X - p2.X))); 
                         p1.X = printWorkingArea.Left;
 						globalDefinition.DrawPoint(g,Color.Black,p2);
 						if (duration.Days <= 7)  g.DrawLine(globalDefinition.linePen,p1,p2);
 					}
 					else if ((printWorkingArea.Contains(p1.X, midY)) && (!printWorkingArea.Contains(p2.X, midY)))
 					{
-						p2.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - (printWorkingArea.Left + printWorkingArea.Width)) / (float)(p1.X - p2.X))); 
+						p2.Y = p1.Y - (int)((p1.Y - p2.Y)*((float)(p1.X - (printWorkingArea.Left + printWorkingArea.Width)) / (p1.X - p2.X))); 
                         p2.X = printWorkingArea.Left + printWorkingArea.Width;
 						if (duration.Days <= 7)  g.DrawLine(globalDefinition.linePen,p1,p2);
 					}
@@ -625,9 +625,9 @@ namespace BriveRel {
                 {
                     if (!printWorkingArea.Contains(p1.X, midY) && (printWorkingArea.Contains(p2.X, midY)))
                     {
-                        p1.Y = p1.Y - (int)((p1.Y - p2.Y) * ((float)(p1.X - printWorkingArea.Left) / (float)(p1.X - p2.X)));
+                        p1.Y = p1.Y - (int)((p1.Y - p2.Y) * ((float)(p1.X - printWorkingArea.Left) / (p1.X - p2.X)));
                         p1.X = printWorkingArea.Left;
-                        p3.Y = p3.Y - (int)((p3.Y - p4.Y) * ((float)(p3.X - printWorkingArea.Left) / (float)(p3.X - p4.X)));
+                        p3.Y = p3.Y - (int)((p3.Y - p4.Y) * ((float)(p3.X - printWorkingArea.Left) / (p3.X - p4.X)));
                         p3.X = printWorkingArea.Left;
 
                         if (duration.Days <= 7)
@@ -647,9 +647,9 @@ namespace BriveRel {
                     }
                     else if ((printWorkingArea.Contains(p1.X, midY)) && (!printWorkingArea.Contains(p2.X, midY)))
                     {
-                        p2.Y = p1.Y - (int)((p1.Y - p2.Y) * ((float)(p1.X - (printWorkingArea.Left + printWorkingArea.Width)) / (float)(p1.X - p2.X)));
+                        p2.Y = p1.Y - (int)((p1.Y - p2.Y) * ((float)(p1.X - (printWorkingArea.Left + printWorkingArea.Width)) / (p1.X - p2.X)));
                         p2.X = printWorkingArea.Left + printWorkingArea.Width;
-                        p4.Y = p3.Y - (int)((p3.Y - p4.Y) * ((float)(p3.X - (printWorkingArea.Left + printWorkingArea.Width)) / (float)(p3.X - p4.X)));
+                        p4.Y = p3.Y - (int)((p3.Y - p4.Y) * ((float)(p3.X - (printWorkingArea.Left + printWorkingArea.Width)) / (p3.X - p4.X)));
                         p4.X = printWorkingArea.Left + printWorkingArea.Width;
                         if (duration.Days <= 7)
                         {
