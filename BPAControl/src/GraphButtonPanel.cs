@@ -103,7 +103,7 @@ namespace BPAControl
 			correlationlbl.Width = labelWidth+5;
 			correlationlbl.Location = new Point(Correlationbtn.Location.X+halfImgWidth-(correlationlbl.Width/2),40);
 
-			//datatransfter
+			//datatransfer
 			DataTransferbtn.Location = new Point((int)(this.Width*0.9f),8);
 			labelWidth = (int)gfx.MeasureString(DataTransferlbl.Text, DataTransferlbl.Font).Width;
 			DataTransferlbl.Width = labelWidth+5;

@@ -228,12 +228,12 @@ namespace BPAControl
 
             Pen p = new Pen(System.Drawing.Color.White, 2);
 
-            Brush bush = new SolidBrush(BriveRel.General.globalDefinition.SkinBlue);
+            Brush brush = new SolidBrush(BriveRel.General.globalDefinition.SkinBlue);
 
             // The base paint runs first so the fill and line below are drawn over it.
             base.OnPaint(e);
 
-            g.FillRectangle(bush, 0, 0, this.Width, this.Height);
+            g.FillRectangle(brush, 0, 0, this.Width, this.Height);
 
             // A 2-pixel white line along the bottom edge, drawn at Height - 2 so its full width
             // stays inside the control.
@@ -241,7 +241,7 @@ namespace BPAControl
 			
             p.Dispose();
 
-            bush.Dispose();
+            brush.Dispose();
 
 		}
 
