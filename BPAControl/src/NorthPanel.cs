@@ -315,7 +315,7 @@ namespace BPAControl
             // The captions come from shared localized names and replace the designer defaults, so
             // this must run after InitializeComponent.
             patientlbl.Text = globalDefinition.pat_FolderName;
-            graphlbl.Text = globalDefinition.gph_Foldername;
+            graphlbl.Text = globalDefinition.gph_FolderName;
             tablelbl.Text = globalDefinition.tbl_FolderName;
         }
 
